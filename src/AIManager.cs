@@ -208,7 +208,7 @@ public class AIManager : MonoBehaviour {
 
                 // && binds tighter than ||, so either the play cap and mana test pass, or card
                 // mode is "continue" with the mana or pawn-count test.
-                if (playCardNum < playCardNumMax && _cardScript.requireMana < _cardSlotScript._mana ||
+                if (playCardNum < playCardNumMax && _cardScript.requireMana <= _cardSlotScript._mana ||
                     _gameManager.cardMode == "continue" && (0 <= _cardScript.requireMana || pList.Count < 4 )) { 
 					
 					// The card is "tapped" through the game manager at its screen position, as a

@@ -56,6 +56,7 @@ public class AudioSlider : MonoBehaviour {
         Vector3 _vec = this.transform.localPosition;
         _vec.x = _x;
         this.transform.localPosition = _vec;
+        _volume = _bgm;
     }
 
     public void OnTap()
@@ -76,8 +77,6 @@ public class AudioSlider : MonoBehaviour {
         Vector3 _vec = new Vector3(1f * _ratio, 1f * _ratio, 1f * _ratio);
         this.transform.DOScale(_vec, 0.3f).SetEase(Ease.OutBack);
 
-        // _volume stays 0 if TapOut runs before any drag, so a tap without drag sets the volume to
-        // 0.
         print("_volume " + _volume);
 
         if (this.name == "BGM")

@@ -1398,8 +1398,7 @@ public class GameManager : MonoBehaviour {
             Destroy(_temp);
         }
         for(int i = 0; i < _PartyStage.childCount;i ++){
-            PawnController _temp  =  _PartyStage.GetChild(i).GetComponent<PawnController>();
-            Destroy(_temp.gameObject);
+            Destroy(_PartyStage.GetChild(i).gameObject);
         }
         // Mana displays are found by component among all UI children, since both were created
         // under this transform.

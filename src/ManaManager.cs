@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Holoville.HOTween;
-using UILabel = TMPro.TextMeshProUGUI;
+using TMPro;
 using HTween = Holoville.HOTween.HOTween;
 using HTweenParms = Holoville.HOTween.TweenParms;
 using UnityEngine.UI;
@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class ManaManager : MonoBehaviour
 {
     RockManager _gameManager;
-    UILabel _text;
+    TextMeshProUGUI _text;
     Transform _label;
     public GameObject manaBoxPrefab;
     Common _common;
@@ -86,7 +86,7 @@ public class ManaManager : MonoBehaviour
 
     public void setMana(int _n) {
         // Must run before useMana, which writes to _text.
-        _text = transform.Find("largeBox/text").GetComponent<UILabel>();
+        _text = transform.Find("largeBox/text").GetComponent<TextMeshProUGUI>();
         _text.text = _n.ToString();
         _mana = _n;
     }

@@ -308,7 +308,7 @@ public class MasterSelectView : MonoBehaviour
     public int GetMasterID(string _name){
         int _ID = 0;
         if(_name == "princess")   _ID = 29;
-        if(_name == "benkei")     _ID = 66;
+        if(_name == "benkei")     _ID = 61;
         if(_name == "yoichi")     _ID = 56;
         if(_name == "yakuza")     _ID = 50;
         if(_name == "kuma")       _ID = 57;

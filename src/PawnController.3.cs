@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using DG.Tweening;
-using CG.Extensions;
-using RotaryHeart.Lib.PhysicsExtension;
 #if UNITY_EDITOR
 using UnityEditor;
 #endif

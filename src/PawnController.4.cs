@@ -405,13 +405,11 @@ public partial class PawnController : MonoBehaviour
         if (_SkillType == "wakeSteal")
         {
             beWakeUp(true);
-            // Starting the coroutine by name passes only 0.5f; WaitAndcardSteal also takes _num,
-            // so its second argument is not supplied here.
-            StartCoroutine("WaitAndcardSteal", 0.5f);
+            StartCoroutine(WaitAndcardSteal(0.5f, 1));
         }
         if (_SkillType == "cardSteal")
         {
-            StartCoroutine("WaitAndcardSteal", 0.5f);
+            StartCoroutine(WaitAndcardSteal(0.5f, 1));
         }
         if (_SkillType == "manaSteal")
         {

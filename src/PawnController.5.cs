@@ -53,7 +53,7 @@ public partial class PawnController : MonoBehaviour
                 _targetMx = attackMarkList[i].mxList[1];
             }
             else{
-                _targetMx = _targetPawn.pawnMx;
+                _targetMx = attackMarkList[i].pawnMx;
             }
             
             string _direc = null;

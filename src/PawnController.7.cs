@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
-using FancyScrollView.Example05;
 using TMPro;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
@@ -251,7 +250,7 @@ public partial class PawnController : MonoBehaviour
 		Vector2 targetMX = new Vector2(0, 0);
 		Vector2 targetMX2 = new Vector2(0, 0);
 
-		moveRangeList = new List<Vector2>();
+		if(!is2x) moveRangeList = new List<Vector2>();
 		 	int arrayType = _MatrixTile.checkMoveAvaiable4(mx);
 
 			// The pawn's own tile is always a valid drop, even though its cell is no longer 0
@@ -896,9 +895,7 @@ public partial class PawnController : MonoBehaviour
 				this.transform.localPosition = _gameManager.dropPositionRandom(dragPosition);
 			}
 			setAttackRange(mousePoint, 0);
-			// With a non-null attackMarkList, a pawn that has no targets takes neither branch, so
-			// useTurnNoAction only runs when the list is null.
-			if(attackMarkList != null){
+			if(attackMarkList.Count > 0){
 				if(attackMarkList.Count > 0){
 					_gameManager.SetAttackPawn(this);
 					setAttackMark();

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using DG.Tweening;
-using Datas;
-using Datas.Compendium;
 using Holoville.HOTween;
 using UnityEngine;
 using Random = UnityEngine.Random;

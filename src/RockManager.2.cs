@@ -286,6 +286,8 @@ public partial class RockManager : MonoBehaviour
 		_endBanner= GameObject.Find ("endBanner").transform as Transform;
 		_endBannerAnimation = GameObject.Find ("endBanner").GetComponent<Animation> () as Animation;
 		_endTurnBanner = _endBannerAnimation.gameObject.GetComponent<EndTurnBanner> ();
+		_endBannerText = _endBanner.GetComponentInChildren<UILabel> ();
+		opponentsTurnText = _endBannerText.text;
 
 		// A saved language wins over the system default. The saved value is read with a fallback
 		// of "0", so setLanguage receives "0" whenever no language was stored.

@@ -188,9 +188,9 @@ public partial class RockManager : MonoBehaviour
 
 		if (this.globalGameState == "battleToMenu" || this.globalGameState == "resumeToMenu")
 		{
-			// After a return, no boss is created once gameBattleCount equals totalTileNumber - 2;
-			// endSetMasters then reuses enemyBoss, which keeps whatever it held before.
-			if (this.gameBattleCount != this._menu.totalTileNumber - 2)
+			// After a battle, no boss is created once gameBattleCount equals totalTileNumber - 2;
+			// nextAppearMaster creates it then.
+			if (this.globalGameState == "resumeToMenu" || this.gameBattleCount != this._menu.totalTileNumber - 2)
 			{
 				this.enemyBoss = this.setPawnFromCardNumber(50, this._masterContainer, tile, false, false, false, size, 3, true, true);
 			}

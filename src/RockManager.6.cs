@@ -7,7 +7,6 @@ using Holoville.HOTween.Core;
 using TMPro;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using DarkTonic.MasterAudio;
 
 public partial class RockManager : MonoBehaviour
 {

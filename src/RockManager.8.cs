@@ -511,7 +511,7 @@ public partial class RockManager : MonoBehaviour {
 		enemyNum = setRandomMaster();
 		Vector3 pos2 = new Vector3(1.0f,1.0f,1.0f);
 		Vector3 tilePos = _matrixTile.MatrixToPosition(_mx);
-		GameObject _gb = setPawnFromCardNumber(enemyNum,_Stage.transform,tilePos,true,true,true,pos2,_ENEMY,false,true);
+		var _gb = setPawnFromCardNumber(enemyNum,_Stage.transform,tilePos,true,true,true,pos2,_ENEMY,false,true);
 
 
 
@@ -530,7 +530,7 @@ public partial class RockManager : MonoBehaviour {
 		Vector3 pos2 = new Vector3(1.0f,1.0f,1.0f);
 
 		Vector3 _tilePos = _matrixTile.MatrixToPosition(_mx);
-		GameObject _gb = setPawnFromCardNumber(59,_Stage.transform,_tilePos,true,false,false,pos2,_HERO,false,true);
+		var _gb = setPawnFromCardNumber(59,_Stage.transform,_tilePos,true,false,false,pos2,_HERO,false,true);
 
 		 print("nextMaster _turnType " + _turnType);
 		int tType = 0;

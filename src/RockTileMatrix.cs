@@ -103,7 +103,7 @@ public class RockTileMatrix : MonoBehaviour
     private System.Collections.Generic.List<int> attackableMapList;
 
     /// <summary>
-    /// Candidate centre points for a 2x2 piece; makeTiles empties it and compare2xCenterPosition
+    /// Candidate centre points for a 2x2 piece; makeTiles fills it and compare2xCenterPosition
     /// searches it.
     /// </summary>
     [SerializeField]
@@ -290,6 +290,10 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		// The centre list starts empty each time the tiles are rebuilt.
 		is2xCenterList = new System.Collections.Generic.List<Vector3>();
+		for (int c = 1; c <= (MaxHorizontal - 1) * (MaxVertical - 1); c++)
+		{
+			is2xCenterList.Add(MatrixToPositionIs2x(arrayToMatrix2x(c)));
+		}
 		UnityEngine.Random.Range(0, tilePrefabsArray.Length);
 		System.Collections.Generic.List<int> prefabOrder = new System.Collections.Generic.List<int>();
 		for (int i = 0; i < tilePrefabsArray.Length; i++)
@@ -302,7 +306,7 @@ public class RockTileMatrix : MonoBehaviour
 		// Depth offsets start at 0; the first 0 to 2 slots get 0.02, 0.03 or 0.04. The list is
 		// shuffled afterwards, so the raised tiles fall on random cells.
 		System.Collections.Generic.List<float> depthOffsets = new System.Collections.Generic.List<float>();
-		for (int j = 0; j < 17; j++)
+		for (int j = 0; j < MaxHorizontal * MaxVertical; j++)
 		{
 			depthOffsets.Add(0f);
 		}
@@ -317,7 +321,7 @@ public class RockTileMatrix : MonoBehaviour
 		// The default model depth scale is -0.14; the first 0 to 2 slots get a value between -0.12
 		// and -0.07. This list is not shuffled, so those are the first cells laid out.
 		System.Collections.Generic.List<float> scaleDepths = new System.Collections.Generic.List<float>();
-		for (int l = 0; l < 17; l++)
+		for (int l = 0; l < MaxHorizontal * MaxVertical; l++)
 		{
 			scaleDepths.Add(-0.14f);
 		}

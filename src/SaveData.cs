@@ -95,6 +95,16 @@ public class SaveData : MonoBehaviour {
 		}
 		return data;
 	}
+	public string loadDataByString(string _name, string _defaultValue){
+		return ES3.Load<string>(_name,_defaultValue);
+	}
+	public List<string> loadData(string _name){
+		string _str = loadDataByString(_name,null);
+		if(_str == null){
+			return new List<string>();
+		}
+		return decomposeLoadData(_str);
+	}
 	public bool loadDataBool(string _name){
 		return ES3.Load<bool>(_name,false);
 	}

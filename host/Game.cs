@@ -1,0 +1,187 @@
+// The start: plays Unity's part for the game scripts. It builds a scene as its scene file would load it,
+// runs frames at 60 a second and delivers a person's input, read as commands (see README).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Host
+{
+    public class Game
+    {
+        const float FrameTime = 1f / 60f;
+        public string Scene { get; private set; }
+
+        public Game(string saveDir, string lang = "English", int seed = 0)
+        {
+            Engine.Reset();
+            Directory.CreateDirectory(saveDir);
+            Application.persistentDataPath = Path.GetFullPath(saveDir);
+            Application.systemLanguage = Enum.Parse<SystemLanguage>(lang, true);
+            Engine.ResourcesRoot = FindResources();
+            UnityEngine.Random.InitState(seed);
+        }
+
+        static string FindResources()
+        {
+            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "Resources", "Data"))) return Path.Combine(d.FullName, "Resources");
+            return "Resources";
+        }
+
+        public void Load(string scene)
+        {
+            Engine.Clear();
+            Scene = scene;
+            Engine.LoadScene(scene, () => Scenes.Build(scene));
+        }
+
+        public void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                Engine.Frame(FrameTime);
+                if (Engine.PendingScene != null)
+                {
+                    var next = Engine.PendingScene;
+                    Engine.PendingScene = null;
+                    Load(next);
+                }
+            }
+        }
+        public void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameTime - 1e-3f)); }
+
+        public static GameObject Obj(string name)
+        {
+            var go = Engine.FindAny(name);
+            if (go == null) throw new ArgumentException("no object " + name);
+            return go;
+        }
+
+        // A pointer event on an object: its EventTrigger entries, else NGUI's messages.
+        static void Pointer(GameObject go, EventTriggerType type, string message, object arg)
+        {
+            var trigger = go.GetComponent<EventTrigger>();
+            if (trigger != null)
+            {
+                foreach (var e in trigger.triggers.ToArray())
+                    if (e.eventID == type) e.callback.Invoke(new BaseEventData());
+            }
+            else if (message != null) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+        }
+
+        static Vector3 ScreenPoint(GameObject go)
+        {
+            var cam = Camera.main;
+            if (go.transform is RectTransform || cam == null) return go.transform.position;
+            return cam.WorldToScreenPoint(go.transform.position);
+        }
+
+        static GameObject Gestures()
+        {
+            foreach (var n in new[] { "GesturesRock", "GesturesMap", "GesturesOrganize", "Gestures" })
+            {
+                var g = GameObject.Find(n);
+                if (g != null) return g;
+            }
+            return null;
+        }
+
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        public void Execute(string line)
+        {
+            var parts = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return;
+            string arg = parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : null;
+            switch (parts[0])
+            {
+                case "wait": Wait(F(parts[1])); break;
+                case "frames": Frames(int.Parse(parts[1])); break;
+                case "tap":
+                    {
+                        var go = Obj(arg);
+                        Input.mousePosition = ScreenPoint(go);
+                        Pointer(go, EventTriggerType.PointerDown, "OnPress", true);
+                        Pointer(go, EventTriggerType.PointerUp, "OnPress", false);
+                        Pointer(go, EventTriggerType.PointerClick, "OnClick", null);
+                        Frames(1);
+                        break;
+                    }
+                case "down": Pointer(Obj(arg), EventTriggerType.PointerDown, "OnPress", true); Frames(1); break;
+                case "up": Pointer(Obj(arg), EventTriggerType.PointerUp, "OnPress", false); Frames(1); break;
+                case "over": Pointer(Obj(arg), EventTriggerType.PointerEnter, "OnHover", true); Frames(1); break;
+                case "out": Pointer(Obj(arg), EventTriggerType.PointerExit, "OnHover", false); Frames(1); break;
+                case "drag":
+                    {
+                        var go = Obj(parts[1]);
+                        Input.mousePosition = new Vector3(F(parts[2]), F(parts[3]), 0f);
+                        Pointer(go, EventTriggerType.Drag, "OnDrag", Vector2.zero);
+                        Frames(1);
+                        break;
+                    }
+                case "touch": case "move": case "release":
+                    {
+                        Input.mousePosition = new Vector3(F(parts[1]), F(parts[2]), 0f);
+                        Gesture(parts[0]);
+                        break;
+                    }
+                case "touchat": case "releaseat":
+                    {
+                        Input.mousePosition = ScreenPoint(Obj(arg));
+                        Gesture(parts[0] == "touchat" ? "touch" : "release");
+                        break;
+                    }
+                case "key": Input.PressKey(Enum.Parse<KeyCode>(arg, true)); Frames(1); break;
+                case "dump": Console.WriteLine(Dump(Obj(arg))); break;
+                case "scene": Load(arg); break;
+                case "quit": Engine.Quit(); break;
+                default: Console.WriteLine("unknown command: " + line); break;
+            }
+        }
+
+        void Gesture(string kind)
+        {
+            var g = Gestures();
+            if (kind == "touch") { Input.SetButton(true); if (g != null) Pointer(g, EventTriggerType.PointerDown, "OnPress", true); }
+            else if (kind == "move") { if (g != null) Pointer(g, EventTriggerType.Drag, "OnDrag", Vector2.zero); }
+            else { Input.SetButton(false); if (g != null) Pointer(g, EventTriggerType.PointerUp, "OnPress", false); }
+            Frames(1);
+        }
+
+        // The object's state: active, position, children and its components' fields.
+        public static string Dump(GameObject go)
+        {
+            var w = new StringWriter();
+            var t = go.transform;
+            w.WriteLine(go.name + " active=" + go.activeInHierarchy + " localPosition=" + t.localPosition + " position=" + t.position + " localScale=" + t.localScale + " eulerAngles=" + t.eulerAngles);
+            w.WriteLine("  children: " + string.Join(", ", t.Cast<Transform>().Select(c => c.name + (c.gameObject.activeSelf ? "" : "(off)"))));
+            foreach (var c in go.GetComponents<Component>())
+            {
+                if (c is Transform) continue;
+                w.WriteLine("  [" + c.GetType().Name + "]");
+                for (var type = c.GetType(); type != null && type.Assembly != typeof(Game).Assembly && type.Namespace != "UnityEngine"; type = type.BaseType)
+                    foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        w.WriteLine("    " + f.Name + " = " + Show(f.GetValue(c)));
+            }
+            return w.ToString().TrimEnd();
+        }
+
+        static string Show(object v)
+        {
+            if (v == null) return "null";
+            if (v is UnityEngine.Object o) return o ? o.name : "null (destroyed)";
+            if (v is string s) return "\"" + s + "\"";
+            if (v is System.Collections.IEnumerable e)
+            {
+                var items = e.Cast<object>().Take(20).Select(Show).ToList();
+                return "[" + string.Join(", ", items) + "]";
+            }
+            return v.ToString();
+        }
+    }
+}

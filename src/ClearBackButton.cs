@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ClearBackButton : MonoBehaviour
+{
+    public void StartIn()
+    {
+    }
+}

@@ -1,0 +1,164 @@
+// Headless stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: coroutines (by IEnumerator
+// and by name with one argument), Invoke by name (private and non-void methods too), print.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject go;
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public Component GetComponent(Type t) { return go.GetComponent(t); }
+        public Component GetComponent(string t) { return go.GetComponent(t); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return go.GetComponentsInChildren(t, includeInactive); }
+        public bool CompareTag(string t) { return go.tag == t; }
+        public void SendMessage(string method) { go.SendMessage(method); }
+        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
+        public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true;
+        public bool enabled
+        {
+            get { return enabledField; }
+            set
+            {
+                if (enabledField == value) return;
+                enabledField = value;
+                if (this is MonoBehaviour mb && go != null && go.activeInHierarchy && !go.isAsset) Engine.EnabledChanged(mb, value);
+            }
+        }
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly string methodName;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal float waitUntil = -1f;
+        internal bool waitEndOfFrame, done;
+        internal Coroutine waitFor;
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            this.owner = owner; this.methodName = methodName; stack.Push(routine);
+        }
+
+        // Runs the coroutine until its next yield; false when it has ended.
+        internal void Step()
+        {
+            while (!done && stack.Count > 0)
+            {
+                var top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Engine.Report(e); done = true; break; }
+                if (!more) { stack.Pop(); continue; }
+                var y = top.Current;
+                if (y is WaitForSeconds w) { waitUntil = Time.time + w.seconds; return; }
+                if (y is WaitForEndOfFrame) { waitEndOfFrame = true; return; }
+                if (y is Coroutine c) { if (!c.done) { waitFor = c; return; } continue; }
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
+                return; // null, WaitForFixedUpdate and other values wait one frame
+            }
+            done = true;
+        }
+
+        internal bool Ready(bool endOfFrame)
+        {
+            if (done) return false;
+            if (waitFor != null) { if (!waitFor.done) return false; waitFor = null; return !endOfFrame; }
+            if (endOfFrame) { if (!waitEndOfFrame) return false; waitEndOfFrame = false; return true; }
+            if (waitEndOfFrame) return false;
+            if (waitUntil >= 0f) { if (Time.time + 1e-5f < waitUntil) return false; waitUntil = -1f; }
+            return true;
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started;
+        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        // Unity's by-name start passes at most one argument.
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = Engine.FindMethod(GetType(), methodName, value);
+            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            var ps = m.GetParameters();
+            if (ps.Length > 1)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started: it takes " + ps.Length + " parameters");
+                return null;
+            }
+            var routine = (IEnumerator)m.Invoke(this, ps.Length == 0 ? null : new[] { value });
+            return Begin(routine, methodName);
+        }
+        Coroutine Begin(IEnumerator routine, string methodName)
+        {
+            if (routine == null) return null;
+            if (go == null || !go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine(this, routine, methodName);
+            coroutines.Add(c);
+            c.Step();
+            return c;
+        }
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var c in coroutines) if (c.methodName == methodName) c.done = true;
+        }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (var c in coroutines) if (c.stack.Contains(routine)) c.done = true;
+        }
+        public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
+
+        public void Invoke(string methodName, float time)
+        {
+            invokes.Add(new Engine.Invocation { method = methodName, at = Time.time + time });
+        }
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            invokes.Add(new Engine.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate });
+        }
+        public void CancelInvoke() { invokes.Clear(); }
+        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
+        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+}

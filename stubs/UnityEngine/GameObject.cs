@@ -1,0 +1,184 @@
+// Headless stand-in for UnityEngine.GameObject: components, active state, layers, tags, Find and SendMessage.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfField = true;
+        internal bool isAsset;
+        public int layer;
+        public string tag = "Untagged";
+        public Transform transform { get; private set; }
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false) { }
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
+        {
+            foreach (var t in components) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
+        }
+        internal GameObject(string name, bool rect)
+        {
+            this.name = name;
+            isAsset = Engine.CreatingAssets;
+            transform = rect ? new RectTransform() : new Transform();
+            AttachRaw(transform);
+            Engine.Register(this);
+        }
+
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return activeSelfField; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t.parentField)
+                    if (!t.gameObject.activeSelfField) return false;
+                return !destroyed;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfField == value) return;
+            bool was = activeInHierarchy;
+            activeSelfField = value;
+            bool now = activeInHierarchy;
+            if (was != now) Engine.ActiveChanged(this, now);
+        }
+        public void SetActiveRecursively(bool value)
+        {
+            foreach (Transform c in transform) c.gameObject.SetActiveRecursively(value);
+            SetActive(value);
+        }
+
+        internal void AttachRaw(Component c) { c.go = this; components.Add(c); }
+        internal Component AddComponentRaw(Type t)
+        {
+            var c = (Component)Activator.CreateInstance(t);
+            Engine.SerializationDefaults(c);
+            AttachRaw(c);
+            return c;
+        }
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type t)
+        {
+            if (t == typeof(RectTransform) && !(transform is RectTransform))
+            {
+                var rt = new RectTransform();
+                rt.CopyLocal(transform);
+                foreach (var ch in transform.children) { ch.parentField = rt; rt.children.Add(ch); }
+                var p = transform.parentField;
+                if (p != null) p.children[p.children.IndexOf(transform)] = rt;
+                rt.parentField = p;
+                components[components.IndexOf(transform)] = rt;
+                rt.go = this; transform = rt;
+                return rt;
+            }
+            var c = AddComponentRaw(t);
+            Engine.ComponentAdded(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type t)
+        {
+            foreach (var c in components) if (!c.destroyed && t.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public Component GetComponent(string type)
+        {
+            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component GetComponentInChildren(Type t) { return GetComponentInChildren(t, false); }
+        public Component GetComponentInChildren(Type t, bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) return null;
+            var c = GetComponent(t);
+            if (c != null) return c;
+            foreach (var ch in transform.children)
+            {
+                var r = ch.gameObject.GetComponentInChildren(t, includeInactive);
+                if (r != null) return r;
+            }
+            return null;
+        }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+        public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)
+        {
+            var list = new List<Component>();
+            Collect(t, includeInactive, list);
+            return list.ToArray();
+        }
+        void Collect(Type t, bool includeInactive, List<Component> list)
+        {
+            if (!includeInactive && !activeInHierarchy) return;
+            foreach (var c in components) if (!c.destroyed && t.IsInstanceOfType(c)) list.Add(c);
+            foreach (var ch in transform.children) ch.gameObject.Collect(t, includeInactive, list);
+        }
+
+        public bool CompareTag(string t) { return tag == t; }
+
+        // Finds an active object by name, or by a path from a root object ("UI/Camera/Anchor").
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            if (name.Contains("/"))
+            {
+                var path = name.TrimStart('/');
+                int slash = path.IndexOf('/');
+                string first = path.Substring(0, slash), rest = path.Substring(slash + 1);
+                foreach (var root in Engine.Roots())
+                {
+                    if (root.name != first || !root.activeInHierarchy) continue;
+                    var t = root.transform.Find(rest);
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            foreach (var go in Engine.AllObjects())
+                if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (var go in Engine.AllObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
+            return null;
+        }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+        }
+
+        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
+        public void SendMessage(string method, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (var c in components.ToArray())
+            {
+                if (c.destroyed || !(c is MonoBehaviour)) continue;
+                var m = Engine.FindMethod(c.GetType(), method, value);
+                if (m == null) continue;
+                received = true;
+                var ps = m.GetParameters();
+                Engine.Call(c, m, ps.Length == 0 ? null : new[] { value });
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + method + " has no receiver!");
+        }
+    }
+}
