@@ -29,7 +29,7 @@ public class MapViewManager : MonoBehaviour
         yield return new WaitForSeconds(time);
         setMap();
     }
-    //スタートのタイルとまわりのタイルを出して、出たタイルに部屋を置く
+    // Raises the start tile's neighbours (or the saved tiles) and puts a room on each raised tile.
     void setMap()
     {
         _mapTileMatrix.SearchTargetNumberPosition(2);

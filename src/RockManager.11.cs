@@ -13,24 +13,13 @@ public partial class RockManager : MonoBehaviour {
 	/// </summary>
 	public void tapPosition(Vector2 pos){
 		tapPos = pos;
-		isHideCard = false;
-		toggleCount = 0;
 		_cardObj = cardAtScreen(pos);
 		if(_cardObj != null){
-			isCardToggle = true;
-			defaultCardPosition = _cardObj.transform.localPosition;
-			_cardObj.transform.localScale = _cardObj.defaultScale * 1.2f;
-			_matrixTile.removeHighLight();
-			if(_cardObj.cardType == "spell"){
-				List<PawnController> _pList = getPawnListOpponent(_opponentTurnType);
-				for(int i = 0; i < _pList.Count; i++){
-					_matrixTile.setHighlight(_pList[i].pawnMx, i);
-				}
-			}else{
-				getMXList(_turnType);
-			}
+			pickCard(_cardObj);
 			return;
 		}
+		isHideCard = false;
+		toggleCount = 0;
 		PawnController _p = pawnAtScreen(pos);
 		if(_p != null){
 			bool isMarked = _p.isTargetMarked;
