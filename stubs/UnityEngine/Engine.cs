@@ -54,12 +54,13 @@ namespace UnityEngine
         {
             var live = GameObject.Find(name);
             if (live != null) return live;
+            int slash = name.IndexOf('/');
             foreach (var go in AllObjects())
             {
                 if (go.name == name) return go;
-                if (name.StartsWith(go.name + "/") && go.transform.parentField == null)
+                if (slash > 0 && go.name == name.Substring(0, slash))
                 {
-                    var t = go.transform.Find(name.Substring(go.name.Length + 1));
+                    var t = go.transform.Find(name.Substring(slash + 1));
                     if (t != null) return t.gameObject;
                 }
             }

@@ -136,13 +136,15 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(name)) return null;
             if (name.Contains("/"))
             {
+                // "A/B" starts at any object named A; "/A/B" at a root object.
+                bool rooted = name.StartsWith("/");
                 var path = name.TrimStart('/');
                 int slash = path.IndexOf('/');
                 string first = path.Substring(0, slash), rest = path.Substring(slash + 1);
-                foreach (var root in Engine.Roots())
+                foreach (var go in rooted ? Engine.Roots() : Engine.AllObjects())
                 {
-                    if (root.name != first || !root.activeInHierarchy) continue;
-                    var t = root.transform.Find(rest);
+                    if (go.name != first || !go.activeInHierarchy) continue;
+                    var t = go.transform.Find(rest);
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
                 return null;

@@ -87,7 +87,7 @@ namespace UnityEngine
 
         internal static bool Serialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized) return false;
+            if (f.IsStatic || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) return false;
             if (f.IsPublic) return true;
             return f.GetCustomAttribute<SerializeField>() != null;
         }
@@ -124,7 +124,7 @@ namespace UnityEngine
                 return nl;
             }
             if (t.IsValueType) return v;
-            if (t.IsSerializable && t.GetConstructor(Type.EmptyTypes) != null)
+            if ((t.Attributes & TypeAttributes.Serializable) != 0 && t.GetConstructor(Type.EmptyTypes) != null)
             {
                 var n = Activator.CreateInstance(t);
                 CopyFields(v, n, map);
