@@ -24,6 +24,8 @@ namespace Host
             Application.systemLanguage = Enum.Parse<SystemLanguage>(lang, true);
             Engine.ResourcesRoot = FindResources();
             UnityEngine.Random.InitState(seed);
+            // The project's physics setting: the board's "down" is +z (pawns drop and are shot toward +z).
+            Physics.Gravity = new Vector3(0f, 0f, 9.81f);
         }
 
         static string FindResources()
@@ -42,9 +44,10 @@ namespace Host
 
         public void Frames(int n)
         {
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < n && !Engine.QuitRequested; i++)
             {
                 Engine.Frame(FrameTime);
+                if (Engine.QuitRequested) Engine.Quit();
                 if (Engine.PendingScene != null)
                 {
                     var next = Engine.PendingScene;
@@ -59,6 +62,14 @@ namespace Host
         {
             var go = Engine.FindAny(name);
             if (go == null) throw new ArgumentException("no object " + name);
+            return go;
+        }
+
+        // Pointer input reaches only what is shown, as Unity's event system does.
+        static GameObject Shown(string name)
+        {
+            var go = Obj(name);
+            if (!go.activeInHierarchy) throw new ArgumentException(name + " is not active");
             return go;
         }
 
@@ -104,7 +115,7 @@ namespace Host
                 case "frames": Frames(int.Parse(parts[1])); break;
                 case "tap":
                     {
-                        var go = Obj(arg);
+                        var go = Shown(arg);
                         Input.mousePosition = ScreenPoint(go);
                         Pointer(go, EventTriggerType.PointerDown, "OnPress", true);
                         Pointer(go, EventTriggerType.PointerUp, "OnPress", false);
@@ -112,13 +123,13 @@ namespace Host
                         Frames(1);
                         break;
                     }
-                case "down": Pointer(Obj(arg), EventTriggerType.PointerDown, "OnPress", true); Frames(1); break;
-                case "up": Pointer(Obj(arg), EventTriggerType.PointerUp, "OnPress", false); Frames(1); break;
-                case "over": Pointer(Obj(arg), EventTriggerType.PointerEnter, "OnHover", true); Frames(1); break;
-                case "out": Pointer(Obj(arg), EventTriggerType.PointerExit, "OnHover", false); Frames(1); break;
+                case "down": Pointer(Shown(arg), EventTriggerType.PointerDown, "OnPress", true); Frames(1); break;
+                case "up": Pointer(Shown(arg), EventTriggerType.PointerUp, "OnPress", false); Frames(1); break;
+                case "over": Pointer(Shown(arg), EventTriggerType.PointerEnter, "OnHover", true); Frames(1); break;
+                case "out": Pointer(Shown(arg), EventTriggerType.PointerExit, "OnHover", false); Frames(1); break;
                 case "drag":
                     {
-                        var go = Obj(parts[1]);
+                        var go = Shown(parts[1]);
                         Input.mousePosition = new Vector3(F(parts[2]), F(parts[3]), 0f);
                         Pointer(go, EventTriggerType.Drag, "OnDrag", Vector2.zero);
                         Frames(1);

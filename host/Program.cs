@@ -30,6 +30,7 @@ namespace Host
                 if (line.Trim() == "quit") { game.Execute("quit"); return 0; }
                 try { game.Execute(line); }
                 catch (ArgumentException e) { Console.WriteLine(e.Message); }
+                if (UnityEngine.Engine.QuitRequested) return 0;
             }
             return 0;
         }

@@ -399,14 +399,13 @@ public class GameManager : MonoBehaviour {
         return _list;
     }
     /// <summary>
-    /// Both saved values are read with "0" as the second argument. The selected room ID picks which
-    /// '#' section of the room deck string is used.
+    /// The selected room ID picks which '#' section of the room deck string is used.
     /// </summary>
     void partySelection(){
         List<int> tempArray = new List<int>();
         int mana = 3;
 
-        string _roomDeckNumber = _saveData.loadDataByString("roomDeckList","0");
+        string _roomDeckNumber = _saveData.loadDataByString("roomDeckList",null);
         string _selectedRoomID = _saveData.loadDataByString("selectedRoomID","0");
         if(_roomDeckNumber != null){
             string _selectedRoomDeckList = decomposeRoomDeckList(_roomDeckNumber,_selectedRoomID);
@@ -504,7 +503,7 @@ public class GameManager : MonoBehaviour {
         }
         _PartyStage.localPosition = new Vector3(-375,360,-200);
 
-        string _str = _saveData.loadDataByString("organizedPartyPawn","0");
+        string _str = _saveData.loadDataByString("organizedPartyPawn",null);
         if(_str != null){
             print("loadDataByString " + _str);
             List<string>loadP = new List<string>();

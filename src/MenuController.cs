@@ -228,7 +228,19 @@ public class MenuController : MonoBehaviour
         else if (isKatanaTap)
         {
             isKatanaTap = false;
+            battleStart();
+        }
+    }
+
+    /// <summary>
+    /// The katana drawn or the start button pressed, once the katana is in place: the battle starts.
+    /// </summary>
+    public void battleStart()
+    {
+        if (enableTap)
+        {
             enableTap = false;
+            _rockManager.BattleStartButtonOff();
             _rockManager.BattleStart();
         }
     }

@@ -445,10 +445,10 @@ public partial class PawnController : MonoBehaviour {
 		_sound2=GameObject.Find("SoundManager2").GetComponent<SoundManager>();
 		string _scene=Application.loadedLevelName;
 		Vector3 _vec3_p=transform.localPosition;
+		_AI=this.gameObject.GetComponent<AIController>();
 		if (isCharacter) {
 			_gameManager=GameObject.Find("GameManager").GetComponent<RockManager>();
 			_MatrixTile=GameObject.Find("TileManager").GetComponent<RockTileMatrix>();
-			_AI=this.gameObject.GetComponent<AIController>();
 			MaxVertical=_MatrixTile.MaxVertical;
 			MaxHorizontal=_MatrixTile.MaxHorizontal;
 			_evaluationMap=GameObject.Find("evaluationMap").GetComponent<EvaluationMap>();

@@ -69,7 +69,7 @@ public partial class RockManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The power switch: the title cover closes over the game.
+	/// The power switch: the title cover closes over the game, then the game quits.
 	/// </summary>
 	public void titleClose(){
 		gotoState = "Quit";
@@ -98,6 +98,8 @@ public partial class RockManager : MonoBehaviour
 			openBattle();
 		}else if(gotoState == "Menu"){
 			backToMenu();
+		}else if(gotoState == "Quit"){
+			Application.Quit();
 		}
 	}
 

@@ -279,7 +279,7 @@ public partial class RockManager : MonoBehaviour
 
 
     /// <summary>
-    /// Places the first 16 tiles at once with no animation; the board needs at least 16 children.
+    /// Places every tile of the board at once with no animation.
     /// The 2 taken off x offsets the board's own x of 2, so each tile still lands at its default
     /// world spot.
     /// </summary>
@@ -287,7 +287,7 @@ public partial class RockManager : MonoBehaviour
     {
         _matrixTile.transform.localPosition = new Vector3(2f, 0f, 0.08f);
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < tilePositionContainer.Count; i++)
         {
             Transform _selected = tilePositionContainer[i];
             Rigidbody _rigid = _selected.GetComponent<Rigidbody>();
@@ -308,7 +308,7 @@ public partial class RockManager : MonoBehaviour
 
     /// <summary>
     /// Slides one tile in 0.4 back along z over 0.2s, then schedules the next one through
-    /// setTilePosition. It stops after index 15, so 16 tiles drop in, one every 0.05s.
+    /// setTilePosition. It stops after the last tile, so every tile drops in, one every 0.05s.
     /// </summary>
     IEnumerator startTilePosition(float time)
     {
@@ -326,7 +326,7 @@ public partial class RockManager : MonoBehaviour
          .Ease(EaseType.EaseOutCubic);
         HOTween.To(_selected, .2f, _p);
         startTileCounter ++;
-        if (startTileCounter <= 15){
+        if (startTileCounter < tilePositionContainer.Count){
             setTilePosition();    
         }
 
@@ -772,8 +772,8 @@ public partial class RockManager : MonoBehaviour
 			}
 		}
 
-        // Freezes the first 16 tiles so physics leaves the board alone during battle.
-        int _maxDeck = 16;
+        // Freezes the board's tiles so physics leaves the board alone during battle.
+        int _maxDeck = tilePositionContainer.Count;
         for (int i = 0; i < _maxDeck; i++)
         {
             Rigidbody _r = tilePositionContainer[i].GetComponent<Rigidbody>();
@@ -808,7 +808,7 @@ public partial class RockManager : MonoBehaviour
 
     public void saveCurrentScene(string _name)
     {
-
+        _saveData = gameObject.GetComponent<SaveData>();
         _saveData.saveData("PreviousScene", _name);
         _saveData.OnSave();
     }

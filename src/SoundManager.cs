@@ -11,9 +11,10 @@ public class SoundManager : MonoBehaviour
     public bool isLoop;
     public string playingName;
 
+    // SE play at the player's saved SE volume.
     public void playSE(string _name)
     {
-        print(name + " playSE " + _name);
+        print(name + " playSE " + _name + " volume " + (volume * GameObject.Find("GameManager").GetComponent<RockManager>().MasterSEvolume).ToString());
     }
 
     public void playBGM(string _name)

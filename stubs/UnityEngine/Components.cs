@@ -96,19 +96,20 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         static readonly List<Animation> playing = new List<Animation>();
-        internal readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+        [SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
         public AnimationClip clip;
         public WrapMode wrapMode;
         AnimationClip current;
         float time;
         int nextEvent;
 
-        public void AddClip(AnimationClip c, string newName) { c.name = newName; clips[newName] = c; if (clip == null) clip = c; }
+        public void AddClip(AnimationClip c, string newName) { c.name = newName; clips.Add(c); if (clip == null) clip = c; }
         public bool isPlaying { get { return current != null; } }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string animation)
         {
-            if (!clips.TryGetValue(animation, out var c)) { Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
+            var c = clips.Find(k => k.name == animation);
+            if (c == null) { Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
             current = c; time = 0f; nextEvent = 0;
             if (!playing.Contains(this)) playing.Add(this);
             Fire();

@@ -27,6 +27,8 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         /// <summary>Set by Application.LoadLevel / SceneManager.LoadScene; the host loads it after the frame.</summary>
         public static string PendingScene;
+        /// <summary>Set by Application.Quit; the host sends OnApplicationQuit after the frame and stops.</summary>
+        public static bool QuitRequested;
         public static string ResourcesRoot = "Resources";
         internal static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
 
@@ -72,7 +74,7 @@ namespace UnityEngine
             Clear();
             foreach (var go in objects.ToArray()) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); Assets.Clear(); Exceptions.Clear();
-            PendingScene = null;
+            PendingScene = null; QuitRequested = false;
             Time.time = 0f; Time.frameCount = 0; Time.timeScale = 1f;
         }
         /// <summary>Destroys every scene object (a scene change).</summary>

@@ -56,7 +56,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+        /// <summary>The project's gravity setting (Unity keeps it in the project, not in a script).</summary>
+        public static Vector3 Gravity = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
         {
@@ -87,10 +88,11 @@ namespace UnityEngine
             {
                 var rb = go.GetComponent<Rigidbody>();
                 if (rb == null || rb.isKinematic || !go.activeInHierarchy) continue;
-                if (rb.useGravity) rb.velocity += gravity * dt;
+                if (rb.useGravity) rb.velocity += Gravity * dt;
                 if (rb.velocity.sqrMagnitude == 0f) continue;
-                go.transform.position += rb.velocity * dt;
-                rb.Land();
+                var from = go.transform.position;
+                go.transform.position = from + rb.velocity * dt;
+                if (rb.Land()) go.transform.position = from;
             }
         }
     }
@@ -108,24 +110,27 @@ namespace UnityEngine
         public void AddForce(Vector3 force) { velocity += force / mass * 0.02f; }
         public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
-        // A falling body that reaches a box collider of another object stops on it: OnCollisionEnter to both.
-        internal void Land()
+        // A moving body that reaches a box collider of another object stops there (true): OnCollisionEnter
+        // to both on the first contact.
+        internal bool Land()
         {
             var p = transform.position;
+            bool blocked = false;
             foreach (var go in Engine.AllObjects())
             {
                 if (go.transform.IsChildOf(transform) || transform.IsChildOf(go.transform) || !go.activeInHierarchy) continue;
                 foreach (var c in go.GetComponents<BoxCollider>())
                 {
                     if (!c.Contains(p)) { touching.Remove(c); continue; }
-                    if (!touching.Add(c)) continue;
+                    blocked = true;
                     velocity = Vector3.zero;
+                    if (!touching.Add(c)) continue;
                     var mine = gameObject.GetComponentInChildren<Collider>();
                     gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = go, collider = c }, SendMessageOptions.DontRequireReceiver);
                     go.SendMessage("OnCollisionEnter", new Collision { gameObject = gameObject, collider = mine }, SendMessageOptions.DontRequireReceiver);
-                    return;
                 }
             }
+            return blocked;
         }
     }
 }

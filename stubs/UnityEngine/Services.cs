@@ -38,6 +38,7 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static string loadedLevelName { get; internal set; } = "";
         public static void LoadLevel(string name) { Engine.PendingScene = name; }
+        public static void Quit() { Engine.QuitRequested = true; }
     }
 
     public static class Screen
