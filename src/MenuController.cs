@@ -42,9 +42,10 @@ public class MenuController : MonoBehaviour
         get { return _saveData.decomposeLoadData(_saveData.loadDataByString("masterUnlockList", "0")).Count - 1; }
     }
 
+    // The blade, found while the katana is still shown at Start.
     public void setKatana()
     {
-        _katana = GameObject.Find("katanaContainer").transform;
+        _katana = GameObject.Find("katanaContainer/katana1/katana").transform;
     }
 
     // Called when the bag opens and again when it closes.

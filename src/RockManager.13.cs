@@ -142,9 +142,11 @@ public partial class RockManager : MonoBehaviour
 		}
 	}
 
+	// The name the explosion button looks for; a pawn its awake skill summons comes after it.
 	public void enemyPawnGenerate(){
+		int _index = _Stage.childCount;
 		enemyInstantiate(1, randomUnitCard());
-		_Stage.GetChild(_Stage.childCount - 1).name = "enemyPawn";
+		_Stage.GetChild(_index).name = "enemyPawn";
 	}
 
 	/// <summary>
@@ -164,10 +166,17 @@ public partial class RockManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The first ally attacks the first enemy.
+	/// The first ally with an enemy in its range attacks it, as a tap on the ally and then on its marked target would.
 	/// </summary>
 	public void attackEnemy(){
-		SetAttackPawn(getPawnListOpponent(_HERO)[0]);
-		PawnAttack(getPawnListOpponent(_ENEMY)[0]);
+		foreach(PawnController _p in getPawnListOpponent(_HERO)){
+			_p.setAttackRange(_p.pawnMx, 0);
+			if(_p.attackMarkList.Count > 0){
+				SetAttackPawn(_p);
+				_p.setAttackMark();
+				PawnAttack(_p.attackMarkList[0]);
+				return;
+			}
+		}
 	}
 }

@@ -477,10 +477,10 @@ public partial class RockManager : MonoBehaviour
                     _dragObj.setAttackRange(_mx, 0);
                 }
 
-                // A null attackMarkList means nothing is in reach. If the unit did move, its turn
-                // is then spent with no action. A non-empty list sets this unit as attackerPawn
-                // and shows the marks.
-                if (_dragObj.attackMarkList != null)
+                // An empty attackMarkList means nothing is in reach. If the unit did move, its turn
+                // is then spent with no action (an AI pawn goes on with its own order). A non-empty
+                // list sets this unit as attackerPawn and shows the marks.
+                if (_dragObj.attackMarkList.Count > 0)
                 {
                     if (_dragObj.attackMarkList.Count > 0)
                     {
@@ -490,7 +490,7 @@ public partial class RockManager : MonoBehaviour
                         _dragObj.setAttackMark();
                     }
                 }
-                else if (moveCheck)
+                else if (moveCheck && !_dragObj.isAI)
                 {
                     //移動はしたが攻撃ターゲットなし
                     _dragObj.useTurnNoAction();

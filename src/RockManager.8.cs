@@ -671,17 +671,16 @@ public partial class RockManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Slides the decks off screen over one second. str chooses the moved deck: _nowDeck on WIN and
-	/// _opponentDeck otherwise. _turnStatus chooses the directions: on an Ally turn _opponentDeck
-	/// goes up and the chosen deck down, and otherwise the reverse. turnEnd then slides to 100
-	/// units beyond half the screen width.
+	/// Slides the decks off screen over one second. _turnStatus chooses the directions: on an Ally
+	/// turn _opponentDeck goes up and _nowDeck down, and otherwise the reverse. turnEnd then slides
+	/// to 100 units beyond half the screen width.
 	/// </summary>
 	void gameUIOut(string str){
 		GameObject _gb;
 		if(str == "WIN"){
 			_gb = _nowDeck;
 		}else{
-			_gb = _opponentDeck;
+			_gb = _nowDeck;
 		}
 
 		if(_turnStatus == "Ally"){

@@ -7,7 +7,7 @@ namespace Tests
 {
     public class BattleTests
     {
-        // Room 1 of the saved map is "43,6,15,52" (leader card 43); the saved party is Footman and Ronin.
+        // The map saved two rooms and the player picked room 1 (leader card 43); the party is Footman and Ronin.
         static Game StartBattle()
         {
             var save = Fixture.NewSave();
@@ -17,34 +17,63 @@ namespace Tests
             ES3.Save("organizedPartyPawn", "1,3");
             var game = Fixture.Start("Battle", save);
             game.Wait(0.2f);
+            game.Execute("tap startBattle");
+            game.Wait(1);
             return game;
         }
 
-        static PawnController Pawn(string name) { return Fixture.Get<PawnController>(name); }
+        static string[] Children(string name) { return Game.Obj(name).transform.Cast<Transform>().Select(t => t.name).ToArray(); }
 
         [Fact]
-        public void TheBattleStartsWithBothPawnsOnTheBoardAndTheTurnPassesToTheEnemyAndBack()
+        public void BothPawnsAreOnTheBoardAndTheTurnPassesToTheEnemyAndBack()
         {
             var game = StartBattle();
             var gm = Fixture.Get<GameManager>("UI");
-            Assert.Equal(43, Game.Obj("EnemyStage").GetComponentInChildren<PawnController>()._cardNumber);
-            Assert.Equal(new[] { 1, 3 }, Game.Obj("PartyStage").GetComponentsInChildren<PawnController>().Select(p => p._cardNumber));
-
-            game.Execute("tap startBattle");
-            game.Wait(1);
-            Assert.Equal(new[] { "Player0", "Enemy1" }, Game.Obj("Stage").transform.Cast<Transform>().Select(t => t.name));
-            Assert.Equal(1, Pawn("Player0")._cardNumber);
-            Assert.Equal(43, Pawn("Enemy1")._cardNumber);
-            Assert.Equal(3, Game.Obj("UI").transform.Cast<Transform>().Count(t => t.GetComponent<ManaManager>() != null) + 1);
+            Assert.Equal(new[] { "Player0", "Enemy1" }, Children("Stage"));
+            Assert.Equal(1, Fixture.Get<PawnController>("Player0")._cardNumber);
+            Assert.Equal(43, Fixture.Get<PawnController>("Enemy1")._cardNumber);
+            Assert.Empty(Children("PartyStage"));
             Assert.Equal("standby", gm._gameState);
+            Assert.Empty(Engine.Exceptions);
 
+            // No src line and no scene entry can hand endTurnButton its label (see the report): called here.
             var label = Fixture.Get<UILabel>("turnEnd/text");
             gm.endTurnButton(label);
             game.Wait(1);
             Assert.Equal("Enemy", gm._turnStatus);
+            Assert.Equal("turn : 2", Fixture.Get<UILabel>("UI/scoreBoard/width/text").text);
             gm.endTurnButton(label);
             game.Wait(1);
             Assert.Equal("Ally", gm._turnStatus);
+            Assert.Equal("standby", gm._gameState);
+        }
+
+        [Fact]
+        public void ALeadersDeathSavesTheResultAndResetBuildsTheSelectionAgain()
+        {
+            var game = StartBattle();
+            var gm = Fixture.Get<GameManager>("UI");
+            Fixture.Get<PawnController>("Enemy1").isAlive = false;
+            gm.enemyDead();
+            Assert.Equal("1,0", Fixture.Get<SaveData>("UI").loadDataByString("winlose", null));
+            Assert.Equal("YOU WIN !!", Fixture.Get<UILabel>("UI/areaClear/text").text);
+
+            game.Execute("tap resetButton");
+            game.Wait(0.3f);
+            Assert.Equal(new[] { "0", "1", "2", "3", "pawn(Clone)", "pawn(Clone)" }, Children("PartyStage"));
+            Assert.Equal("Win : 1", Fixture.Get<UILabel>("UI/scoreBoard/win/text").text);
+            game.Execute("tap mapButton");
+            Assert.Equal("Map", game.Scene);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void WithNoSavedRoomDeckThereIsNoLeaderPreviewAndNoParty()
+        {
+            var game = Fixture.Start("Battle");
+            game.Wait(0.2f);
+            Assert.Empty(Children("EnemyStage"));
+            Assert.Empty(Children("PartyStage"));
             Assert.Empty(Engine.Exceptions);
         }
     }

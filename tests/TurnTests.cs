@@ -1,0 +1,132 @@
+using System.Globalization;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // The player's turn: a card played (T13), a pawn moved and sent to attack (T14), a spell (T15).
+    public class TurnTests
+    {
+        const string Card = "cardContainerAlly/cardUI(Clone)";
+
+        static RockManager Rock { get { return Fixture.Get<RockManager>("GameManager"); } }
+        static RockTileMatrix Tiles { get { return Fixture.Get<RockTileMatrix>("TileManager"); } }
+
+        static Game PlayersTurn()
+        {
+            var game = Fixture.Start();
+            game.Wait(3);
+            game.Execute("tap start");
+            game.Wait(4);
+            game.Execute("touchat katanaContainer/katana1/katana");
+            game.Execute("releaseat katanaContainer/katana1/katana");
+            game.Wait(5);
+            while (Game.Obj("DraftCardContainer").transform.childCount > 0)
+            {
+                game.Execute("tap DraftCardContainer/cardUI(Clone)");
+                game.Wait(1);
+            }
+            for (int i = 0; i < 40 && !(Rock._turnStatus == "Ally" && Rock._gameState == "standby"); i++) game.Wait(0.5f);
+            game.Wait(1);
+            Assert.Equal("Ally", Rock._turnStatus);
+            return game;
+        }
+
+        static PawnController[] Pawns(int side) { return Game.Obj("Stage").GetComponentsInChildren<PawnController>().Where(p => p.characterType == side).ToArray(); }
+
+        static string Tile(Vector2 mx) { return "3D/TileManager/" + Tiles.matrixToArray(mx) + "/top"; }
+
+        // The screen point of an object, as "x y" for touch, drag and release.
+        static string At(Transform t)
+        {
+            var p = Camera.main.WorldToScreenPoint(t.position);
+            return string.Format(CultureInfo.InvariantCulture, "{0} {1}", p.x, p.y);
+        }
+
+        // The first card is pressed, dragged over the cell pick chooses from the lit ones, and released.
+        static Vector2 PlayCard(Game game, System.Func<System.Collections.Generic.List<Vector2>, Vector2> pick)
+        {
+            game.Execute("down " + Card);
+            var mx = pick(Tiles.getHighlightList());
+            game.Execute("drag " + Card + " " + At(Game.Obj(Tile(mx)).transform));
+            game.Execute("up " + Card);
+            game.Wait(2);
+            return mx;
+        }
+
+        static Vector2 FreeCell(System.Func<Vector2, bool> ok)
+        {
+            return Enumerable.Range(0, 16).Select(i => Tiles.arrayToMatrix(i)).First(mx => Tiles.matrixToArrayContain(mx) == 0 && ok(mx));
+        }
+
+        [Fact]
+        public void ACardOnALitFreeTileBecomesAPawnThereAndCostsItsManaElsewhereItStaysInHand()
+        {
+            var game = PlayersTurn();
+            var slot = Rock._nowDeck.GetComponent<CardSlot>();
+            Fixture.Get<CardUI>(Card).SetCard(40, "battle");
+            int hand = Game.Obj("cardContainerAlly").transform.childCount, mana = slot._mana;
+
+            PlayCard(game, lit => FreeCell(mx => !lit.Contains(mx)));
+            Assert.Equal(hand, Game.Obj("cardContainerAlly").transform.childCount);
+            Assert.Equal(mana, slot._mana);
+            Assert.DoesNotContain(Pawns(2), p => p._cardNumber == 40);
+
+            var cell = PlayCard(game, lit => lit[0]);
+            Assert.Empty(Engine.Exceptions);
+            var golem = Pawns(2).Single(p => p._cardNumber == 40);
+            Assert.Equal(cell, golem.pawnMx);
+            Assert.Equal(2, Tiles.matrixToArrayContain(cell));
+            Assert.Equal(hand - 1, Game.Obj("cardContainerAlly").transform.childCount);
+            Assert.Equal(mana - 5, slot._mana);
+            // Its awake skill (guard) raised its shield.
+            Assert.True(golem._shieldPower > 0);
+        }
+
+        static Vector2[] FreeAround(Vector2 mx)
+        {
+            return new[] { new Vector2(0, 1), new Vector2(0, -1), new Vector2(1, 0), new Vector2(-1, 0) }.Select(d => mx + d).Where(m => Tiles.checkArrayRange(m) && Tiles.matrixToArrayContain(m) == 0).ToArray();
+        }
+
+        // An enemy Footman (HP 3) dropped on mx through the enemy's own card play.
+        static PawnController Foe(Game game, Vector2 mx)
+        {
+            Rock._turnStatus = "Enemy";
+            Rock.pawnInitializeFromObjectPool(1, mx);
+            Rock._turnStatus = "Ally";
+            game.Wait(1.5f);
+            return Pawns(3).Single(p => p.pawnMx == mx);
+        }
+
+        [Fact]
+        public void APawnMovedNextToAnEnemyAndSentToAttackLowersItsHPByItsPower()
+        {
+            var game = PlayersTurn();
+            var hero = Pawns(2).Single(p => p.isMaster);
+            var to = FreeAround(hero.pawnMx).First(m => FreeAround(m).Any());
+            var foe = Foe(game, FreeAround(to)[0]);
+            int hp = foe.Stamina, power = hero.getPower();
+            hero.name = "hero";
+
+            game.Execute("touch " + At(hero.transform));
+            Assert.Contains(to, Tiles.getHighlightList());
+            var tile = At(Game.Obj(Tile(to)).transform);
+            game.Execute("drag hero " + tile);
+            game.Execute("release " + tile);
+            Assert.Equal(to, hero.pawnMx);
+            Assert.True(foe.isTargetMarked);
+
+            game.Execute("touch " + At(foe.transform));
+            game.Execute("release " + At(foe.transform));
+            for (int i = 0; i < 30 && Game.Obj("InstantStage").GetComponentInChildren<DamageCounter>() == null; i++) game.Wait(0.1f);
+            Assert.Equal(power.ToString(), Game.Obj("InstantStage").GetComponentInChildren<DamageCounter>().GetComponentInChildren<UILabel>().text);
+            game.Wait(2);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal(hp - power, foe.Stamina);
+            Assert.Equal(foe.Stamina.ToString(), foe._statusText1.text);
+            Assert.False(hero.isMove);
+        }
+    }
+}
