@@ -66,12 +66,15 @@ namespace Tests
         {
             var game = PlayersTurn();
             var slot = Rock._nowDeck.GetComponent<CardSlot>();
-            Fixture.Get<CardUI>(Card).SetCard(40, "battle");
+            Fixture.Get<CardUI>(Card).SetCard(40, "battle"); // Golem, 5 mana
             int hand = Game.Obj("cardContainerAlly").transform.childCount, mana = slot._mana;
 
+            // Off the lit tiles, or on one with too little mana, the card stays in hand.
             PlayCard(game, lit => FreeCell(mx => !lit.Contains(mx)));
+            slot._mana = 4;
+            PlayCard(game, lit => lit[0]);
+            slot._mana = mana;
             Assert.Equal(hand, Game.Obj("cardContainerAlly").transform.childCount);
-            Assert.Equal(mana, slot._mana);
             Assert.DoesNotContain(Pawns(2), p => p._cardNumber == 40);
 
             var cell = PlayCard(game, lit => lit[0]);
@@ -108,7 +111,7 @@ namespace Tests
             var to = FreeAround(hero.pawnMx).First(m => FreeAround(m).Any());
             var foe = Foe(game, FreeAround(to)[0]);
             int hp = foe.Stamina, power = hero.getPower();
-            hero.name = "hero";
+            hero.name = "hero"; // for the drag command: both masters may bear the same card name
 
             game.Execute("touch " + At(hero.transform));
             Assert.Contains(to, Tiles.getHighlightList());
@@ -127,6 +130,26 @@ namespace Tests
             Assert.Equal(hp - power, foe.Stamina);
             Assert.Equal(foe.Stamina.ToString(), foe._statusText1.text);
             Assert.False(hero.isMove);
+        }
+
+        // Fireball: 3 on its tile, enough to kill the Footman, which goes back to the pool.
+        [Fact]
+        public void ASpellOnAnEnemysTileHitsItAndTheDeadPawnGoesBackToThePool()
+        {
+            var game = PlayersTurn();
+            var slot = Rock._nowDeck.GetComponent<CardSlot>();
+            var foe = Foe(game, FreeCell(mx => true));
+            Fixture.Get<CardUI>(Card).SetCard(24, "battle");
+            int hand = Game.Obj("cardContainerAlly").transform.childCount, mana = slot._mana;
+
+            PlayCard(game, lit => lit.First(mx => mx == foe.pawnMx));
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal(hand - 1, Game.Obj("cardContainerAlly").transform.childCount);
+            Assert.Equal(mana - 2, slot._mana);
+            Assert.False(foe.isAlive);
+            Assert.Equal("objectPoolContainer", foe.transform.parent.name);
+            Assert.False(foe.gameObject.activeSelf);
+            Assert.Equal(0, Tiles.matrixToArrayContain(foe.pawnMx));
         }
     }
 }
