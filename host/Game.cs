@@ -73,15 +73,13 @@ namespace Host
             return go;
         }
 
-        // A pointer event on an object: its EventTrigger entries, else NGUI's messages.
+        // A pointer event on an object: its EventTrigger entries for the event, else NGUI's message for it
+        // (an NGUI button's click entry leaves its press to the message).
         static void Pointer(GameObject go, EventTriggerType type, string message, object arg)
         {
-            var trigger = go.GetComponent<EventTrigger>();
-            if (trigger != null)
-            {
-                foreach (var e in trigger.triggers.ToArray())
-                    if (e.eventID == type) e.callback.Invoke(new BaseEventData());
-            }
+            var entries = go.GetComponent<EventTrigger>()?.triggers.Where(e => e.eventID == type).ToArray();
+            if (entries != null && entries.Length > 0)
+                foreach (var e in entries) e.callback.Invoke(new BaseEventData());
             else if (message != null) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
         }
 

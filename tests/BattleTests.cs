@@ -33,16 +33,17 @@ namespace Tests
             Assert.Equal(1, Fixture.Get<PawnController>("Player0")._cardNumber);
             Assert.Equal(43, Fixture.Get<PawnController>("Enemy1")._cardNumber);
             Assert.Empty(Children("PartyStage"));
+            Assert.Equal(new[] { "debug", "resetButton", "mapButton" }, Children("button"));
             Assert.Equal("standby", gm._gameState);
             Assert.Empty(Engine.Exceptions);
 
-            // No src line and no scene entry can hand endTurnButton its label (see the report): called here.
-            var label = Fixture.Get<UILabel>("turnEnd/text");
-            gm.endTurnButton(label);
+            // turnEnd's entry hands endTurnButton its own label. Reactivating the pawns still throws
+            // (moveTrue: no model, so no anim, in Battle), so no exception check follows the turn change.
+            game.Execute("tap turnEnd");
             game.Wait(1);
             Assert.Equal("Enemy", gm._turnStatus);
             Assert.Equal("turn : 2", Fixture.Get<UILabel>("UI/scoreBoard/width/text").text);
-            gm.endTurnButton(label);
+            game.Execute("tap turnEnd");
             game.Wait(1);
             Assert.Equal("Ally", gm._turnStatus);
             Assert.Equal("standby", gm._gameState);
@@ -53,6 +54,7 @@ namespace Tests
         {
             var game = StartBattle();
             var gm = Fixture.Get<GameManager>("UI");
+            // No src line reaches GameManager.enemyDead (PawnController.Dead calls RockManager's): called here.
             Fixture.Get<PawnController>("Enemy1").isAlive = false;
             gm.enemyDead();
             Assert.Equal("1,0", Fixture.Get<SaveData>("UI").loadDataByString("winlose", null));
