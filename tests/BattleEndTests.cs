@@ -25,16 +25,7 @@ namespace Tests
                 game = Fixture.Start("Title", save);
                 game.Wait(4);
             }
-            game.Execute("touchat katanaContainer/katana1/katana");
-            game.Execute("releaseat katanaContainer/katana1/katana");
-            game.Wait(5);
-            while (Game.Obj("DraftCardContainer").transform.childCount > 0)
-            {
-                game.Execute("tap DraftCardContainer/cardUI(Clone)");
-                game.Wait(1);
-            }
-            for (int i = 0; i < 30 && !(Rock._turnStatus == "Ally" && Rock._gameState == "standby"); i++) game.Wait(0.5f);
-            Assert.Equal("standby", Rock._gameState);
+            Fixture.ToFirstTurn(game);
             return game;
         }
 

@@ -17,15 +17,7 @@ namespace Tests
             game.Wait(3);
             game.Execute("tap start");
             game.Wait(4);
-            game.Execute("touchat katanaContainer/katana1/katana");
-            game.Execute("releaseat katanaContainer/katana1/katana");
-            game.Wait(5);
-            while (Game.Obj("DraftCardContainer").transform.childCount > 0)
-            {
-                game.Execute("tap DraftCardContainer/cardUI(Clone)");
-                game.Wait(1);
-            }
-            WaitForPlayer(game);
+            Fixture.ToFirstTurn(game);
             return game;
         }
 

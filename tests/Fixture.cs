@@ -24,6 +24,22 @@ namespace Tests
             return game;
         }
 
+        // From the map view to the player's first turn: the katana, the draft picks, then the enemy's opening turn.
+        public static void ToFirstTurn(Game game)
+        {
+            game.Execute("touchat katanaContainer/katana1/katana");
+            game.Execute("releaseat katanaContainer/katana1/katana");
+            game.Wait(5);
+            while (Game.Obj("DraftCardContainer").transform.childCount > 0)
+            {
+                game.Execute("tap DraftCardContainer/cardUI(Clone)");
+                game.Wait(1);
+            }
+            var rock = Get<RockManager>("GameManager");
+            for (int i = 0; i < 40 && rock._turnStatus + rock._gameState != "Allystandby"; i++) game.Wait(0.5f);
+            Xunit.Assert.Equal("Allystandby", rock._turnStatus + rock._gameState);
+        }
+
         public static T Get<T>(string name) where T : Component { return Game.Obj(name).GetComponent<T>(); }
     }
 }

@@ -20,15 +20,7 @@ namespace Tests
             game.Wait(3);
             game.Execute("tap start");
             game.Wait(4);
-            game.Execute("touchat katanaContainer/katana1/katana");
-            game.Execute("releaseat katanaContainer/katana1/katana");
-            game.Wait(5);
-            while (Game.Obj("DraftCardContainer").transform.childCount > 0)
-            {
-                game.Execute("tap DraftCardContainer/cardUI(Clone)");
-                game.Wait(1);
-            }
-            for (int i = 0; i < 40 && !(Rock._turnStatus == "Ally" && Rock._gameState == "standby"); i++) game.Wait(0.5f);
+            Fixture.ToFirstTurn(game);
             game.Wait(1);
             Assert.Equal("Ally", Rock._turnStatus);
             return game;
