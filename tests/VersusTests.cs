@@ -87,6 +87,22 @@ namespace Tests
             Assert.False(Game.Obj("redTurn").activeSelf);
         }
 
+        // Blue's win keeps the run's count at 0, so the reward offer is drawn from grade 0.
+        [Fact]
+        public void AWinOffersThreeRewardsAndThePickReturnsToTheMenu()
+        {
+            var game = Match();
+            Pawns(3).Single(p => p.isMaster).Damaged(100, Vector3.zero, "attack", null);
+            game.Wait(8);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal("1,0", Fixture.Get<SaveData>("GameManager").loadDataByString("winlose", null));
+            Assert.Equal(3, Game.Obj("rewardCardContainer").transform.childCount);
+            game.Execute("tap rewardCardContainer/cardUI(Clone)");
+            game.Wait(4);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal("menu", Rock._gameState);
+        }
+
         // A press that leaves the button before its release keeps the turn.
         [Fact]
         public void ATurnButtonPressDraggedOffKeepsTheTurn()
