@@ -13,7 +13,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public Component GetComponent(string t) { return go.GetComponent(t); }
@@ -23,7 +22,6 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return go.GetComponentsInChildren(t, includeInactive); }
-        public bool CompareTag(string t) { return go.tag == t; }
         public void SendMessage(string method) { go.SendMessage(method); }
         public void SendMessage(string method, object value) { go.SendMessage(method, value); }
         public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
@@ -50,8 +48,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -59,7 +55,7 @@ namespace UnityEngine
         internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float waitUntil = -1f;
-        internal bool waitEndOfFrame, done;
+        internal bool done;
         internal Coroutine waitFor;
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -78,20 +74,17 @@ namespace UnityEngine
                 if (!more) { stack.Pop(); continue; }
                 var y = top.Current;
                 if (y is WaitForSeconds w) { waitUntil = Time.time + w.seconds; return; }
-                if (y is WaitForEndOfFrame) { waitEndOfFrame = true; return; }
                 if (y is Coroutine c) { if (!c.done) { waitFor = c; return; } continue; }
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                return; // null, WaitForFixedUpdate and other values wait one frame
+                return; // null and other values wait one frame
             }
             done = true;
         }
 
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
             if (done) return false;
-            if (waitFor != null) { if (!waitFor.done) return false; waitFor = null; return !endOfFrame; }
-            if (endOfFrame) { if (!waitEndOfFrame) return false; waitEndOfFrame = false; return true; }
-            if (waitEndOfFrame) return false;
+            if (waitFor != null) { if (!waitFor.done) return false; waitFor = null; return true; }
             if (waitUntil >= 0f) { if (Time.time + 1e-5f < waitUntil) return false; waitUntil = -1f; }
             return true;
         }
@@ -145,19 +138,11 @@ namespace UnityEngine
         {
             foreach (var c in coroutines) if (c.stack.Contains(routine)) c.done = true;
         }
-        public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
 
         public void Invoke(string methodName, float time)
         {
             invokes.Add(new Engine.Invocation { method = methodName, at = Time.time + time });
         }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            invokes.Add(new Engine.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate });
-        }
-        public void CancelInvoke() { invokes.Clear(); }
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

@@ -9,9 +9,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
+        const float nearClipPlane = 0.3f;
         public int cullingMask = -1;
         public RenderTexture targetTexture;
 
@@ -32,7 +30,7 @@ namespace UnityEngine
         float aspect { get { return (float)Screen.width / Screen.height; } }
         float HalfHeight(float depth)
         {
-            return orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
         }
 
         // x, y in pixels; z is the distance in front of the camera.
@@ -56,8 +54,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 s)
         {
             var near = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane));
-            var dir = orthographic ? transform.rotation * Vector3.forward : near - transform.position;
-            return new Ray(near, dir);
+            return new Ray(near, near - transform.position);
         }
         public void AddCommandBuffer(Rendering.CameraEvent evt, Rendering.CommandBuffer buffer) { }
     }
@@ -89,7 +86,6 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
-        public string stringParameter;
     }
 
     // Plays clips by name; a clip's events are sent to the object as messages when their time comes.
@@ -135,7 +131,7 @@ namespace UnityEngine
             while (current == c && nextEvent < evs.Count && evs[nextEvent].time <= time + 1e-5f)
             {
                 var e = evs[nextEvent++];
-                go.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+                go.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
             }
             if (current == c && time >= c.length && nextEvent >= evs.Count && wrapMode != WrapMode.Loop)
             {

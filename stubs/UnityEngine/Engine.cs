@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Invocation { public string method; public float at, repeat; }
+        internal class Invocation { public string method; public float at; }
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -25,7 +25,7 @@ namespace UnityEngine
 
         /// <summary>Exceptions thrown by game code, logged as Unity logs them; the host and tests read this.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
-        /// <summary>Set by Application.LoadLevel / SceneManager.LoadScene; the host loads it after the frame.</summary>
+        /// <summary>Set by Application.LoadLevel; the host loads it after the frame.</summary>
         public static string PendingScene;
         /// <summary>Set by Application.Quit; the host sends OnApplicationQuit after the frame and stops.</summary>
         public static bool QuitRequested;
@@ -75,7 +75,7 @@ namespace UnityEngine
             foreach (var go in objects.ToArray()) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); Assets.Clear(); Exceptions.Clear();
             PendingScene = null; QuitRequested = false;
-            Time.time = 0f; Time.frameCount = 0; Time.timeScale = 1f;
+            Time.time = 0f; Time.timeScale = 1f;
         }
         /// <summary>Destroys every scene object (a scene change).</summary>
         public static void Clear()
@@ -91,21 +91,18 @@ namespace UnityEngine
         /// <summary>One frame of dt seconds of real time.</summary>
         public static void Frame(float dt)
         {
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             Input.BeginFrame();
             RunStarts();
             foreach (var b in Live()) CallMessage(b, "FixedUpdate");
             Physics.Step(Time.deltaTime);
             foreach (var b in Live()) CallMessage(b, "Update");
             foreach (var b in Sorted()) RunInvokes(b);
-            foreach (var b in Sorted()) RunCoroutines(b, false);
+            foreach (var b in Sorted()) RunCoroutines(b);
             Tick?.Invoke();
             Animation.Advance(Time.deltaTime);
             foreach (var b in Live()) CallMessage(b, "LateUpdate");
-            foreach (var b in Sorted()) RunCoroutines(b, true);
             Input.EndFrame();
             FlushDestroy();
         }
@@ -207,18 +204,18 @@ namespace UnityEngine
             foreach (var inv in b.invokes.ToArray())
             {
                 if (Time.time + 1e-5f < inv.at || b.destroyed) continue;
-                if (inv.repeat > 0f) inv.at += inv.repeat; else b.invokes.Remove(inv);
+                b.invokes.Remove(inv);
                 EnsureStarted(b);
                 var m = FindMethod(b.GetType(), inv.method, null);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + inv.method + " couldn't be called.");
                 else Call(b, m, null);
             }
         }
-        static void RunCoroutines(MonoBehaviour b, bool endOfFrame)
+        static void RunCoroutines(MonoBehaviour b)
         {
             if (b.coroutines.Count == 0) return;
             foreach (var c in b.coroutines.ToArray())
-                if (!b.destroyed && c.Ready(endOfFrame)) c.Step();
+                if (!b.destroyed && c.Ready()) c.Step();
             b.coroutines.RemoveAll(c => c.done);
         }
 

@@ -128,7 +128,6 @@ namespace UnityEngine
             foreach (var ch in transform.children) ch.gameObject.Collect(t, includeInactive, list);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
 
         // Finds an active object by name, or by a path from a root object ("UI/Camera/Anchor").
         public static GameObject Find(string name)
@@ -152,16 +151,6 @@ namespace UnityEngine
             foreach (var go in Engine.AllObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (var go in Engine.AllObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
 
         public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }

@@ -1,6 +1,6 @@
 // Headless stand-ins for Unity's static services: Time, Debug, Application, Screen, Input, Cursor,
 // PlayerPrefs, Resources (JSON tables, prefabs the host registers, blank placeholders for missing art)
-// and SceneManagement (scene loads are handed to the host).
+// and the SceneManagement namespace the scripts import.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
     }
 
@@ -27,7 +25,6 @@ namespace UnityEngine
             Console.WriteLine(s);
             Logged?.Invoke(s);
         }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
     }
 
@@ -125,8 +122,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(string name) { Engine.PendingScene = name; }
-    }
+    // The scripts name this namespace but call nothing in it.
+    public static class SceneManager { }
 }
