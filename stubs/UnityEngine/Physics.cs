@@ -51,7 +51,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
@@ -125,9 +124,8 @@ namespace UnityEngine
                     blocked = true;
                     velocity = Vector3.zero;
                     if (!touching.Add(c)) continue;
-                    var mine = gameObject.GetComponentInChildren<Collider>();
-                    gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = go, collider = c }, SendMessageOptions.DontRequireReceiver);
-                    go.SendMessage("OnCollisionEnter", new Collision { gameObject = gameObject, collider = mine }, SendMessageOptions.DontRequireReceiver);
+                    gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = go }, SendMessageOptions.DontRequireReceiver);
+                    go.SendMessage("OnCollisionEnter", new Collision { gameObject = gameObject }, SendMessageOptions.DontRequireReceiver);
                 }
             }
             return blocked;
