@@ -65,17 +65,16 @@ namespace Tests
             Assert.Equal(hand - 1, slot.checkCardStock());
             Assert.Equal(mana - card.requireMana, slot._mana);
 
-            // Red's master shoots blue's from afar: dropped where it stands, it marks and hits.
+            // Red's master moves on red's turn: dragged to a lit tile, it stands there.
             var red = Pawns(3).Single(p => p.isMaster);
-            var blue = Pawns(2).Single(p => p.isMaster);
-            int hp = blue.Stamina;
+            red.name = "red";
             game.Execute("touch " + At(red.transform.position));
-            game.Execute("release " + At(red.transform.position));
-            Assert.True(blue.isTargetMarked);
-            game.Execute("touch " + At(blue.transform.position));
-            game.Execute("release " + At(blue.transform.position));
-            game.Wait(3);
-            Assert.True(blue.Stamina < hp);
+            var to = Tiles.getHighlightList().First(m => Tiles.matrixToArrayContain(m) == 0);
+            var tile = At(Game.Obj("3D/TileManager/" + Tiles.matrixToArray(to) + "/top").transform.position);
+            game.Execute("drag red " + tile);
+            game.Execute("release " + tile);
+            game.Wait(1);
+            Assert.Equal(to, red.pawnMx);
 
             game.Execute("tap redTurn");
             game.Wait(1);
