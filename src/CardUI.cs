@@ -47,7 +47,8 @@ public class CardUI : MonoBehaviour
         buffType = _cardData.GetBuffType(_number);
         bool isSpell = buffType == "debuff";
         bool isBuff = buffType == "buff";
-        transform.Find("baseCard").gameObject.SetActive(!isSpell && !isBuff);
+        bool isStats = !isSpell && !isBuff;
+        transform.Find("baseCard").gameObject.SetActive(isStats);
         transform.Find("baseSpell").gameObject.SetActive(isSpell);
         transform.Find("baseBuff").gameObject.SetActive(isBuff);
         transform.Find("illust").GetComponent<Image>().sprite = Resources.Load<Sprite>("illust/" + _cardData.GetIllustName(_number));
@@ -68,7 +69,6 @@ public class CardUI : MonoBehaviour
         }else if(lang=="Fr"){
             _name.text = _cardData.GetNameFR(_number);
         }
-        bool isStats = !isSpell && !isBuff;
         transform.Find("HP").GetComponent<TextMeshProUGUI>().text = isStats ? _cardData.GetHP(_number).ToString() : "";
         transform.Find("AP").GetComponent<TextMeshProUGUI>().text = isStats ? _cardData.GetPower(_number).ToString() : "";
     }

@@ -47,7 +47,7 @@ public class MasterBackButton : MonoBehaviour
 	public void OnTap()
 	{
 		// Closes the bag before hiding this button and turning off all dioramas.
-		_gameManager.closeBag((PawnController)null);
+		_gameManager.closeBag(null);
 		gameObject.SetActive(false);
 		_masterSelectView.dioramaAllOff();
 	}

@@ -7,15 +7,13 @@ using DG.Tweening;
 /// </summary>
 public class MenuController : MonoBehaviour
 {
-    public string bagState = "close";
+    public string bagState;
     public bool enableTap;
     public bool isEnable;
-    bool isMasterSelect;
 
     // One tile for the player's start and one for each of the 8 opponents; tile 0 is the boss.
     public int totalTileNumber = 9;
     public Vector3[] tileVectorArray;
-    public Vector2 tileSpace = new Vector2(0.5f, 1f);
     public GameObject _chipPrefab;
     public Transform _chipContainer;
 
@@ -51,12 +49,7 @@ public class MenuController : MonoBehaviour
     // Called when the bag opens and again when it closes.
     public void setIsMasterSelect()
     {
-        isMasterSelect = !isMasterSelect;
         enableTap = false;
-        if (isMasterSelect)
-        {
-            bagState = "open";
-        }
     }
 
     public void setEnableTap()
@@ -153,7 +146,7 @@ public class MenuController : MonoBehaviour
         tileVectorArray = new Vector3[totalTileNumber];
         for (int i = 0; i < totalTileNumber; i++)
         {
-            tileVectorArray[i] = new Vector3((i % 2) * tileSpace.x, (totalTileNumber - 1 - i) * tileSpace.y, 0f);
+            tileVectorArray[i] = new Vector3((i % 2) * 0.5f, totalTileNumber - 1 - i, 0f);
         }
     }
 
