@@ -2,7 +2,6 @@
 // runs frames at 60 a second and delivers a person's input, read as commands (see README).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,17 +21,10 @@ namespace Host
             Directory.CreateDirectory(saveDir);
             Application.persistentDataPath = Path.GetFullPath(saveDir);
             Application.systemLanguage = Enum.Parse<SystemLanguage>(lang, true);
-            Engine.ResourcesRoot = FindResources();
+            Engine.ResourcesRoot = Scenes.Up("Resources");
             UnityEngine.Random.InitState(seed);
             // The project's physics setting: the board's "down" is +z (pawns drop and are shot toward +z).
             Physics.Gravity = new Vector3(0f, 0f, 9.81f);
-        }
-
-        static string FindResources()
-        {
-            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-                if (Directory.Exists(Path.Combine(d.FullName, "Resources", "Data"))) return Path.Combine(d.FullName, "Resources");
-            return "Resources";
         }
 
         public void Load(string scene)
@@ -80,7 +72,7 @@ namespace Host
             var entries = go.GetComponent<EventTrigger>()?.triggers.Where(e => e.eventID == type).ToArray();
             if (entries != null && entries.Length > 0)
                 foreach (var e in entries) e.callback.Invoke(new BaseEventData());
-            else if (message != null) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+            else go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
         }
 
         static Vector3 ScreenPoint(GameObject go)
@@ -100,7 +92,6 @@ namespace Host
             return null;
         }
 
-        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
         public void Execute(string line)
         {
@@ -109,7 +100,7 @@ namespace Host
             string arg = parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : null;
             switch (parts[0])
             {
-                case "wait": Wait(F(parts[1])); break;
+                case "wait": Wait(Scenes.Float(parts[1])); break;
                 case "frames": Frames(int.Parse(parts[1])); break;
                 case "tap":
                     {
@@ -128,14 +119,14 @@ namespace Host
                 case "drag":
                     {
                         var go = Shown(parts[1]);
-                        Input.mousePosition = new Vector3(F(parts[2]), F(parts[3]), 0f);
+                        Input.mousePosition = new Vector3(Scenes.Float(parts[2]), Scenes.Float(parts[3]), 0f);
                         Pointer(go, EventTriggerType.Drag, "OnDrag", Vector2.zero);
                         Frames(1);
                         break;
                     }
                 case "touch": case "move": case "release":
                     {
-                        Input.mousePosition = new Vector3(F(parts[1]), F(parts[2]), 0f);
+                        Input.mousePosition = new Vector3(Scenes.Float(parts[1]), Scenes.Float(parts[2]), 0f);
                         Gesture(parts[0]);
                         break;
                     }
@@ -173,7 +164,7 @@ namespace Host
             {
                 if (c is Transform) continue;
                 w.WriteLine("  [" + c.GetType().Name + "]");
-                for (var type = c.GetType(); type != null && type.Assembly != typeof(Game).Assembly && type.Namespace != "UnityEngine"; type = type.BaseType)
+                for (var type = c.GetType(); type != null && type.Namespace != "UnityEngine"; type = type.BaseType)
                     foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         w.WriteLine("    " + f.Name + " = " + Show(f.GetValue(c)));
             }

@@ -10,8 +10,7 @@ namespace DG.Tweening
     {
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 to, float d, bool snapping = false)
         {
-            Vector2 from = Vector2.zero;
-            return new Tweener().Start(t, d, () => from = t.anchoredPosition, p => t.anchoredPosition = from + (to - from) * p);
+            return ShortcutExtensions.V3(t, () => t.anchoredPosition, v => t.anchoredPosition = v, to, d);
         }
         public static Tweener DOAnchorPosX(this RectTransform t, float to, float d, bool snapping = false)
         {
@@ -23,8 +22,7 @@ namespace DG.Tweening
         }
         public static Tweener DOSizeDelta(this RectTransform t, Vector2 to, float d)
         {
-            Vector2 from = Vector2.zero;
-            return new Tweener().Start(t, d, () => from = t.sizeDelta, p => t.sizeDelta = from + (to - from) * p);
+            return ShortcutExtensions.V3(t, () => t.sizeDelta, v => t.sizeDelta = v, to, d);
         }
         public static Tweener DOFade(this Graphic g, float to, float d)
         {

@@ -46,8 +46,6 @@ namespace DG.Tweening
     {
         static readonly List<Tween> tweens = new List<Tween>();
 
-        static TweenManager() { UnityEngine.Engine.Tick += Update; }
-
         internal static T Start<T>(this T t, object target, float duration, Action setup, Action<float> apply) where T : Tween
         {
             t.target = target; t.duration = duration; t.setup = setup; t.apply = apply;
@@ -62,7 +60,7 @@ namespace DG.Tweening
             tweens.RemoveAll(t => t.killed);
         }
 
-        static void Update()
+        internal static void Update()
         {
             foreach (var t in tweens.ToArray())
             {

@@ -14,11 +14,8 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return go.GetComponent(t); }
-        public Component GetComponent(string t) { return go.GetComponent(t); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return go.GetComponentsInChildren(t, includeInactive); }
     }
@@ -47,15 +44,14 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal readonly MonoBehaviour owner;
         internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float waitUntil = -1f;
         internal bool done;
         internal Coroutine waitFor;
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(IEnumerator routine, string methodName)
         {
-            this.owner = owner; this.methodName = methodName; stack.Push(routine);
+            this.methodName = methodName; stack.Push(routine);
         }
 
         // Runs the coroutine until its next yield; false when it has ended.
@@ -93,23 +89,16 @@ namespace UnityEngine
         internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         // Unity's by-name start passes at most one argument.
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            var m = Engine.FindMethod(GetType(), methodName, value);
+            var m = Engine.FindMethod(GetType(), methodName);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            var ps = m.GetParameters();
-            if (ps.Length > 1)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started: it takes " + ps.Length + " parameters");
-                return null;
-            }
-            var routine = (IEnumerator)m.Invoke(this, ps.Length == 0 ? null : new[] { value });
+            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
             return Begin(routine, methodName);
         }
         Coroutine Begin(IEnumerator routine, string methodName)
@@ -120,7 +109,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine(this, routine, methodName);
+            var c = new Coroutine(routine, methodName);
             coroutines.Add(c);
             c.Step();
             return c;
@@ -130,10 +119,6 @@ namespace UnityEngine
             foreach (var c in coroutines) if (c.methodName == methodName) c.done = true;
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in coroutines) if (c.stack.Contains(routine)) c.done = true;
-        }
 
         public void Invoke(string methodName, float time)
         {

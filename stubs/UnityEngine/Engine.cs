@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int SuspendLifecycle;
         internal static bool CreatingAssets;
-        internal static event Action Tick;
 
         /// <summary>Exceptions thrown by game code, logged as Unity logs them; the host and tests read this.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -35,12 +34,11 @@ namespace UnityEngine
         // ---- host API ----
         public static void SetExecutionOrder(Type t, int order) { executionOrder[t] = order; }
         /// <summary>Objects created inside this call are prefab assets: never in the scene, never updated.</summary>
-        public static GameObject CreateAsset(string path, Func<GameObject> build)
+        public static void CreateAsset(string path, Func<GameObject> build)
         {
             bool was = CreatingAssets; CreatingAssets = true;
-            try { var go = build(); Assets[path] = go; return go; } finally { CreatingAssets = was; }
+            try { Assets[path] = build(); } finally { CreatingAssets = was; }
         }
-        public static bool HasAsset(string path) { return Assets.ContainsKey(path); }
         public static Object GetAsset(string path) { return Assets.TryGetValue(path, out var a) ? a : null; }
         /// <summary>Builds a scene: fields are set inside build, then Awake/OnEnable run as on a scene load.</summary>
         public static void LoadScene(string name, Action build)
@@ -80,7 +78,7 @@ namespace UnityEngine
         /// <summary>Destroys every scene object (a scene change).</summary>
         public static void Clear()
         {
-            foreach (var go in objects.ToArray()) if (!go.isAsset && go.transform.parentField == null) DestroyNow(go);
+            foreach (var go in Roots().ToArray()) DestroyNow(go);
             destroyQueue.Clear();
         }
         public static void Quit()
@@ -100,7 +98,7 @@ namespace UnityEngine
             foreach (var b in Live()) CallMessage(b, "Update");
             foreach (var b in Sorted()) RunInvokes(b);
             foreach (var b in Sorted()) RunCoroutines(b);
-            Tick?.Invoke();
+            DG.Tweening.TweenManager.Update();
             Animation.Advance(Time.deltaTime);
             foreach (var b in Live()) CallMessage(b, "LateUpdate");
             Input.EndFrame();
@@ -111,7 +109,6 @@ namespace UnityEngine
         internal static void Register(GameObject go) { objects.Add(go); }
         internal static IEnumerable<GameObject> AllObjects() { return objects.Where(g => !g.isAsset && !g.destroyed).ToArray(); }
         internal static IEnumerable<GameObject> Roots() { return AllObjects().Where(g => g.transform.parentField == null); }
-        internal static void RootsChanged(GameObject go) { }
 
         static IEnumerable<MonoBehaviour> Sorted()
         {
@@ -206,7 +203,7 @@ namespace UnityEngine
                 if (Time.time + 1e-5f < inv.at || b.destroyed) continue;
                 b.invokes.Remove(inv);
                 EnsureStarted(b);
-                var m = FindMethod(b.GetType(), inv.method, null);
+                var m = FindMethod(b.GetType(), inv.method);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + inv.method + " couldn't be called.");
                 else Call(b, m, null);
             }
@@ -262,7 +259,7 @@ namespace UnityEngine
         }
 
         // ---- reflection ----
-        internal static MethodInfo FindMethod(Type t, string name, object arg)
+        internal static MethodInfo FindMethod(Type t, string name)
         {
             if (methods.TryGetValue((t, name), out var cached)) return cached;
             MethodInfo found = null;
@@ -273,16 +270,14 @@ namespace UnityEngine
         }
         static void CallMessage(MonoBehaviour b, string name)
         {
-            var m = FindMethod(b.GetType(), name, null);
+            var m = FindMethod(b.GetType(), name);
             if (m != null && m.GetParameters().Length == 0) Call(b, m, null);
         }
         internal static object Call(object target, MethodInfo m, object[] args)
         {
             try
             {
-                var r = m.Invoke(target, args);
-                if (r is IEnumerator e && target is MonoBehaviour mb && m.Name == "Start") { /* Start as a coroutine */ mb.StartCoroutine(e); }
-                return r;
+                return m.Invoke(target, args);
             }
             catch (TargetInvocationException e) { Report(e.InnerException); }
             catch (ArgumentException e) { Report(e); }

@@ -17,10 +17,7 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
-        {
-            foreach (var t in components) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
-        }
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0) { }
         internal GameObject(string name, bool rect)
         {
             this.name = name;
@@ -67,18 +64,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type t)
         {
-            if (t == typeof(RectTransform) && !(transform is RectTransform))
-            {
-                var rt = new RectTransform();
-                rt.CopyLocal(transform);
-                foreach (var ch in transform.children) { ch.parentField = rt; rt.children.Add(ch); }
-                var p = transform.parentField;
-                if (p != null) p.children[p.children.IndexOf(transform)] = rt;
-                rt.parentField = p;
-                components[components.IndexOf(transform)] = rt;
-                rt.go = this; transform = rt;
-                return rt;
-            }
             var c = AddComponentRaw(t);
             Engine.ComponentAdded(c);
             return c;
@@ -90,15 +75,9 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && t.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type t) { return GetComponentInChildren(t, false); }
         public Component GetComponentInChildren(Type t, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return null;
@@ -153,16 +132,13 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (var c in components.ToArray())
             {
                 if (c.destroyed || !(c is MonoBehaviour)) continue;
-                var m = Engine.FindMethod(c.GetType(), method, value);
+                var m = Engine.FindMethod(c.GetType(), method);
                 if (m == null) continue;
                 received = true;
                 var ps = m.GetParameters();

@@ -35,12 +35,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject go) return Cloner.Clone(go);
-            if (original is Component c) return Cloner.Clone(c.gameObject).GetComponent(c.GetType());
-            var copy = (Object)Activator.CreateInstance(original.GetType());
-            Cloner.CopyFields(original, copy, null);
-            copy.name = original.name + "(Clone)";
-            return copy;
+            return Cloner.Clone((GameObject)original);
         }
     }
 

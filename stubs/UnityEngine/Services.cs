@@ -97,7 +97,7 @@ namespace UnityEngine
                 return Engine.Assets[path] = obj;
             }
             // Missing art: a blank placeholder of the asked type.
-            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Material) || type == typeof(AudioClip))
+            if (type == typeof(Sprite))
             {
                 var blank = (Object)Activator.CreateInstance(type);
                 blank.name = Path.GetFileName(path);

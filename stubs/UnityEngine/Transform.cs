@@ -75,7 +75,6 @@ namespace UnityEngine
             if (parentField != null) parentField.children.Remove(this);
             parentField = p;
             if (p != null) p.children.Add(this);
-            Engine.RootsChanged(go);
         }
 
         public int childCount { get { return children.Count; } }
