@@ -50,22 +50,7 @@ namespace UnityEngine
             foreach (var go in Roots().ToArray()) Awaken(go);
         }
         /// <summary>A scene object by name or path (inactive ones too), for the host's commands.</summary>
-        public static GameObject FindAny(string name)
-        {
-            var live = GameObject.Find(name);
-            if (live != null) return live;
-            int slash = name.IndexOf('/');
-            foreach (var go in AllObjects())
-            {
-                if (go.name == name) return go;
-                if (slash > 0 && go.name == name.Substring(0, slash))
-                {
-                    var t = go.transform.Find(name.Substring(slash + 1));
-                    if (t != null) return t.gameObject;
-                }
-            }
-            return null;
-        }
+        public static GameObject FindAny(string name) { return GameObject.Find(name, true) ?? GameObject.Find(name, false); }
         /// <summary>Starts afresh: no objects, assets, time or logged exceptions (a new run of the game).</summary>
         public static void Reset()
         {

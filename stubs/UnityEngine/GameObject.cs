@@ -109,26 +109,20 @@ namespace UnityEngine
 
 
         // Finds an active object by name, or by a path from a root object ("UI/Camera/Anchor").
-        public static GameObject Find(string name)
+        public static GameObject Find(string name) { return Find(name, true); }
+        // "A/B" starts at any object named A; the host's lookups take inactive objects too.
+        internal static GameObject Find(string name, bool activeOnly)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            if (name.Contains("/"))
-            {
-                // "A/B" starts at any object named A; "/A/B" at a root object.
-                bool rooted = name.StartsWith("/");
-                var path = name.TrimStart('/');
-                int slash = path.IndexOf('/');
-                string first = path.Substring(0, slash), rest = path.Substring(slash + 1);
-                foreach (var go in rooted ? Engine.Roots() : Engine.AllObjects())
-                {
-                    if (go.name != first || !go.activeInHierarchy) continue;
-                    var t = go.transform.Find(rest);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
+            int slash = name.IndexOf('/');
             foreach (var go in Engine.AllObjects())
-                if (go.name == name && go.activeInHierarchy) return go;
+            {
+                if (activeOnly && !go.activeInHierarchy) continue;
+                if (slash < 0) { if (go.name == name) return go; continue; }
+                if (go.name != name.Substring(0, slash)) continue;
+                var t = go.transform.Find(name.Substring(slash + 1));
+                if (t != null && (!activeOnly || t.gameObject.activeInHierarchy)) return t.gameObject;
+            }
             return null;
         }
 
