@@ -45,38 +45,25 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly string methodName;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal float waitUntil = -1f;
         internal bool done;
-        internal Coroutine waitFor;
         internal Coroutine(IEnumerator routine, string methodName)
         {
-            this.methodName = methodName; stack.Push(routine);
+            this.routine = routine; this.methodName = methodName;
         }
 
-        // Runs the coroutine until its next yield; false when it has ended.
+        // Runs the coroutine until its next yield (the scripts yield only WaitForSeconds).
         internal void Step()
         {
-            while (!done && stack.Count > 0)
-            {
-                var top = stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Engine.Report(e); done = true; break; }
-                if (!more) { stack.Pop(); continue; }
-                var y = top.Current;
-                if (y is WaitForSeconds w) { waitUntil = Time.time + w.seconds; return; }
-                if (y is Coroutine c) { if (!c.done) { waitFor = c; return; } continue; }
-                if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                return; // null and other values wait one frame
-            }
-            done = true;
+            try { done = !routine.MoveNext(); }
+            catch (Exception e) { Engine.Report(e); done = true; }
+            if (!done && routine.Current is WaitForSeconds w) waitUntil = Time.time + w.seconds;
         }
 
         internal bool Ready()
         {
             if (done) return false;
-            if (waitFor != null) { if (!waitFor.done) return false; waitFor = null; return true; }
             if (waitUntil >= 0f) { if (Time.time + 1e-5f < waitUntil) return false; waitUntil = -1f; }
             return true;
         }
