@@ -80,6 +80,23 @@ namespace Tests
             Assert.True(golem._shieldPower > 0);
         }
 
+        // Healer (29): its awake skill heals the allies around its tile by 2.
+        [Fact]
+        public void AHealerPlayedBesideAWoundedAllyRaisesItsHP()
+        {
+            var game = PlayersTurn();
+            var hero = Pawns(2).Single(p => p.isMaster);
+            hero.Stamina -= 3;
+            int hp = hero.Stamina;
+            Fixture.Get<CardUI>(Card).SetCard(29, "battle");
+            Rock._nowDeck.GetComponent<CardSlot>()._mana = 9;
+
+            PlayCard(game, lit => lit.First(mx => FreeAround(hero.pawnMx).Contains(mx)));
+            Assert.Empty(Engine.Exceptions);
+            Assert.Contains(Pawns(2), p => p._cardNumber == 29);
+            Assert.Equal(hp + 2, hero.Stamina);
+        }
+
         static Vector2[] FreeAround(Vector2 mx)
         {
             return new[] { new Vector2(0, 1), new Vector2(0, -1), new Vector2(1, 0), new Vector2(-1, 0) }.Select(d => mx + d).Where(m => Tiles.checkArrayRange(m) && Tiles.matrixToArrayContain(m) == 0).ToArray();
