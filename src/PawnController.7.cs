@@ -793,7 +793,7 @@ public partial class PawnController : MonoBehaviour
 			print("isTargetMarked");
 			_gameManager.PawnAttack(this);
 		}else{
-			if(_gameManager._turnType == 2 && characterType == 2 && isMove){
+			if(_gameManager._turnType == characterType && (characterType == 2 || _gameManager.isMultiMode) && isMove){
 				_gameManager.isAttackSelectPhase = true;
 				_gameManager.isPawnTap = true;
 				_cardGuide.cardGuideHidden();
@@ -942,8 +942,8 @@ public partial class PawnController : MonoBehaviour
 
 	
 	public void OnDrag(){
-		if(characterType == 2 && isMove){
-			if(_gameManager._turnStatus == "Ally"){
+		if(_gameManager._turnType == characterType && (characterType == 2 || _gameManager.isMultiMode) && isMove){
+			if(_gameManager._turnStatus == "Ally" || _gameManager.isMultiMode){
 				//生成したRayを飛ばした時の半直線状にぶつかったオブジェクトの情報を返します      
 				Ray mousePosi = Camera.main.ScreenPointToRay( Input.mousePosition );    //マウス位置の取得
 				RaycastHit hitPosi;     //スクリーンから飛ばしたレイの衝突したところの情報を受け取る

@@ -27,8 +27,6 @@ public partial class RockManager : MonoBehaviour {
 			// The lifted pawn's cell is freed; releasePosition marks the cell it is dropped on.
 			if(!isMarked && _p.characterType == _turnType && _p.isMove){
 				_p.setMyMatrixType(0, _p.pawnMx);
-				// OnTap lifts only blue pawns; a red one (versus mode) gets its move range here.
-				if(_p.characterType != 2) _p.viewMoveRange(true, _p.defaultMX);
 				_dragObj = _p;
 				isPawnToggle = true;
 			}

@@ -65,16 +65,19 @@ namespace Tests
             Assert.Equal(hand - 1, slot.checkCardStock());
             Assert.Equal(mana - card.requireMana, slot._mana);
 
-            // Red's master moves on red's turn: dragged to a lit tile, it stands there.
+            // Red's master moves on red's turn: dragged to a lit tile off its own cell, it stands there.
             var red = Pawns(3).Single(p => p.isMaster);
+            var from = red.pawnMx;
             red.name = "red";
             game.Execute("touch " + At(red.transform.position));
-            var to = Tiles.getHighlightList().First(m => Tiles.matrixToArrayContain(m) == 0);
+            var to = Tiles.getHighlightList().First(m => m != from && Tiles.matrixToArrayContain(m) == 0);
             var tile = At(Game.Obj("3D/TileManager/" + Tiles.matrixToArray(to) + "/top").transform.position);
             game.Execute("drag red " + tile);
             game.Execute("release " + tile);
             game.Wait(1);
             Assert.Equal(to, red.pawnMx);
+            Assert.Equal(3, Tiles.matrixToArrayContain(to));
+            Assert.Equal(0, Tiles.matrixToArrayContain(from));
 
             game.Execute("tap redTurn");
             game.Wait(1);
