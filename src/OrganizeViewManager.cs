@@ -77,10 +77,9 @@ public class OrganizeViewManager : MonoBehaviour
         }
         if (_organizedCircles.Count > 0)
         {
-            // Sorts left to right by floored local x. Slots in the same column of both rows have
-            // equal x, so their relative order is left to the sort.
+            // Sorts by slot name "0" to "7", the order setCircle restores saved entries in.
             _organizedCircles.Sort(delegate (Circle mca2, Circle mca1)
-                { return Mathf.FloorToInt(mca2.transform.localPosition.x) - Mathf.FloorToInt(mca1.transform.localPosition.x); });
+                { return int.Parse(mca2.name) - int.Parse(mca1.name); });
             for (var i = 0; i < _organizedCircles.Count; i++)
             {
                 string saveCardNumber = _organizedCircles[i].circleOrganizedPawn._cardNumber.ToString();

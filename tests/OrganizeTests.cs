@@ -1,3 +1,4 @@
+using System.Globalization;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -33,6 +34,68 @@ namespace Tests
             game.Execute("tap confirm");
             Assert.Equal("Map", game.Scene);
             Assert.Equal("1,3", Saved());
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // A piece pressed, dragged to a circle and released there.
+        static void Place(Game game, string piece, string circle)
+        {
+            game.Execute("touchat PartyStage/" + piece);
+            var p = Camera.main.WorldToScreenPoint(Game.Obj("CircleStage/" + circle).transform.position);
+            game.Execute(string.Format(CultureInfo.InvariantCulture, "move {0} {1}", p.x, p.y));
+            game.Execute("releaseat CircleStage/" + circle);
+        }
+
+        static string In(string circle)
+        {
+            var p = Fixture.Get<Circle>("CircleStage/" + circle).circleOrganizedPawn;
+            return p == null ? null : p.name;
+        }
+
+        // Five pieces placed from the first circle on; confirm goes back to Organize itself, which restores them.
+        [Fact]
+        public void PiecesPlacedInTheCirclesAreSavedInCircleOrderAndComeBackThere()
+        {
+            var save = Fixture.NewSave();
+            new Game(save);
+            ES3.Save("PreviousScene", "Organize");
+            var game = Fixture.Start("Organize", save);
+            game.Wait(0.1f);
+            var pieces = new[] { "Footman", "Spearman", "Ronin", "Archer", "Shieldbearer" };
+            for (int i = 0; i < pieces.Length; i++) Place(game, pieces[i], i.ToString());
+
+            game.Execute("tap confirm");
+            game.Wait(0.1f);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal("1,2,3,4,6", Saved());
+            for (int i = 0; i < pieces.Length; i++)
+            {
+                Assert.Equal(pieces[i], In(i.ToString()));
+                Assert.Equal(Game.Obj("CircleStage/" + i).transform.localPosition, Game.Obj("PartyStage/" + pieces[i]).transform.localPosition);
+            }
+        }
+
+        // A piece put in a taken circle sends the former one home; moved on, it frees its circle; dropped off the circles, it goes home.
+        [Fact]
+        public void ACircleHoldsOnePieceAndAPieceOneCircle()
+        {
+            var game = StartOrganize();
+            var footman = Fixture.Get<PawnController>("PartyStage/Footman");
+            var spearman = Fixture.Get<PawnController>("PartyStage/Spearman");
+
+            Place(game, "Spearman", "1");
+            Assert.Equal("Spearman", In("1"));
+            Assert.Equal(footman.defaultLocalPosition, footman.transform.localPosition);
+
+            Place(game, "Spearman", "3");
+            Assert.Null(In("1"));
+            Assert.Equal("Spearman", In("3"));
+
+            game.Execute("touchat PartyStage/Spearman");
+            game.Execute("move 5 5");
+            game.Execute("release 5 5");
+            Assert.Null(In("3"));
+            Assert.Equal(spearman.defaultLocalPosition, spearman.transform.localPosition);
             Assert.Empty(Engine.Exceptions);
         }
 
