@@ -29,6 +29,8 @@ namespace Host
 
         public void Load(string scene)
         {
+            // As in Unity, a scene that is not there logs an error and the loaded scene stays.
+            if (!File.Exists(Scenes.SceneFile(scene))) { Debug.LogError("Scene '" + scene + "' couldn't be loaded: there is no scene file for it."); return; }
             Engine.Clear();
             Scene = scene;
             Engine.LoadScene(scene, () => Scenes.Build(scene));
@@ -50,9 +52,12 @@ namespace Host
         }
         public void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameTime - 1e-3f)); }
 
+        // NAME#N is the N-th object with that name or path; NAME alone is the first.
         public static GameObject Obj(string name)
         {
-            var go = Engine.FindAny(name);
+            int hash = name.LastIndexOf('#'), n;
+            if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) { hash = name.Length; n = 1; }
+            var go = Engine.FindAny(name.Substring(0, hash), n - 1);
             if (go == null) throw new ArgumentException("no object " + name);
             return go;
         }

@@ -149,6 +149,7 @@ public class DeckManager : MonoBehaviour
         
         if (isDown && _mapViewManager._gameState == "standby") {
             print("button-name-- " + this.name);
+            pressButton();
         }
     }
 }

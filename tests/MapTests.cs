@@ -29,6 +29,12 @@ namespace Tests
             game.Execute("tap " + pawn.name);
             Assert.Equal(pawn.roomNumber.ToString(), Saved("selectedRoomID"));
             Assert.Equal(pawn.name, Fixture.Get<UILabel>("popupDetail/name").text);
+            // While the popup is open, another pawn's press is ignored.
+            var other = Game.Obj("3D").GetComponentsInChildren<DeckManager>().First(d => d.roomNumber != pawn.roomNumber);
+            other.name = "other";
+            game.Execute("tap other");
+            Assert.Equal(pawn.roomNumber.ToString(), Saved("selectedRoomID"));
+            Assert.Single(Game.Obj("3D").GetComponentsInChildren<Transform>(true), t => t.name == "popupDetail");
             game.Execute("tap battle");
             Assert.Equal("Battle", game.Scene);
             Assert.Empty(Engine.Exceptions);
