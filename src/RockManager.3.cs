@@ -306,6 +306,8 @@ public partial class RockManager : MonoBehaviour
                                     // The unit is placed first and the card is removed from the
                                     // slot afterwards.
                                     pawnInitializeFromObjectPool(_cardObj.cardNumber,mx);
+                                    // Only the player's pawn cards count against the no-pawn win.
+                                    if (_turnStatus == "Ally") UsePawnCount();
                                     _cardSlot.cardDelete(_cardObj);
                                 }
 

@@ -97,6 +97,31 @@ namespace Tests
             Assert.Equal(hp + 2, hero.Stamina);
         }
 
+        // Footman (1) played: the win sends no "won without using pawns" stat (T22).
+        [Fact]
+        public void AWinAfterAPawnCardWasPlayedSendsNoNoPawnStat()
+        {
+            var log = new System.Collections.Generic.List<string>();
+            System.Action<string> add = log.Add;
+            Debug.Logged += add;
+            try
+            {
+                var game = PlayersTurn();
+                Fixture.Get<CardUI>(Card).SetCard(1, "battle");
+                PlayCard(game, lit => lit[0]);
+                Assert.Contains(Pawns(2), p => p._cardNumber == 1);
+                Pawns(3).Single(p => p.isMaster).Damaged(100, Vector3.zero, "attack", null);
+                game.Wait(8);
+                Assert.Empty(Engine.Exceptions);
+                Assert.Contains("usePawnCount 1", log);
+                Assert.DoesNotContain(log, l => l.StartsWith("[Steamworks] SetStat usePawnCount"));
+            }
+            finally
+            {
+                Debug.Logged -= add;
+            }
+        }
+
         static Vector2[] FreeAround(Vector2 mx)
         {
             return new[] { new Vector2(0, 1), new Vector2(0, -1), new Vector2(1, 0), new Vector2(-1, 0) }.Select(d => mx + d).Where(m => Tiles.checkArrayRange(m) && Tiles.matrixToArrayContain(m) == 0).ToArray();
