@@ -50,14 +50,7 @@ namespace UnityEngine
             foreach (var go in Roots().ToArray()) Awaken(go);
         }
         /// <summary>The n-th scene object by name or path, active ones first, then inactive ones, for the host's commands.</summary>
-        public static GameObject FindAny(string name, int n = 0)
-        {
-            var parts = name.Split('/');
-            IEnumerable<GameObject> found = AllObjects().Where(g => g.name == parts[0]);
-            foreach (var part in parts.Skip(1))
-                found = found.SelectMany(g => g.transform.Cast<Transform>().Where(t => t.name == part).Select(t => t.gameObject)).ToArray();
-            return found.OrderBy(g => !g.activeInHierarchy).ElementAtOrDefault(n);
-        }
+        public static GameObject FindAny(string name, int n = 0) { return GameObject.FindAll(name, false).OrderBy(g => !g.activeInHierarchy).ElementAtOrDefault(n); }
         /// <summary>Starts afresh: no objects, assets, time or logged exceptions (a new run of the game).</summary>
         public static void Reset()
         {

@@ -110,20 +110,16 @@ namespace UnityEngine
 
         // Finds an active object by name, or by a path from a root object ("UI/Camera/Anchor").
         public static GameObject Find(string name) { return Find(name, true); }
-        // "A/B" starts at any object named A; the host's lookups take inactive objects too.
-        internal static GameObject Find(string name, bool activeOnly)
+        static GameObject Find(string name, bool activeOnly) { return FindAll(name, activeOnly).FirstOrDefault(); }
+        // Every object at "A/B" (B children of any object named A); the host's lookups take inactive objects too.
+        internal static IEnumerable<GameObject> FindAll(string name, bool activeOnly)
         {
-            if (string.IsNullOrEmpty(name)) return null;
-            int slash = name.IndexOf('/');
-            foreach (var go in Engine.AllObjects())
-            {
-                if (activeOnly && !go.activeInHierarchy) continue;
-                if (slash < 0) { if (go.name == name) return go; continue; }
-                if (go.name != name.Substring(0, slash)) continue;
-                var t = go.transform.Find(name.Substring(slash + 1));
-                if (t != null && (!activeOnly || t.gameObject.activeInHierarchy)) return t.gameObject;
-            }
-            return null;
+            if (string.IsNullOrEmpty(name)) return Enumerable.Empty<GameObject>();
+            var parts = name.Split('/');
+            IEnumerable<GameObject> found = Engine.AllObjects().Where(g => g.name == parts[0]);
+            foreach (var part in parts.Skip(1))
+                found = found.SelectMany(g => g.transform.Cast<Transform>().Where(t => t.name == part && !t.destroyed).Select(t => t.gameObject)).ToArray();
+            return found.Where(g => !activeOnly || g.activeInHierarchy);
         }
 
         public void SendMessage(string method, object value, SendMessageOptions options)
