@@ -868,13 +868,19 @@ public class GameManager : MonoBehaviour {
         _g.name = "areaClear";
     }
     /// <summary>
-    /// Resets the enemy queue and move count, and drops to "standby" when the stage holds at most
-    /// one pawn.
+    /// Refills the enemy queue with the stage's enemies, resets the move count, and drops to
+    /// "standby" when the stage holds at most one pawn.
     /// </summary>
     public void enemyTurn(){
         PawnController _playerPawn = _player.GetComponent<PawnController>();
         enemyList = null;
         enemyList = new List<PawnController>();
+        for(int i = 0; i < _Stage.transform.childCount;i ++){
+            PawnController _p = _Stage.transform.GetChild(i).GetComponent<PawnController>();
+            if(_p.characterType == 3){
+                enemyList.Add(_p);
+            }
+        }
         enemyMoveCount = 0;
         if(_Stage.transform.childCount <= 1){
             _gameState = "standby";
@@ -1055,9 +1061,10 @@ public class GameManager : MonoBehaviour {
             _p.transform.localScale = new Vector3(1,1,1);
             _p.name = "Player" + i.ToString();
             // Marks the ally's tile with type 2. The pawn takes the current pawnCounter as its ID
-            // without raising it.
+            // and raises it for the next pawn.
             setMyMatrixType(2,_v);
             _pawn.ID = pawnCounter;
+            pawnCounter ++;
 
         }
         // The enemy count is fixed at 1 after the random pick.
@@ -1295,8 +1302,8 @@ public class GameManager : MonoBehaviour {
             Vector3 stocDeckPos = new Vector3(170 + cardContinerCount * 130,-1090,- 100);
             GameObject skillCardPawn = _common.InstantObject(_resource.skillCardPrefab,_cardContainer.transform, stocDeckPos);
             // The integer Random.Range excludes its upper bound, so the ID runs from 0 to
-            // GetCount()-2; 10 skills give 0 to 8.
-            int _skillID = Random.Range(0, _skillData.GetCount()-1);
+            // GetCount()-1; 10 skills give 0 to 9.
+            int _skillID = Random.Range(0, _skillData.GetCount());
             setCard(skillCardPawn,_skillID);
         }
     }
@@ -1308,7 +1315,7 @@ public class GameManager : MonoBehaviour {
         if(cardContinerCount <= 5){
             Vector3 _DeckPos = new Vector3(820,-1090,- 100);
             GameObject skillCardPawn = _common.InstantObject(_resource.skillCardPrefab,_cardContainer.transform, _DeckPos);
-            int _skillID = Random.Range(0, _skillData.GetCount()-1);
+            int _skillID = Random.Range(0, _skillData.GetCount());
             _p.deckList.Add(_skillID);
             setCard(skillCardPawn,_skillID);
             Vector3 stocDeckPos = new Vector3(170 + (cardContinerCount - 1) * 130,-1090,- 100);

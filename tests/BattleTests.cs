@@ -8,7 +8,7 @@ namespace Tests
     public class BattleTests
     {
         // The map saved two rooms and the player picked room 1 (leader card 43); the party is Footman and Ronin.
-        static Game StartBattle()
+        static Game StartBattle(bool resetFirst = false)
         {
             var save = Fixture.NewSave();
             new Game(save);
@@ -17,6 +17,11 @@ namespace Tests
             ES3.Save("organizedPartyPawn", "1,3");
             var game = Fixture.Start("Battle", save);
             game.Wait(0.2f);
+            if (resetFirst)
+            {
+                game.Execute("tap resetButton");
+                game.Wait(0.3f);
+            }
             game.Execute("tap startBattle");
             game.Wait(1);
             return game;
@@ -66,6 +71,15 @@ namespace Tests
             Assert.Equal("Win : 1", Fixture.Get<UILabel>("UI/scoreBoard/win/text").text);
             game.Execute("tap mapButton");
             Assert.Equal("Map", game.Scene);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // Reset while the selection shows its empty circles (no pawn on them) builds the selection again.
+        [Fact]
+        public void ResetDuringThePartySelectionBuildsItAgain()
+        {
+            var game = StartBattle(true);
+            Assert.Equal(new[] { "Player0", "Enemy1" }, Children("Stage"));
             Assert.Empty(Engine.Exceptions);
         }
 
