@@ -373,35 +373,27 @@ public class AIManager : MonoBehaviour {
 					_mxList.Add (_mxNow);
 				}
 			} else {
-				for (int j = 0; j < _mxList.Count; j++) {
-					if (_mxList [j] != _mxNow) {
-						if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
-							_mxList.Add (_mxNow);
-						}
+				if (!_mxList.Contains (_mxNow)) {
+					if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
+						_mxList.Add (_mxNow);
 					}
 				}
 				_mxNow = new Vector2 (_p.pawnMx.x, _p.pawnMx.y + 1);
-				for (int j = 0; j < _mxList.Count; j++) {
-					if (_mxList [j] != _mxNow) {
-						if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
-							_mxList.Add (_mxNow);
-						}
+				if (!_mxList.Contains (_mxNow)) {
+					if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
+						_mxList.Add (_mxNow);
 					}
 				}
 				_mxNow = new Vector2 (_p.pawnMx.x - 1, _p.pawnMx.y);
-				for (int j = 0; j < _mxList.Count; j++) {
-					if (_mxList [j] != _mxNow) {
-						if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
-							_mxList.Add (_mxNow);
-						}
+				if (!_mxList.Contains (_mxNow)) {
+					if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
+						_mxList.Add (_mxNow);
 					}
 				}
 				_mxNow = new Vector2 (_p.pawnMx.x + 1, _p.pawnMx.y);
-				for (int j = 0; j < _mxList.Count; j++) {
-					if (_mxList [j] != _mxNow) {
-						if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
-							_mxList.Add (_mxNow);
-						}
+				if (!_mxList.Contains (_mxNow)) {
+					if(_MatrixTile.checkArrayRange(_mxNow) && _MatrixTile.matrixToArrayContain(_mxNow) == 0 ){
+						_mxList.Add (_mxNow);
 					}
 				}
 			}

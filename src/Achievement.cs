@@ -155,8 +155,8 @@ public class Achievement : MonoBehaviour
     }
 
     public void SetDamageCount() {
-        // The counter starts at 0 for each instance and is never loaded from Steam, so a new
-        // session can send a lower value.
+        // The first count of an instance goes on from the value Steam already holds.
+        if (_damage == 0) SteamUserStats.GetStat("maxDamageCount", out _damage);
         _damage++;
         print("_damage " + _damage);
         SteamUserStats.SetStat("maxDamageCount", _damage);

@@ -87,6 +87,7 @@ public class ManaManager : MonoBehaviour
     public void setMana(int _n) {
         // Must run before useMana, which writes to _text.
         _text = transform.Find("largeBox/text").GetComponent<TextMeshProUGUI>();
+        _label = _text.transform;
         _text.text = _n.ToString();
         _mana = _n;
     }
@@ -99,11 +100,11 @@ public class ManaManager : MonoBehaviour
 
 
     public void consumeMana(int leftMana, int _consumeMana){
-        int _max = leftMana - _consumeMana;
+        int _max = leftMana + _consumeMana;
         if (_max >= 0) {
             // Range is leftMana to leftMana + consume - 1; e.g. leftMana 3, consume 2 hides boxes
             // 3 and 4. Indexes must stay below 10.
-            for (int i = leftMana - _consumeMana; i < _max + _consumeMana; i++) {
+            for (int i = leftMana; i < _max; i++) {
                 manaBoxList[i].scaleOut();
             }
         }
@@ -150,8 +151,7 @@ public class ManaManager : MonoBehaviour
             _text.text = _gameManager. _manaStone.ToString();
             _text.color = Color.blue;
             Vector3 _vec = new Vector3(0.4f, 0.4f, 1f);
-            // _label is never assigned in the shown code, so this tween has no target unless it is
-            // set elsewhere.
+            // _label is the count's text (set by setMana): it shrinks and springs back.
             HTween.To(_label, 0.15f, new HTweenParms().Prop("localScale", _vec).Delay(0f)
             .Ease(EaseType.Linear));
             Vector3 _vec2 = new Vector3(1f, 1f, 1f);

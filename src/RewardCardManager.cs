@@ -65,9 +65,8 @@ public class RewardCardManager : MonoBehaviour {
 			_cardUI.deckType = "reward";
 			_cardUI.isSteal = isSteal;
 			_cardUI.SetTypeDeck();
-			// Slots are 300 apart from -300 and use i, not the child index, so cards added to a
-			// non-empty container land on the earlier slots.
-			Vector2 goTo = new Vector2(-300 + i * 300, 0f);
+			// Slots are 300 apart from -300 and follow the cards already in the container.
+			Vector2 goTo = new Vector2(-300 + (_childCount + i) * 300, 0f);
 			clonePosition.DOAnchorPos(goTo,0.3f);
 			
 			string illustName = _cardData.GetIllustName(_attachCard);

@@ -71,7 +71,7 @@ public class RockTapController : MonoBehaviour
 			if (this._rockManager._turnStatus == "Ally" || this._rockManager.isMultiMode){
 				this._rockManager.releasePosition(pos);
 			}
-		}else if (this._rockManager._gameState == "language" || this._rockManager._gameState == "menu" || this._rockManager._gameState =="mapView")
+		}else if (this._rockManager._gameState == "language" || this._rockManager._gameState == "menu" || this._rockManager._gameState =="mapView" || this._rockManager._gameState == "end")
 		{
 			this._menu.releasePosition(pos);
 

@@ -594,7 +594,7 @@ public class RockTileMatrix : MonoBehaviour
 		for (int i = 0; i < matrixArray.Length; i++)
 		{
 			Vector2 vector = arrayToMatrix(i);
-			if (matrixToArrayContain(vector) == 0 && (vector.x == 1f || vector.y == 1f || vector.x == (float)MaxHorizontal || vector.x == (float)MaxVertical))
+			if (matrixToArrayContain(vector) == 0 && (vector.x == 1f || vector.y == 1f || vector.x == (float)MaxHorizontal || vector.y == (float)MaxVertical))
 			{
 				list.Add(vector);
 			}
@@ -1006,18 +1006,15 @@ public class RockTileMatrix : MonoBehaviour
 	public void removeHighlightByList(System.Collections.Generic.List<PawnController> _list)
 	{
 		int childCount = _highLightContainer.childCount;
-		for (int i = 0; i < childCount; i++)
+		for (int i = childCount - 1; i >= 0; i--)
 		{
-			Transform child = _highLightContainer.GetChild(0);
+			Transform child = _highLightContainer.GetChild(i);
 			global::HighLightAnimation component = child.GetComponent<HighLightAnimation>();
-			for (int j = 0; j < _list.Count; j++)
+			if (!_list.Contains(component.targetPawn))
 			{
-				if (!(component.targetPawn == _list[j]))
-				{
-					child.parent = _highLightStock;
-					child.localPosition = new Vector3(0f, 0f, 0f);
-					child.gameObject.SetActiveRecursively(false);
-				}
+				child.parent = _highLightStock;
+				child.localPosition = new Vector3(0f, 0f, 0f);
+				child.gameObject.SetActiveRecursively(false);
 			}
 		}
 

@@ -65,11 +65,11 @@ public class Tutorial : MonoBehaviour
 
         print("Show Tutorial == >> " + _key);
 
-        // Stopping by name only reaches coroutines also started by name; the ShowDelay started at
-        // 300 and 310 by reference is not stopped here.
+        // breakCoroutine is started by name and stopped by name; a pending ShowDelay, started by
+        // reference, is stopped through the reference it was kept in.
         this.StopCoroutine("breakCoroutine");
 
-        this.StopCoroutine("ShowDelay");
+        this.StopCoroutine(_Coroutine);
 
         this.gameObject.SetActive(true);
 
@@ -105,7 +105,7 @@ public class Tutorial : MonoBehaviour
             // hides itself.
             _bre = false;
             _index = 2;
-            StartCoroutine(ShowDelay(4f, "isFirstTurnEnd"));
+            _Coroutine = StartCoroutine(ShowDelay(4f, "isFirstTurnEnd"));
         }
         else if(_key == "isFirstTurnEnd")
         {
@@ -115,7 +115,7 @@ public class Tutorial : MonoBehaviour
         {
             _index = 4;
             _bre = false;
-            StartCoroutine(ShowDelay(4f, "isFirstAttackReady"));
+            _Coroutine = StartCoroutine(ShowDelay(4f, "isFirstAttackReady"));
         }
         else if(_key == "isFirstAttackReady")
         {
