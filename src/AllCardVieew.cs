@@ -36,11 +36,13 @@ public class AllCardVieew : MonoBehaviour {
     }
 
     /// <summary>
-    /// deckList is appended to on every call and never cleared, so each call to Show adds the cards
-    /// again.
+    /// The cards are built on the first call only; a reopened gallery shows them as they are.
     /// </summary>
     public void Show() {
         this.gameObject.SetActive(true);
+        if (deckList.Count > 0) {
+            return;
+        }
 
         //デッキカードの生成
         int _count = _cardData.GetCount();

@@ -59,8 +59,7 @@ public class Dial : MonoBehaviour {
         }
         else if (_wid == 1600)
         {
-            // 60 here differs from the 65 used for 1600 in TapOut.
-            _rote = 60;      
+            _rote = 65;
         }
         else if (_wid == 1920)
         {

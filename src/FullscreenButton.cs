@@ -131,7 +131,10 @@ public class FullscreenButton : MonoBehaviour
     public void ResumeUp()
     {
         isOver = false;
+        isDown = false;
         RedLightOn();
+        _saveData.saveData("fullscreen",false);
+        SetFullScreenResume();
         transform.DOLocalMoveY(defaultPos, 0.1f).SetEase(Ease.OutBack);
     }
 

@@ -31,8 +31,7 @@ public class LocalizeManager : MonoBehaviour
         _language = _saveData.loadDataByString("changeLanguage", "");
         if(_language == ""){
             _language = _saveData.loadDataByString("setLanguage", "");
-            // With no saved value and a system language outside the six handled, _language stays
-            // empty and an empty string is saved.
+            // With no saved value, a system language outside the six handled falls back to English.
             if (_language == ""){
 
                 if (Application.systemLanguage == SystemLanguage.English) {
@@ -53,6 +52,8 @@ public class LocalizeManager : MonoBehaviour
                 } else if (Application.systemLanguage == SystemLanguage.French) {
                     print("フランス語");
                     _language = "Fr";
+                } else {
+                    _language = "En";
                 }
                 _saveData.saveData("setLanguage", _language);
             }

@@ -58,6 +58,7 @@ public class MapTileMatrix : MonoBehaviour
 		screenVector = new Vector2(Screen.width,Screen.height);
 
 		_common = GameObject.Find("Common").GetComponent<Common>() as Common;
+		_gameManager = GameObject.Find("GameManager").GetComponent<RockManager>() as RockManager;
         _mapViewManager = GameObject.Find("3D").GetComponent<MapViewManager>() as MapViewManager;
 
 
@@ -999,6 +1000,7 @@ public class MapTileMatrix : MonoBehaviour
 		Transform _tra = tile.transform.Find("Cube");
 
 		_tra.GetComponent<Renderer>().material.color = new Color(255f/255f, 160f/255f, 58.0f/255f);
+		tile.GetComponentInChildren<UIWidget>().color = Color.white;
 		tile.GetComponent<Tile>().movableStatus = "Default";
 	}
 

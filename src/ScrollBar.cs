@@ -43,8 +43,7 @@ public class ScrollBar : MonoBehaviour
         limitTop = transform.parent.Find("background").GetComponent<RectTransform>().sizeDelta.y / 2;
         limitBottom = -limitTop;
 
-        // Screen size is cached here, so Init has to run again after a resolution change or drags
-        // will be off-centre.
+        // Screen size is cached here for the screen-centred mouse position that OnDrag prints.
         screenSize.x = Screen.width;
         screenSize.y = Screen.height;
 
@@ -90,14 +89,11 @@ public class ScrollBar : MonoBehaviour
         Vector2 localpos = new Vector2(0, 0);
         RectTransformUtility.ScreenPointToLocalPointInRectangle(_canvasRect, Input.mousePosition, _canvas.worldCamera, out localpos);
 
-        // This screen-centred mouse position replaces the canvas-converted point computed above,
-        // so canvas scaling is ignored.
         Vector2 localpos2 = new Vector2(Input.mousePosition.x - screenSize.x / 2, Input.mousePosition.y - screenSize.y / 2);
 
 
         print("mousePos " + localpos2.ToString());
 
-        localpos = localpos2;
         localpos.x = 0;
         
 

@@ -77,9 +77,10 @@ public class SettingButton : MonoBehaviour
 
         _SE.playSE("click1");
 
-        // All siblings are raised first, including this one, and then this button is pressed again
-        // so that exactly one stays down.
+        // All siblings are raised first, including this one, and then this button's raise is killed
+        // and it is pressed again, so that exactly one stays down.
         _group.Resume();
+        transform.DOKill();
 
         isOver = true;
         GreenLightOn();

@@ -28,7 +28,7 @@ public class TestPawn : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        _pawn = gameObject.GetComponent<PawnController>();
     }
 
     void OnCollisionEnter(Collision other)

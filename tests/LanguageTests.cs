@@ -20,6 +20,8 @@ namespace Tests
             game.Wait(3);
             Assert.Equal("START", Text("start"));
             game.Execute("tap Ja");
+            game.Wait(0.5f);
+            Assert.Equal(0.02f, Game.Obj("language/Ja").transform.localPosition.z, 4);
             Assert.True(Game.Obj("restartWarning").activeSelf);
             Assert.Equal("Restart the game to apply the change.", Text("restartWarning/text"));
             Assert.Equal("START", Text("start"));
@@ -39,6 +41,14 @@ namespace Tests
             Assert.Equal(Cards().param[28].nameJP, Text("selectCard/name"));
             Assert.Equal(Cards().param[28].skillTextJP, Text("selectCard/discription"));
             Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AnUnhandledSystemLanguageShowsEnglish()
+        {
+            var game = Fixture.Start("Title", null, "Spanish");
+            game.Wait(1);
+            Assert.Equal("START", Text("start"));
         }
 
         [Fact]
@@ -90,6 +100,7 @@ namespace Tests
         {
             var game = Fixture.Start();
             game.Wait(3);
+            game.Execute("tap allCardButton");
             game.Execute("tap allCardButton");
             var cards = Game.Obj("allCardView/contents").GetComponentsInChildren<CardUI>(true);
             var sheet = Cards().param;

@@ -115,6 +115,10 @@ namespace Tests
             Assert.Equal(250f, content.localPosition.y, 3);
             game.Execute("drag bar 960 0");
             Assert.Equal(1000f, content.localPosition.y, 3);
+            // On a canvas scaled by half (a 960x540 window), the same canvas point is half as far.
+            Game.Obj("Canvas").transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+            game.Execute("drag bar 480 320");
+            Assert.Equal(250f, content.localPosition.y, 3);
 
             game.Execute("tap page1");
             game.Wait(0.5f);
