@@ -144,13 +144,13 @@ game_startButtonOff();
 
             for(int n2 = 0; n2 < _safeArray.Count; n2++) {
                 _mx = _safeArray[n2];
-                _charravgList.Add(_mx);
                 break;
             }
 
             // Both assignments here are overwritten, so the ally always spawns at tile (2, 4).
             _mx = _matrixTile.makeSafeList4(_matrixTile.nearLimit)[0];
             _mx = new Vector2(2f,4f);
+            _charravgList.Add(_mx);
 
             GameObject g = (GameObject)Instantiate(selectedPartyList[i].gameObject);
             PawnController _pawn = g.GetComponent<PawnController>();
@@ -204,8 +204,8 @@ game_startButtonOff();
         }
 
             int _listCount = UnityEngine.Random.Range(2, 4); 
-            // n is forced to 1, so only the first stage child is checked and it reads the first
-            // safe tile recorded above.
+            // n is forced to 1, so only the first stage child is checked and it reads the tile
+            // recorded above.
             for(int n2 = 0; n2 < n; n2++) {
                 PawnController pawn = _Stage.transform.GetChild(n2).GetComponent<PawnController>();
                 if(pawn.characterType == 2) {
@@ -697,7 +697,7 @@ void playerSetPosition() {
         {
             Vector3 _target = new Vector3(170 + _count * 130, -1090, -100);
             GameObject obj = _common.InstantObject(_resource.skillCardPrefab, _cardContainer.transform, _target);
-            int _skillNumber = UnityEngine.Random.Range(0, _skillData.GetCount() - 1);
+            int _skillNumber = UnityEngine.Random.Range(0, _skillData.GetCount());
             setCard(obj, _skillNumber);
         }
 
@@ -714,9 +714,7 @@ void playerSetPosition() {
         {
             Vector3 _toPos = new Vector3(820, -1090, -100);
             GameObject obj = _common.InstantObject(_resource.skillCardPrefab, _cardContainer.transform, _toPos);
-            // Random.Range with int arguments excludes the upper bound, so the last skill index
-            // (GetCount() - 1) is never drawn here.
-            int _skillNumber = UnityEngine.Random.Range(0, _skillData.GetCount() - 1);
+            int _skillNumber = UnityEngine.Random.Range(0, _skillData.GetCount());
             _p.deckList.Add(_skillNumber); 
             setCard(obj, _skillNumber);
             Vector3 _target = new Vector3(170 + (cardContinerCount-1) * 130, -1090, -100);

@@ -335,9 +335,7 @@ public partial class RockManager : MonoBehaviour
                         {
                             print("== NOT requireMana ==");
                             _cardObj.transform.localPosition = defaultCardPosition;
-                            // This path resets the scale to (1,1,1) rather than to defaultScale as
-                            // the other paths do.
-                            var baigai = new Vector3(1, 1, 1);
+                            var baigai = _cardObj.defaultScale;
                             HOTween.To(_cardObj.transform, 0.03f, new TweenParms().Prop("localScale", baigai).Delay(0).Ease(EaseType.Linear));
                         }
 
@@ -420,6 +418,7 @@ public partial class RockManager : MonoBehaviour
                         {
                             to = getCenterIs2x(_dragObj.defaultPosition);
                             _dragObj.defaultMxList = _matrixTile.get2xMatrixList2();
+                            _mx = _dragObj.pawnMx;
                         }
 
                     }
@@ -436,6 +435,7 @@ public partial class RockManager : MonoBehaviour
                     {
                         to = getCenterIs2x(_dragObj.defaultPosition);
                         _dragObj.defaultMxList = _matrixTile.get2xMatrixList2();
+                        _mx = _dragObj.pawnMx;
                     }
                     else
                     {
@@ -543,7 +543,7 @@ public partial class RockManager : MonoBehaviour
         float yokoPX = 1334 / (float)screenVector.y;//1334 1920
 
         var screenPos = _camera.WorldToScreenPoint(pos);
-        var pos1 = new Vector3(Mathf.FloorToInt(screenPos.x * tatePX - screenVector.x / 2), Mathf.FloorToInt(screenPos.y * yokoPX - screenVector.y / 2), -1000);
+        var pos1 = new Vector3(Mathf.FloorToInt((screenPos.x - screenVector.x / 2) * tatePX), Mathf.FloorToInt((screenPos.y - screenVector.y / 2) * yokoPX), -1000);
         print("pos1 " + screenPos);
         print("positionToUI " + pos1);
         return pos1;

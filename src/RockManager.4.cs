@@ -76,8 +76,8 @@ public partial class RockManager : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Completion callback of the shake tween; if the tween is killed before completing, isShake
-	/// stays true and later shakes are ignored.
+	/// Completion callback of the shake tween; a kill of the camera's tweens clears isShake
+	/// itself.
 	/// </summary>
 	private void shakeEnd(){
 
@@ -104,6 +104,7 @@ public partial class RockManager : MonoBehaviour {
 		// Killing first stops any shake or swing tween on the camera so the two resets below do
 		// not fight it.
 		HOTween.Kill(_camera.transform);
+		isShake = false;
 
 		HOTween.To(_camera.transform, 0.1f,
 			new TweenParms()
@@ -621,7 +622,7 @@ public partial class RockManager : MonoBehaviour {
 			HOTween.To(_camera.transform, _time,
 				new TweenParms()
 					.Prop("localScale",local)
-					.Delay(_time * (i -1))
+					.Delay(_time * i)
 					.Ease( EaseType.Linear)
 					.OnComplete(cameraBroken,cameraPositionList[i])
 			);

@@ -673,7 +673,8 @@ public partial class RockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Slides 40 units left with InBack and is hidden only when the tween ends.
+    /// Slides 40 units left with InBack and is hidden, back at its place, only when the tween
+    /// ends.
     /// </summary>
     private void OffStockCards()
     {
@@ -683,6 +684,7 @@ public partial class RockManager : MonoBehaviour
         _stockCardsContainer.DOAnchorPos(_v2, .2f, false).SetEase(Ease.InBack).OnComplete(() =>
         {
             _stockCardsContainer.gameObject.SetActive(false);
+            _stockCardsContainer.anchoredPosition = _v;
         });
     }
 

@@ -399,13 +399,13 @@
   
       public void cameraToCenterPosition() {
           HOTween.Kill(_camera.transform);
-          // In multi mode the camera snaps to the current player's side. Otherwise the turn first
-          // passes to red as a blue-turn end would, before the centering tweens below.
-          if (isMultiMode && _turnType == 2) {
+          isShake = false;
+          // The camera snaps to the side whose turn it is; the turn itself changes on release.
+          if (_turnType == 2) {
               _camera.transform.localPosition = new Vector3(0, -3.7f, -3.6f);
               _camera.transform.eulerAngles = new Vector3(314.5f, 0, 0);
               
-          }else if (isMultiMode && _turnType == 3) {
+          }else if (_turnType == 3) {
               _camera.transform.localPosition = new Vector3(0, 3.7f, -3.6f);
               _camera.transform.eulerAngles = new Vector3(45.5f, 0, 0);
           }else{
@@ -501,6 +501,7 @@
       }
   
       public void blueTurnButtonTapRelease() {
+          _camera.transform.DOKill();
           var _r = 1f;
           var _s = new Vector3(_r, _r, _r);
           _blueTurnButton.DOScale(_s, 0.2f).SetEase(Ease.OutBack);
@@ -529,6 +530,7 @@
       }
   
       public void redTurnButtonTapRelease() {
+          _camera.transform.DOKill();
           var _r = 1f;
           var _s = new Vector3(_r, _r, _r);
           _blueTurnButton.DOScale(_s, 0.2f).SetEase(Ease.OutBack);

@@ -74,6 +74,21 @@ namespace Tests
             Assert.Equal(int.Parse(opponents[1]), opponent._cardNumber);
         }
 
+        // The saved rewards shown with the draft and again with the win's offer stand at the same place.
+        [Fact]
+        public void TheStockShownWithTheRewardsStandsWhereTheDraftShowedIt()
+        {
+            var dir = Fixture.NewSave();
+            new Game(dir);
+            ES3.Save("battleRewardStock", "30,54");
+            var game = Battle(dir);
+            var stock = Game.Obj("stock_background").GetComponent<RectTransform>();
+            KillMaster(3);
+            game.Wait(8);
+            Assert.True(stock.gameObject.activeSelf);
+            Assert.Equal(-700f, stock.anchoredPosition.x);
+        }
+
         // Both hands slide off their own edges (the ally's down, the enemy's up); the run is reset.
         [Fact]
         public void ALostBattleResetsTheRunAndReturnsToTheMenu()

@@ -117,6 +117,23 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
             Assert.Equal("Ally", Rock._turnStatus);
             Assert.True(Game.Obj("blueTurn").activeSelf);
+            Assert.True(Camera.main.transform.position.y < 0); // back on blue's side, not left centred
+        }
+
+        // A turn button pressed while the camera shakes cuts the shake short; the next hit shakes it again.
+        [Fact]
+        public void AShakeCutShortByATurnButtonLetsTheNextHitShake()
+        {
+            var game = Match();
+            Rock.ShakePosition(5);
+            game.Wait(0.1f);
+            game.Execute("down blueTurn");
+            game.Execute("out blueTurn");
+            game.Execute("up blueTurn");
+            game.Wait(2);
+            Rock.ShakePosition(5);
+            game.Execute("frames 1");
+            Assert.NotEqual(0f, Camera.main.transform.localPosition.x);
         }
     }
 }
