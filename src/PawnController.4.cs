@@ -216,9 +216,8 @@ public partial class PawnController : MonoBehaviour
                     if (_SkillType == "attackDown")
                     {
                         // The debuff is only applied while the target's total attack stays above
-                        // 1, so attackDown never drives it below 1; note the sum uses this piece's
-                        // soulPower.
-                        if (attackMarkList[i].ATK + attackMarkList[i].attackBuff + attackMarkList[i].dontMoveBuff + attackMarkList[i].chainedBuff + attackMarkList[i].attackDebuff + attackMarkList[i].extraAttackPower + soulPower > 1)
+                        // 1, so attackDown never drives it below 1.
+                        if (attackMarkList[i].ATK + attackMarkList[i].attackBuff + attackMarkList[i].dontMoveBuff + attackMarkList[i].chainedBuff + attackMarkList[i].attackDebuff + attackMarkList[i].extraAttackPower + attackMarkList[i].soulPower > 1)
                         {
                             attackMarkList[i].attackDebuff--;
                         }
@@ -790,11 +789,10 @@ public partial class PawnController : MonoBehaviour
     public void chainPower(int _d, float _delay, string _effectType, GameObject _original, List<GameObject> _pawnList)//パワー連鎖
     {
         float _defDelay = 0f;
-        isChained = 2;
-        // As in chainLightning, isChained is 2 at this point, so only an empty _pawnList stops the
-        // recursion.
-        if (_pawnList.Count > 0 && isChained != 1)
+        // A piece the chain has already reached (isChained 2) passes it on no further.
+        if (_pawnList.Count > 0 && isChained != 2)
         {
+            isChained = 2;
             List<Vector2> _MxArr = checkMxAround(pawnMx);
 
             if (_original != gameObject)

@@ -192,12 +192,16 @@ public partial class PawnController : MonoBehaviour
         }
 
         // Charm swaps this pawn's side with the enemy side and hands it to the AI. charmReset
-        // swaps them back and restores isAI from isisAI, so the swap must stay paired.
+        // swaps them back and restores isAI from isisAI, so the swap must stay paired: a pawn
+        // that already carries the charm icon is not swapped again.
         isCharme = true;
 
-        int enemy = characterType;
-        characterType = enemyCharacterType;
-        enemyCharacterType = enemy;
+        if (_t == null)
+        {
+            int enemy = characterType;
+            characterType = enemyCharacterType;
+            enemyCharacterType = enemy;
+        }
 
         isAI = true;
         // The AI takes over this pawn's remaining action counts. It gets a single move.

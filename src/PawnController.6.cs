@@ -559,7 +559,8 @@ public partial class PawnController : MonoBehaviour
         resetTargetPawn();
 
         _gameManager.nextTurn();
-        if (isAI && !_gameManager.isMultiMode)
+        // A strike back made in the other side's turn hands nothing back to the AI.
+        if (isAI && !_gameManager.isMultiMode && _gameManager._turnType == characterType)
         {
             StartCoroutine(attackEndPawnWithAI(0.5f));
         }

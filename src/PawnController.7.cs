@@ -516,12 +516,10 @@ public partial class PawnController : MonoBehaviour
 			print("name >> " + name);
 			print("isReflectable " + isReflectable);
 			print("isReflectDamage " + isReflectDamage);
-			// Both flags are cleared before the reflect check below, so that branch never runs
-			// while these two lines stay here.
-			isReflectable = false;
-			isReflectDamage = false;
-			//reflect---------------------
-			if(isReflectable && isReflectDamage){
+			//reflect--------------------- (a heal, which also ends here, strikes nothing back)
+			if(isReflectable && isReflectDamage && rageDamage > 0){
+				isReflectable = false;
+				isReflectDamage = false;
 				GameObject attackTarget = data.parms[0] as GameObject;
 				if(attackTarget != null){
 					PawnController _e = attackTarget.GetComponent<PawnController>();
@@ -529,7 +527,8 @@ public partial class PawnController : MonoBehaviour
 					if(_e != null & rangeOver){
 						Vector3 originPos = new Vector3(0, 0, 0);
 
-						attackMarkList[0] = _e;
+						attackMarkList = new List<PawnController>();
+						attackMarkList.Add(_e);
 						attackReady(0);
 
 					}

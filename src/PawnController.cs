@@ -519,8 +519,8 @@ public partial class PawnController : MonoBehaviour {
 		// value stands in for both.
 		if(isHPAttack){
 			_statusText4.gameObject.SetActiveRecursively(false);
-			GameObject _attackBalloon=_statusText4.transform.parent.Find("attack/attackUI").gameObject;
-			GameObject _hpBalloon=_statusText4.transform.parent.Find("hpUI").gameObject;
+			GameObject _attackBalloon=_statusUI.transform.Find("attack/attackUI").gameObject;
+			GameObject _hpBalloon=_statusUI.transform.Find("hpUI").gameObject;
 			_attackBalloon.SetActiveRecursively(false);
 			_statusText1.transform.localScale=new Vector3(40f,40f,1);
 			_hpBalloon.transform.localScale=new Vector3(50,50,1);
@@ -852,7 +852,7 @@ public partial class PawnController : MonoBehaviour {
 	}
 
 	public void activeColor(){
-		if(_common!=null){
+		if(_common==null){
 			_common=GameObject.Find("Common").GetComponent<Common>();
 		}
 		Renderer _pawnRender=this.transform.Find("pawn/pawn/pawn").GetComponent<Renderer>();
@@ -936,7 +936,7 @@ public partial class PawnController : MonoBehaviour {
 		Vector3 _p=new Vector3(3,-16,-180);
 		GameObject _targetMark=_common.InstantObject(targetMarkPrefab,this._statusUI.transform,_p);
 		_targetMark.name="targetMark";
-		_targetMark.transform.rotation=new Quaternion(0,0,0,0);
+		_targetMark.transform.rotation=Quaternion.identity;
 		isTargetMarked=true;
 
 	}
@@ -946,13 +946,14 @@ public partial class PawnController : MonoBehaviour {
 
 	public void deleteTargetMark(){
 
-		// Only the first child named targetMark is removed, so setting a target twice leaves one
-		// mark behind while isTargetMarked reads false.
+		// Every child named targetMark is removed, as a pawn targeted twice carries two marks.
 		if(_statusUI!=null){
-			Transform _target=this._statusUI.transform.Find("targetMark");
-			if(_target!=null){
-				isTargetMarked=false;
-				Destroy(_target.gameObject);
+			for(int i=0;i<this._statusUI.transform.childCount;i++){
+				Transform _target=this._statusUI.transform.GetChild(i);
+				if(_target.name=="targetMark"){
+					isTargetMarked=false;
+					Destroy(_target.gameObject);
+				}
 			}
 		}
 

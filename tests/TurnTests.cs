@@ -97,6 +97,22 @@ namespace Tests
             Assert.Equal(hp + 2, hero.Stamina);
         }
 
+        // A card-steal awake skill adds one stolen card to the hand (no card carries one, so the Healer's heal row becomes it).
+        [Fact]
+        public void ACardStealSkillAddsAStolenCardToTheHand()
+        {
+            var game = PlayersTurn();
+            ((attack_sheet)Resources.Load("Data/attack_sheet")).param[8].cardType = "cardSteal";
+            Fixture.Get<CardUI>(Card).SetCard(29, "battle");
+            Rock._nowDeck.GetComponent<CardSlot>()._mana = 9;
+            int hand = Game.Obj("cardContainerAlly").transform.childCount;
+
+            PlayCard(game, lit => lit[0]);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal(hand, Game.Obj("cardContainerAlly").transform.childCount);
+            Assert.Contains(Game.Obj("cardContainerAlly").GetComponentsInChildren<CardUI>(), c => c.isSteal);
+        }
+
         // Footman (1) played: the win sends no "won without using pawns" stat (T22).
         [Fact]
         public void AWinAfterAPawnCardWasPlayedSendsNoNoPawnStat()
@@ -164,6 +180,49 @@ namespace Tests
             Assert.Equal(hp - power, foe.Stamina);
             Assert.Equal(foe.Stamina.ToString(), foe._statusText1.text);
             Assert.False(hero.isMove);
+        }
+
+        // An enemy with reflect that survives an attack strikes back once, and the player's turn goes on.
+        [Fact]
+        public void AnEnemyThatSurvivesAnAttackStrikesBackAndThePlayersTurnGoesOn()
+        {
+            var game = PlayersTurn();
+            var hero = Pawns(2).Single(p => p.isMaster);
+            var foe = Foe(game, FreeAround(hero.pawnMx)[0]);
+            foe.reflectDamageBuff();
+            foe.GetComponent<AIController>().setAIM(Rock._cardContainer2); // as the enemy's turn start does
+            int hp = hero.Stamina;
+            var actions = Pawns(3).Select(p => p.GetComponent<AIController>().actionCount).ToArray();
+
+            game.Execute("touch " + At(hero.transform));
+            game.Execute("release " + At(hero.transform));
+            Assert.True(foe.isTargetMarked);
+            game.Execute("touch " + At(foe.transform));
+            game.Execute("release " + At(foe.transform));
+            game.Wait(4);
+            Assert.Empty(Engine.Exceptions);
+            Assert.True(foe.isAlive);
+            Assert.Equal(hp - foe.getPower(), hero.Stamina);
+            Assert.Equal("Allystandby", Rock._turnStatus + Rock._gameState);
+            // The strike back hands no turn to the enemy's AI: none of its pawns acts.
+            Assert.Equal(actions, Pawns(3).Select(p => p.GetComponent<AIController>().actionCount));
+        }
+
+        // Charmed twice, an enemy stays on the player's side, and goes back to its own when the charm ends.
+        [Fact]
+        public void AnEnemyCharmedTwiceChangesSidesOnceAndReturnsWhenTheCharmEnds()
+        {
+            var game = PlayersTurn();
+            var foe = Foe(game, FreeCell(mx => true));
+            foe.charm();
+            game.Wait(0.5f);
+            foe.charm();
+            Assert.Equal(2, foe.characterType);
+            foe.buffDebuffCheck();
+            game.Wait(0.5f);
+            Assert.Empty(Engine.Exceptions);
+            Assert.Equal(3, foe.characterType);
+            Assert.Equal(2, foe.enemyCharacterType);
         }
 
         // Fireball: 3 on its tile, enough to kill the Footman, which goes back to the pool.
