@@ -46,7 +46,7 @@ namespace Tests
         [Fact]
         public void AnUnhandledSystemLanguageShowsEnglish()
         {
-            var game = Fixture.Start("Title", null, "Spanish");
+            var game = Fixture.Start("Title", null, "34");
             game.Wait(1);
             Assert.Equal("START", Text("start"));
         }

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public enum KeyCode { RightArrow = 275, LeftArrow = 276 }
 
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41 }
+    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, ChineseSimplified = 40, ChineseTraditional = 41 }
 
     public enum WrapMode { Loop = 2, ClampForever = 8 }
 
