@@ -1084,7 +1084,7 @@ public class GameManager : MonoBehaviour {
 		_player.transform.localPosition = new Vector3(_pos.x,_pos.y,-15);
 	}
     public PawnController characterSearch(Vector2 mx){
-        PawnController _p = new PawnController();
+        PawnController _p = null;
         for(int i = 0; i < _Stage.transform.childCount;i ++){
             _Stage.transform.GetChild(i).GetComponent<PawnController>();
         }

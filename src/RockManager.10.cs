@@ -251,9 +251,8 @@ void playerSetPosition() {
     //mx座標のタイルからキャラクターを探して返す
     public PawnController characterSearch(Vector2 mx)
     {
-        // Falls back to a new PawnController when no pawn stands on mx, so callers never receive
-        // null from this method.
-        PawnController _character = new PawnController();
+        // Returns null when no pawn stands on mx.
+        PawnController _character = null;
         for (int i = 0; i < _Stage.transform.childCount; i++)
         {
             PawnController pawn = _Stage.transform.GetChild(i).GetComponent<PawnController>();
