@@ -86,17 +86,16 @@ public partial class RockManager : MonoBehaviour
 		// stable while this loop runs.
 		for (int i = 0; i < this._masterDeckContainer.childCount; i++)
 		{
-			PawnController component = this._masterDeckContainer.GetChild(i).GetComponent<PawnController>();
+			PawnController pawn = this._masterDeckContainer.GetChild(i).GetComponent<PawnController>();
 			// The pawn's UI is released first, because destroying the GameObject alone would leave
 			// it behind.
-			component.DestroyUI();
-			UnityEngine.Object.Destroy(component.gameObject);
+			pawn.DestroyUI();
+			UnityEngine.Object.Destroy(pawn.gameObject);
 		}
 		// Kills any running start-box tween so the DOMove below is not fought by an older one.
 		this._startBox.transform.DOKill(false);
-		Vector3 vector = new Vector3(314.5f, 0f, 0f);
 
-		this._camera.transform.DORotate(vector, 0.5f).SetEase(Ease.InOutCirc);
+		this._camera.transform.DORotate(new Vector3(314.5f, 0f, 0f), 0.5f).SetEase(Ease.InOutCirc);
 		this._camera.transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
 		this._camera.transform.DOMove(this.defaultCameraPosition, 0.5f, false).SetEase(Ease.InOutCubic);
 		// The bag counts as closed only after the box has settled, so the VS button cannot show up
@@ -132,8 +131,7 @@ public partial class RockManager : MonoBehaviour
 
 	public void closeBagByID(int _ID)
 	{
-		int cardInt = 0;
-		cardInt = _ID;
+		int cardInt = _ID;
 		UnityEngine.Debug.Log(this._cardData.GetName(cardInt));
 		this.savedMasterPawn = cardInt;
 		this._saveData.saveDataInt("savedMasterPawn", this.savedMasterPawn);
@@ -205,8 +203,6 @@ public partial class RockManager : MonoBehaviour
 		UnityEngine.Debug.Log("gameBattleCount " + this.gameBattleCount.ToString());
 		Vector3 eulerAngles;
 		Vector3 localPosition;
-		int num;
-		Vector3 vector2;
 
 		if (this.globalGameState == "battleToMenu")
 		{
@@ -240,29 +236,23 @@ public partial class RockManager : MonoBehaviour
 		}
 		else
 		{
-			num = this.gameBattleCount;
-			int _count = this._menu.totalTileNumber - 1 - num;
+			int _count = this._menu.totalTileNumber - 1 - this.gameBattleCount;
 			UnityEngine.Debug.Log("_count " + _count.ToString());
-			Vector3 vector = tileVectorArray[_count];
-			string text = "pos1 ";
-			vector2 = vector;
-			UnityEngine.Debug.Log(text + vector2.ToString());
+			Vector3 cameraPosition = tileVectorArray[_count];
+			UnityEngine.Debug.Log("pos1 " + cameraPosition.ToString());
 			// Tile coordinates are scaled by 0.25 into camera space and then offset. For example,
 			// tile (4, 8, 0) gives (0.996, 1.41, -0.577).
-			vector.x *= 0.25f;
-			vector.y *= 0.25f;
-			vector.z *= 0.25f;
-			vector.x += -0.004f;
-			vector.y += -0.59f;
-			vector.z += -0.577f;
-			Vector3 vector3 = vector;
-			string text2 = "camPosition ";
-			vector2 = vector3;
-			UnityEngine.Debug.Log(text2 + vector2.ToString());
-			this.map_camera_position = vector3;
+			cameraPosition.x *= 0.25f;
+			cameraPosition.y *= 0.25f;
+			cameraPosition.z *= 0.25f;
+			cameraPosition.x += -0.004f;
+			cameraPosition.y += -0.59f;
+			cameraPosition.z += -0.577f;
+			UnityEngine.Debug.Log("camPosition " + cameraPosition.ToString());
+			this.map_camera_position = cameraPosition;
 			this.map_camera_rotation = this._camera.transform.eulerAngles;
-			int num2 = this._menu.totalTileNumber - 2;
-			UnityEngine.Debug.Log("_enemyCount " + num2.ToString());
+			int enemyCount = this._menu.totalTileNumber - 2;
+			UnityEngine.Debug.Log("_enemyCount " + enemyCount.ToString());
 
 			this._camera.transform.DOMove(this.map_camera_position, 1.2f)
 				.SetDelay(0.4f)
@@ -275,50 +265,44 @@ public partial class RockManager : MonoBehaviour
 				});
 		}
 		// This index can go below 0 when gameBattleCount is greater than totalTileNumber - 1.
-		int num3 = this._menu.totalTileNumber - 1 - this.gameBattleCount;
-		Vector3 vector4 = tileVectorArray[num3];
-		string text3 = "tilePos ";
-		vector2 = vector4;
-		UnityEngine.Debug.Log(text3 + vector2.ToString());
-		vector4 *= 0.25f;
-		string text4 = "tilePos ";
-		vector2 = vector4;
-		UnityEngine.Debug.Log(text4 + vector2.ToString());
-		UnityEngine.Debug.Log("mapMasterPositionCount " + num3.ToString());
-		string text5 = "mapMaster pos ";
-		vector2 = tileVectorArray[num3];
-		UnityEngine.Debug.Log(text5 + vector2.ToString());
-		Vector3 vector5 = new Vector3(0.09f, -0.16f, 0.149f);
+		int playerTileIndex = this._menu.totalTileNumber - 1 - this.gameBattleCount;
+		Vector3 playerTilePosition = tileVectorArray[playerTileIndex];
+		UnityEngine.Debug.Log("tilePos " + playerTilePosition.ToString());
+		playerTilePosition *= 0.25f;
+		UnityEngine.Debug.Log("tilePos " + playerTilePosition.ToString());
+		UnityEngine.Debug.Log("mapMasterPositionCount " + playerTileIndex.ToString());
+		UnityEngine.Debug.Log("mapMaster pos " + tileVectorArray[playerTileIndex].ToString());
+		Vector3 katanaOffset = new Vector3(0.09f, -0.16f, 0.149f);
 		// The sword target sits at a fixed offset from the scaled player tile: (0.09, -0.16,
 		// 0.149).
-		this.katanaCameraPosition = vector4 + vector5;
+		this.katanaCameraPosition = playerTilePosition + katanaOffset;
 	}
 
 	private IEnumerator breakEnemyMaster(float time, Vector3 pos0)
 	{
 		yield return new WaitForSeconds(time);
-		GameObject gameObject = new GameObject();
+		GameObject effectPoint = new GameObject();
 		// Parenting under the pawn's container first and only then reparenting turns pos0, a local
 		// tile position, into a world position for the effect.
-		gameObject.transform.parent = this.mapMaster.transform.parent;
-		gameObject.transform.localPosition = pos0;
-		gameObject.transform.parent = base.transform.parent;
-		this.destroyPawnEffectMap(gameObject.transform.position);
+		effectPoint.transform.parent = this.mapMaster.transform.parent;
+		effectPoint.transform.localPosition = pos0;
+		effectPoint.transform.parent = base.transform.parent;
+		this.destroyPawnEffectMap(effectPoint.transform.position);
 		this.mapMaster.holdRigidbody();
 		UnityEngine.Debug.Log("breakMaster.breakPawn();");
 		Transform child = this.mapMaster.transform.Find("pawn");
-		Vector3 localPosition = new Vector3(this._menu.tileVectorArray[this._menu.totalTileNumber - 1 - this.gameBattleCount].x, this._menu.tileVectorArray[this._menu.totalTileNumber - 1 - this.gameBattleCount].y, this.mapMaster.transform.localPosition.z);
-		Vector3 localPosition2 = new Vector3(0f, 0f, -0.1f);
-		float num = 0.2f;
+		Vector3 slideTarget = new Vector3(this._menu.tileVectorArray[this._menu.totalTileNumber - 1 - this.gameBattleCount].x, this._menu.tileVectorArray[this._menu.totalTileNumber - 1 - this.gameBattleCount].y, this.mapMaster.transform.localPosition.z);
+		Vector3 dipPosition = new Vector3(0f, 0f, -0.1f);
+		float startEarly = 0.2f;
 
 		// The pawn slides to the current player tile, keeping its own z value.
-		HOTween.To(this.mapMaster.transform, 0.8f, new TweenParms().Prop("localPosition", localPosition).Delay(1f - num).Ease(EaseType.EaseInOutCubic));
+		HOTween.To(this.mapMaster.transform, 0.8f, new TweenParms().Prop("localPosition", slideTarget).Delay(1f - startEarly).Ease(EaseType.EaseInOutCubic));
 
 		// The child dips to z -0.1 and then comes back to 0 after 0.4 s. nextAppearMaster runs
 		// only when this second tween ends.
-		HOTween.To(child, 0.4f, new TweenParms().Prop("localPosition", localPosition2).Delay(1f - num).Ease(EaseType.Linear));
+		HOTween.To(child, 0.4f, new TweenParms().Prop("localPosition", dipPosition).Delay(1f - startEarly).Ease(EaseType.Linear));
 
-		HOTween.To(child, 0.4f, new TweenParms().Prop("localPosition", new Vector3(0f, 0f, 0f)).Delay(1.4f - num).Ease(EaseType.Linear).OnComplete(this.nextAppearMaster));
+		HOTween.To(child, 0.4f, new TweenParms().Prop("localPosition", new Vector3(0f, 0f, 0f)).Delay(1.4f - startEarly).Ease(EaseType.Linear).OnComplete(this.nextAppearMaster));
 		yield break;
 	}
 
@@ -340,8 +324,8 @@ public partial class RockManager : MonoBehaviour
 		{
 			Vector3 pos = this._menu.tileVectorArray[this._menu.totalTileNumber - 1 - this.gameBattleCount - 1];
 			Vector3 defSize = new Vector3(1f, 1f, 1f);
-			int num = this._enemyMasterList[this.gameBattleCount];
-			this.breakMaster = this.setPawnFromCardNumber(num, this._masterContainer, pos, true, false, false, defSize, 3, true, true);
+			int cardNum = this._enemyMasterList[this.gameBattleCount];
+			this.breakMaster = this.setPawnFromCardNumber(cardNum, this._masterContainer, pos, true, false, false, defSize, 3, true, true);
 
 			this.katanaIn();
 		}
@@ -375,8 +359,7 @@ public partial class RockManager : MonoBehaviour
 		this._progressContainer.localPosition = localPosition;
 		UnityEngine.Debug.Log("------- appearProgress ---------");
 		UnityEngine.Debug.Log("gameBattleCount\u3000" + this.gameBattleCount.ToString());
-		int gameBattleCount = this.gameBattleCount;
-		int num2 = 0;
+		int masterGap = 0;
 		for (int i = 0; i < this._menu.totalTileNumber - 1; i++)
 		{
 			int cardInt = this._enemyMasterList[i];
@@ -385,22 +368,21 @@ public partial class RockManager : MonoBehaviour
 			{
 				// Each "master" card pushes its own box and every box after it 10 units higher, so
 				// the gap stays in place for the rest of the column.
-				num2 += 10;
+				masterGap += 10;
 			}
-			Vector3 localPosition2 = new Vector3(0f, (float)(-250 + 50 * i + num2), 0f);
-			UISprite component = this._common.InstantObject(this._resource.progressBox, this._progressContainer, localPosition2).transform.Find("sprite").GetComponent<UISprite>();
-			string str = "small";
+			Vector3 boxPosition = new Vector3(0f, -250 + 50 * i + masterGap, 0f);
+			UISprite boxSprite = this._common.InstantObject(this._resource.progressBox, this._progressContainer, boxPosition).transform.Find("sprite").GetComponent<UISprite>();
 			// Boxes with an index below gameBattleCount are shown filled, meaning battles already
 			// won.
-			if (gameBattleCount > i)
+			if (this.gameBattleCount > i)
 			{
-				component.spriteName = str + "ProgressBox_fill";
+				boxSprite.spriteName = "smallProgressBox_fill";
 			}
 			else
 			{
-				component.spriteName = str + "ProgressBox_empty";
+				boxSprite.spriteName = "smallProgressBox_empty";
 			}
-			component.MakePixelPerfect();
+			boxSprite.MakePixelPerfect();
 		}
 		Vector3 endValue = new Vector3(-(this.screenVector.x / 2f) * 0.85f, 0f, -500f);
 
@@ -411,17 +393,17 @@ public partial class RockManager : MonoBehaviour
 	{
 		UnityEngine.Debug.Log("=== setMasters2 ===");
 		Vector3 size = new Vector3(1f, 1f, 1f);
-		int num = this.gameBattleCount;
+		int battleCount = this.gameBattleCount;
 		if (this.globalGameState == "battleToMenu")
 		{
 			// The count is stepped back by one after a battle so the player still shows on the
 			// tile where the fight took place.
 			if (this.gameBattleCount > 0)
 			{
-				num--;
+				battleCount--;
 			}
 
-			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - num], false, false, false, size, 2, true, false);
+			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - battleCount], false, false, false, size, 2, true, false);
 
 			// Within the last three tiles the camera locks to the fixed tile 2 instead of
 			// following the pawn.
@@ -437,7 +419,7 @@ public partial class RockManager : MonoBehaviour
 		else if (this.globalGameState == "resumeToMenu")
 		{
 
-			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - num], false, false, false, size, 2, true, false);
+			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - battleCount], false, false, false, size, 2, true, false);
 
 			if (this.gameBattleCount > this._menu.totalTileNumber - 1 - 3)
 			{
@@ -451,12 +433,12 @@ public partial class RockManager : MonoBehaviour
 		else if (this.globalGameState == "menu")
 		{
 
-			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - num], false, false, false, size, 2, true, false);
+			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - battleCount], false, false, false, size, 2, true, false);
 		}
 		else
 		{
 
-			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - num], false, false, false, size, 2, true, false);
+			this.mapMaster = this.setPawnFromCardNumber(this.savedMasterPawn, this._masterContainer, tileVectorArray[this._menu.totalTileNumber - 1 - battleCount], false, false, false, size, 2, true, false);
 		}
 	}
 
@@ -474,12 +456,12 @@ public partial class RockManager : MonoBehaviour
 		UnityEngine.Debug.Log("--------- endSetMasters ------------");
 		Vector3 size = new Vector3(1f, 1f, 1f);
 		Vector3 tile = _vec;
-		bool flag = true;
+		bool isGravity = true;
 		if (this.globalGameState == "battleToMenu")
 		{
 			// After a battle the enemy pawn is created with this flag set to false, unlike the
 			// other states.
-			flag = false;
+			isGravity = false;
 		}
 		UnityEngine.Debug.Log("gameBattleCount " + this.gameBattleCount.ToString());
 		UnityEngine.Debug.Log("_menu.totalTileNumber  " + (this._menu.totalTileNumber - 1).ToString());
@@ -502,11 +484,11 @@ public partial class RockManager : MonoBehaviour
 			else if (this.globalGameState == "resumeToMenu")
 			{
 				cardInt = this._enemyMasterList[this.gameBattleCount];
-				this.breakMaster = this.setPawnFromCardNumber(cardInt, this._masterContainer, tile, flag, false, false, size, 3, true, true);
+				this.breakMaster = this.setPawnFromCardNumber(cardInt, this._masterContainer, tile, isGravity, false, false, size, 3, true, true);
 			}
 			else
 			{
-				this.breakMaster = this.setPawnFromCardNumber(cardInt, this._masterContainer, tile, flag, false, false, size, 3, true, true);
+				this.breakMaster = this.setPawnFromCardNumber(cardInt, this._masterContainer, tile, isGravity, false, false, size, 3, true, true);
 			}
 		}
 		else
@@ -541,11 +523,11 @@ public partial class RockManager : MonoBehaviour
 		Vector3 pos = new Vector3(0f, -1.5f, 0.1f);
 		UnityEngine.Debug.Log("katanaPos " + pos.ToString());
 		this._katana.transform.localPosition = pos;
-		Animation component = this._startBoxUI.GetComponent<Animation>();
+		Animation startBoxAnimation = this._startBoxUI.GetComponent<Animation>();
 		// Calling Stop before Play restarts the clips from the beginning instead of leaving them
 		// where they were.
-		component.Stop();
-		component.Play();
+		startBoxAnimation.Stop();
+		startBoxAnimation.Play();
 		this._katanaAnim.Stop();
 		this._katanaAnim.Play();
 		this._katanaAnim.transform.GetComponent<AudioSource>().Play();
@@ -647,10 +629,9 @@ public partial class RockManager : MonoBehaviour
 	private void setKatanaPosition(Vector3 cameraPos)
 	{
 
-		Vector3 vector = this.katanaDefaultPos;
-		Vector3 vector2 = this.katanaDestinationPos;
 		// Both offsets keep the sword's current z rather than a difference in z.
-		this.katanaPosDifference1 = new Vector3(cameraPos.x - vector.x, cameraPos.y - vector.y, this._katana.transform.localPosition.z);
-		this.katanaPosDifference2 = new Vector3(cameraPos.x - vector2.x, cameraPos.y - vector2.y, this._katana.transform.localPosition.z);
+		this.katanaPosDifference1 = new Vector3(cameraPos.x - this.katanaDefaultPos.x, cameraPos.y - this.katanaDefaultPos.y, this._katana.transform.localPosition.z);
+		this.katanaPosDifference2 = new Vector3(cameraPos.x - this.katanaDestinationPos.x, cameraPos.y - this.katanaDestinationPos.y, this._katana.transform.localPosition.z);
+
 	}
 }
