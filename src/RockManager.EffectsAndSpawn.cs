@@ -144,7 +144,7 @@ public partial class RockManager : MonoBehaviour {
 		Vector3 subPos = pos;
 		subPos.z = -0.05f;
 
-		var obj = Instantiate(_rockFragmentDead) as GameObject;
+		var obj = Instantiate(_rockFragmentDead);
 		obj.transform.position = subPos;
 		obj.transform.localScale = new Vector3(0.2f,0.2f,0.2f);
 	}
@@ -224,7 +224,7 @@ public partial class RockManager : MonoBehaviour {
 				obj.transform.localScale = randomScaleVector;
 				float randPower = 15.0f;
 				obj.GetComponent<Rigidbody>().AddForce(Random.Range(-randPower, randPower), Random.Range(-randPower, randPower), Random.Range(-70, -120) * extraPower); 
-				obj.GetComponent<Rigidbody>().angularVelocity = new Vector3((float)Random.Range(500, 500),200f,200f);
+				obj.GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(500, 500),200f,200f);
 			}
 		}
 
@@ -235,7 +235,7 @@ public partial class RockManager : MonoBehaviour {
 	/// </summary>
 	public GameObject InstantObject(GameObject _prefab, Transform _parent, Vector3 pos  ){
 
-		var obj = Instantiate(_prefab) as GameObject;
+		var obj = Instantiate(_prefab);
 		obj.transform.parent = _parent;
 		obj.transform.localPosition = pos;
 		return obj;
@@ -254,10 +254,10 @@ public partial class RockManager : MonoBehaviour {
 			// card data by number.
 			setDetailText(_cardObj.cardNumber,_cardObj.cardName.ToUpper());
 
-			Vector3 pos2 = position;
-			pos2.y -= 0.07f;
+			Vector3 startPosition = position;
+			startPosition.y -= 0.07f;
 			// Starting 0.07 below the target makes the tween slide the panel up into place.
-			_cardDetail.position = pos2;
+			_cardDetail.position = startPosition;
 
 			HOTween.To(_cardDetail.transform, 0.1f,
 				new TweenParms()
@@ -319,25 +319,23 @@ public partial class RockManager : MonoBehaviour {
 			positionToUI(mxPosition);
 			positionToUI2(mxPosition);
 	
-			Vector3 pos3 = position;
-			pos3.y -= 0.07f;
 			// tapPos is taken as screen pixels; subtracting half the screen size gives coordinates
 			// relative to the screen centre.
-			Vector3 pos5 = tapPos;
-			pos5.x -= screenVector.x / 2f;
-			pos5.y -= screenVector.y / 2f;
-			pos5.z = -1000f;
-			_cardDetail.localPosition = pos5;
+			Vector3 panelPosition = tapPos;
+			panelPosition.x -= screenVector.x / 2f;
+			panelPosition.y -= screenVector.y / 2f;
+			panelPosition.z = -1000f;
+			_cardDetail.localPosition = panelPosition;
 			// Type 2 (ally) pawns lift the panel by a seventh of the screen height, others by a
 			// twentieth.
 			if(_dragObj.characterType == 2){
-				pos5.y += screenVector.y / 7f;
+				panelPosition.y += screenVector.y / 7f;
 			}else{
-				pos5.y += screenVector.y / 20f;
+				panelPosition.y += screenVector.y / 20f;
 			}
 			HOTween.To(_cardDetail.transform, 0.1f,
 				new TweenParms()
-					.Prop("localPosition",pos5)
+					.Prop("localPosition",panelPosition)
 					.Ease( EaseType.EaseOutSine)
 			);         
 		}
@@ -661,8 +659,7 @@ public partial class RockManager : MonoBehaviour {
 		string _rangeAreaType = _skillData.GetRangeAreaType(_skillNumber);
 		_p._damageType = _skillData.GetDamageType(_skillNumber);
 		if(_rangeAreaType == "box"){
-			List<PawnController> _pawnList = new List<PawnController>();
-			_pawnList = getPawnList();
+			List<PawnController> _pawnList = getPawnList();
 			_p._areaRange = _skillData.GetAreaRange(_skillNumber);
 			_p.attackMarkList = _p.setAttackAreaRangeBox(_p.pawnMx,_pawnList);
 		}else{
@@ -733,13 +730,13 @@ public partial class RockManager : MonoBehaviour {
 				Vector3 pos = new Vector3(countMasterListLength * 0.2f,-0.22f,0f);
 				PawnController _p = setPawnFromCardNumber(i,_masterDeckContainer,pos,false,false,false,_local,2,true,true);
 				countMasterListLength ++;
-				float qq = 1.5f;
+				float masterScale = 1.5f;
 				// Only the master pawn placed at x 0 (the first one) is shown larger, at 1.5; the
 				// rest use 0.7.
 				if(!(pos.x <= 0.1f && pos.x >= -0.1f)){
-					qq = 0.7f;
+					masterScale = 0.7f;
 				}
-				_p.transform.localScale = new Vector3(qq,qq,qq);
+				_p.transform.localScale = new Vector3(masterScale,masterScale,masterScale);
 			}
 		}
 		for(int i=0;i<_masterDeck.Count;i++){
@@ -785,10 +782,9 @@ public partial class RockManager : MonoBehaviour {
 		Invoke("masterSelectIn",0f);
 
 		Vector3 position = new Vector3(0.98f,-5.48f,-1.3f);
-		Vector3 camera = new Vector3(-14f,55.13f,-61f);
-		Vector3 camera2 = new Vector3(301f,56,299f);
+		Vector3 cameraAngles = new Vector3(301f,56,299f);
 		_camera.transform.DOMove(position, 0.8f).SetEase(Ease.InOutCubic).OnComplete(closeButtonAppear);
-		_camera.transform.DORotate(camera2, 0.8f).SetEase(Ease.InOutCubic);
+		_camera.transform.DORotate(cameraAngles, 0.8f).SetEase(Ease.InOutCubic);
 		// The scale tween takes 0.4 s, half the move, so the main light switches off midway
 		// through the camera move.
 		_camera.transform.DOScale(new Vector3(1f, 1f, 1f), 0.4f).SetEase(Ease.InOutCubic).OnComplete(setDioramaLightOn);
@@ -800,7 +796,8 @@ public partial class RockManager : MonoBehaviour {
 	private void backButtonIn(){
 		_dioramaBackButon.gameObject.SetActive(true);
 		_dioramaBackButon.anchoredPosition= new Vector2(200f,110);
-		DG.Tweening.DOTweenModuleUI.DOAnchorPosX (_dioramaBackButon, 250f, 0.2f, false); 
+		_dioramaBackButon.DOAnchorPosX(250f, 0.2f, false); 
+
 	}
 	private void setDioramaLightOn(){
 		_mainLight.gameObject.SetActiveRecursively(false);
