@@ -347,7 +347,7 @@ public partial class RockManager : MonoBehaviour {
 	/// only as a 0.6 second timer whose completion calls reStart.
 	/// </summary>
 	void blackOut(){
-		_blackOut = (GameObject)Instantiate(_blackOutPrefab);
+		_blackOut = Instantiate(_blackOutPrefab);
 		_blackOut.transform.parent = transform;
 		_blackOut.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		_blackOut.transform.localPosition = new Vector3(0.0f,0.0f,-30.0f);
@@ -922,7 +922,7 @@ public partial class RockManager : MonoBehaviour {
 		go.transform.localScale = new Vector3(3.0f,3.0f,3.0f);
 	  Rigidbody _rigid = go.GetComponent<Rigidbody>();
 	 	_rigid.useGravity = true;
-		_rigid.angularVelocity = new Vector3(0.0f,0.0f,(float)UnityEngine.Random.Range(0,30));
+		_rigid.angularVelocity = new Vector3(0.0f,0.0f,UnityEngine.Random.Range(0,30));
 	  coinList.RemoveAt(0);
 	  float r = 15.0f;
 	  float x = UnityEngine.Random.Range(-r,r);
@@ -990,20 +990,21 @@ public partial class RockManager : MonoBehaviour {
 		yield return new WaitForSeconds(time);
 		Vector3 pos = new Vector3(0.0f,0.0f,-2.0f);
 		float tDelay = 0.0f;
-		int num = 5;
+		int burstCount = 5;
 			if(isMasterEnemy){
-				num = 10;
+				burstCount = 10;
 				if(gameBattleCount == 7){
-					num = 300;
+					burstCount = 300;
 				}
 			}
-		for(int i = 0;i < num;i ++){
+		for(int i = 0;i < burstCount;i ++){
 			print("coinValue " + i);
 			StartCoroutine(coinGenerate2(0.0f + tDelay, pos));
 
 			// The delay is updated after each start, so bursts 0 and 1 both start at 0 and burst i
 			// starts at (i-1) times 0.1 seconds; the fifth burst, i=4, starts at 0.3 seconds.
-			tDelay = (float)i * 0.1f;
+			tDelay = i * 0.1f;
+
 		}
 	}
 

@@ -368,7 +368,7 @@ public partial class RockManager : MonoBehaviour
             // are just released.
             if (_turnType == _dragObj.characterType)
             {   //localPosition
-                Vector2 mx = (Vector2)_dragObj.transform.localPosition;
+                Vector2 mx = _dragObj.transform.localPosition;
                 Vector2 _mx = _matrixTile.PositionToMatrix(mx);
                 _dragObj.gameObject.GetComponent<Rigidbody>().useGravity = true;
                 _dragObj.transform.localScale = new Vector3(1, 1, 1);
@@ -539,8 +539,9 @@ public partial class RockManager : MonoBehaviour
     /// </summary>
     private Vector3 positionToUI(Vector3 pos)
     {
-        float tatePX = 750 / (float)screenVector.x;//750 1080
-        float yokoPX = 1334 / (float)screenVector.y;//1334 1920
+        float tatePX = 750 / screenVector.x;//750 1080
+        float yokoPX = 1334 / screenVector.y;//1334 1920
+
 
         var screenPos = _camera.WorldToScreenPoint(pos);
         var pos1 = new Vector3(Mathf.FloorToInt((screenPos.x - screenVector.x / 2) * tatePX), Mathf.FloorToInt((screenPos.y - screenVector.y / 2) * yokoPX), -1000);
@@ -881,10 +882,10 @@ public partial class RockManager : MonoBehaviour
     {
 
         // The parms order must match the OnComplete call: tile, unit list, then effect object.
-        Vector2 mx = (Vector2)((object[])_data.parms)[0];
-        List<PawnController> pawnList = ((object[])_data.parms)[1] as List<PawnController>;
+        Vector2 mx = (Vector2)_data.parms[0];
+        List<PawnController> pawnList = _data.parms[1] as List<PawnController>;
         _SE.playSE("explosion");
-        var fireball = ((object[])_data.parms)[2] as GameObject;
+        var fireball = _data.parms[2] as GameObject;
 
         for (int i = 0; i < pawnList.Count; i++)
         {
@@ -906,14 +907,14 @@ public partial class RockManager : MonoBehaviour
 
     void boltDelete(TweenEvent _data)
     {
-        var bolt = ((object[])_data.parms)[0] as GameObject;
+        var bolt = _data.parms[0] as GameObject;
         Destroy(bolt);
     }
 
     void boltHit(TweenEvent _data)
     {
-        Vector2 mx = (Vector2)((object[])_data.parms)[0];
-        List<PawnController> pawnList = ((object[])_data.parms)[1] as List<PawnController>;
+        Vector2 mx = (Vector2)_data.parms[0];
+        List<PawnController> pawnList = _data.parms[1] as List<PawnController>;
 
         _SE.playSE("explosion");
 

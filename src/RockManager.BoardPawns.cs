@@ -99,7 +99,7 @@ game_startButtonOff();
     }
 
     public void turnBannerStart () {
-        turnBanner = (GameObject)Instantiate(turnBannerPrefab);
+        turnBanner = Instantiate(turnBannerPrefab);
 				turnBanner.transform.parent = this.transform;
 				turnBanner.transform.localScale = new Vector3(1, 1, 1);
 				turnBanner.transform.localPosition = new Vector3(0, 0, -100);
@@ -152,7 +152,7 @@ game_startButtonOff();
             _mx = new Vector2(2f,4f);
             _charravgList.Add(_mx);
 
-            GameObject g = (GameObject)Instantiate(selectedPartyList[i].gameObject);
+            GameObject g = Instantiate(selectedPartyList[i].gameObject);
             PawnController _pawn = g.GetComponent<PawnController>();
             _pawn._cardNumber = selectedPartyList[i]._cardNumber;
             print("_pawn._cardNumber "+_pawn._cardNumber);
@@ -437,7 +437,7 @@ void playerSetPosition() {
         Vector2 _mx;
         for (int i = 0; i < _number; i++)
         {
-            GameObject g = (GameObject)Instantiate(_pawnPrefab);
+            GameObject g = Instantiate(_pawnPrefab);
 
             
             PawnController _pawn = g.GetComponent<PawnController>();
@@ -695,9 +695,9 @@ void playerSetPosition() {
         if (_count < 4)
         {
             Vector3 _target = new Vector3(170 + _count * 130, -1090, -100);
-            GameObject obj = _common.InstantObject(_resource.skillCardPrefab, _cardContainer.transform, _target);
+            GameObject skillCard = _common.InstantObject(_resource.skillCardPrefab, _cardContainer.transform, _target);
             int _skillNumber = UnityEngine.Random.Range(0, _skillData.GetCount());
-            setCard(obj, _skillNumber);
+            setCard(skillCard, _skillNumber);
         }
 
 
@@ -712,13 +712,13 @@ void playerSetPosition() {
         if (cardContinerCount < 5)
         {
             Vector3 _toPos = new Vector3(820, -1090, -100);
-            GameObject obj = _common.InstantObject(_resource.skillCardPrefab, _cardContainer.transform, _toPos);
+            GameObject skillCard = _common.InstantObject(_resource.skillCardPrefab, _cardContainer.transform, _toPos);
             int _skillNumber = UnityEngine.Random.Range(0, _skillData.GetCount());
             _p.deckList.Add(_skillNumber); 
-            setCard(obj, _skillNumber);
+            setCard(skillCard, _skillNumber);
             Vector3 _target = new Vector3(170 + (cardContinerCount-1) * 130, -1090, -100);
 
-                    HOTween.To(obj.transform, .15f, new TweenParms().Prop("localPosition", _target).Delay(.1f).Ease(EaseType.EaseInOutSine));
+                    HOTween.To(skillCard.transform, .15f, new TweenParms().Prop("localPosition", _target).Delay(.1f).Ease(EaseType.EaseInOutSine));
 
 
 
@@ -819,9 +819,10 @@ void playerSetPosition() {
         if (_selectMarker == null)
         {
 
-            GameObject obj2 = _common.InstantObject(_resource.selectMarkerPrefab, _InfowWindow.transform, new Vector3(0.0f, 0.0f, 0.0f));
-            obj2.name = "selectMarker";
-            _selectMarker = obj2.transform;
+            GameObject marker = _common.InstantObject(_resource.selectMarkerPrefab, _InfowWindow.transform, new Vector3(0.0f, 0.0f, 0.0f));
+            marker.name = "selectMarker";
+            _selectMarker = marker.transform;
+
         }
         _selectMarker.localPosition = new Vector3(selectCard.localPosition.x, -940, -100);
     }

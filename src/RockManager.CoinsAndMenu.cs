@@ -16,16 +16,17 @@ public partial class RockManager : MonoBehaviour
 	/// The won coins burst out where the opponent's master fell and are added to the count.
 	/// </summary>
 	public void coinGenerateSet(Vector3 pos){
-		int num = 5;
+		int burstCount = 5;
 		if(isMasterEnemy){
-			num = 10;
+			burstCount = 10;
 		}
 		coinPos = new Vector3(pos.x,pos.y,-2.0f);
-		for(int i = 0;i < num;i ++){
+		for(int i = 0;i < burstCount;i ++){
 			StartCoroutine(coinGenerate2(i * 0.1f, coinPos));
 		}
 		// Each burst throws two coins worth 10 each.
-		popCoinUI(num * 2 * 10, true);
+		popCoinUI(burstCount * 2 * 10, true);
+
 	}
 
 	public void coinIn(){

@@ -327,9 +327,10 @@ public partial class RockManager : MonoBehaviour
 		// Preloads a pool of 400 inactive coin objects under the coin stock, so coin effects reuse
 		// them instead of creating objects at play time.
 		for (int i = 0; i < 400; i++) {
-			GameObject obj = _common.InstantObject (_resource.coinPrefab, _coinStock, new Vector3 (0, 0, 0));
-			coinList.Add (obj);
-			obj.SetActiveRecursively (false);
+			GameObject coin = _common.InstantObject (_resource.coinPrefab, _coinStock, new Vector3 (0, 0, 0));
+			coinList.Add (coin);
+			coin.SetActiveRecursively (false);
+
 		}
 
 		_AIM1 = _cardContainer.GetComponent<AIManager> ();	// aiManager

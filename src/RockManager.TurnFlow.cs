@@ -360,7 +360,8 @@ public void PlayTurnEndSE() {
 		// Odd turnCount means the side just switched to is Enemy (Ally starts on turn 0, so turn 1
 		// is the first Enemy turn).
 		if(_turn % 2 != 0) {
-			int _n = supplyTurn % (int)supplyTurnCount;
+			int _n = supplyTurn % supplyTurnCount;
+
 
 			if(cardMode == "session") {
 				// Must run before the draw below so the change applies to the cards drawn this
