@@ -70,9 +70,9 @@ public partial class RockManager : MonoBehaviour {
 		turnChange(1);
 		// Raises the current opposing deck by 200 units; the turnChange(1) call just above has set
 		// it to the second container.
-		Vector3 pos2 = _opponentDeck.transform.localPosition;
-	 	pos2.y += 200.0f;
-	 	_opponentDeck.transform.DOLocalMove(pos2, 0.2f);
+		Vector3 deckPosition = _opponentDeck.transform.localPosition;
+	 	deckPosition.y += 200.0f;
+	 	_opponentDeck.transform.DOLocalMove(deckPosition, 0.2f);
 	}
 
 
@@ -83,7 +83,6 @@ public partial class RockManager : MonoBehaviour {
 	/// for Enemy, and every later turn draws 2.
 	/// </summary>
 	void turnChange(int _turn){
-		int i = _turn;
 		_gameState = "standby";
 		turnCount ++;
 		CardSlot allyScript = _cardContainer.GetComponent<CardSlot>();
@@ -93,8 +92,9 @@ public partial class RockManager : MonoBehaviour {
 		if(turnCount == 2){
 			adddraw = 1;
 		}
-		if (i == 1) {
+		if (_turn == 1) {
 				_turnStatus = "Ally";
+
 				_turnType = _HERO;
 				_opponentTurnType = _ENEMY;
 				allyScript.cardDraw(2 + adddraw, 0, false);
@@ -509,9 +509,9 @@ public partial class RockManager : MonoBehaviour {
 		// Takes element 0, so makeSafeList3 must return at least one tile.
 		Vector2 _mx = _matrixTile.makeSafeList3()[0];
 		enemyNum = setRandomMaster();
-		Vector3 pos2 = new Vector3(1.0f,1.0f,1.0f);
+		Vector3 pawnScale = new Vector3(1.0f,1.0f,1.0f);
 		Vector3 tilePos = _matrixTile.MatrixToPosition(_mx);
-		var _gb = setPawnFromCardNumber(enemyNum,_Stage.transform,tilePos,true,true,true,pos2,_ENEMY,false,true);
+		var _gb = setPawnFromCardNumber(enemyNum,_Stage.transform,tilePos,true,true,true,pawnScale,_ENEMY,false,true);
 
 
 
@@ -527,10 +527,10 @@ public partial class RockManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator waitAndInstantiate(float time, Vector2 _mx){
 		yield return new WaitForSeconds(time);
-		Vector3 pos2 = new Vector3(1.0f,1.0f,1.0f);
+		Vector3 pawnScale = new Vector3(1.0f,1.0f,1.0f);
 
 		Vector3 _tilePos = _matrixTile.MatrixToPosition(_mx);
-		var _gb = setPawnFromCardNumber(59,_Stage.transform,_tilePos,true,false,false,pos2,_HERO,false,true);
+		var _gb = setPawnFromCardNumber(59,_Stage.transform,_tilePos,true,false,false,pawnScale,_HERO,false,true);
 
 		 print("nextMaster _turnType " + _turnType);
 		int tType = 0;
@@ -632,10 +632,11 @@ public partial class RockManager : MonoBehaviour {
 	public void longPopUp(Vector3 pos){
 		pos.y += 70.0f;
 		pos.z = -700f;
-		GameObject asset2 = _common.InstantObject(_resource.cardDetailPrefab, _InstantStage, pos);
-		asset2.name = "cardDetail";
-		asset2.transform.localScale = new Vector3(0.7f,0.4f,1.0f);
-		HOTween.To( asset2.transform, 0.1f,
+		GameObject cardDetail = _common.InstantObject(_resource.cardDetailPrefab, _InstantStage, pos);
+		cardDetail.name = "cardDetail";
+		cardDetail.transform.localScale = new Vector3(0.7f,0.4f,1.0f);
+		HOTween.To( cardDetail.transform, 0.1f,
+
 							 new TweenParms()
 								 .Prop("localScale", new Vector3(1.0f,1.0f,1.0f))
 								 .Delay(0f)

@@ -115,11 +115,10 @@ public partial class RockManager : MonoBehaviour
 
 		_enemyMasterList = _enemyMasterList3;
 		// Saved so a resumed run keeps the same line-up and rewards.
-		string x9 = _saveData.makeSaveDataOnlyByInt(_enemyMasterList);
-		_saveData.saveData("enemyMasterList", x9);
+		_saveData.saveData("enemyMasterList", _saveData.makeSaveDataOnlyByInt(_enemyMasterList));
 
-		string x10 = _saveData.makeSaveDataOnlyByInt(_battleRewardList);
-		_saveData.saveData("battleRewardList", x10);
+		_saveData.saveData("battleRewardList", _saveData.makeSaveDataOnlyByInt(_battleRewardList));
+
 
 		print("===================");
 		print("===================");
@@ -153,10 +152,11 @@ public partial class RockManager : MonoBehaviour
 
         _startBox.transform.DORotate(new Vector3(0f, 14.0f, 0f), .6f, RotateMode.Fast).SetEase(Ease.InOutCubic);
 
-        DG.Tweening.Core.TweenerCore<Vector3, Vector3, DG.Tweening.Plugins.Options.VectorOptions> _t2 = _camera.transform.DOLocalMove(new Vector3(.11f, -.9f, -.76f), 1.3f, false).SetEase(Ease.InOutCubic);
-        DG.Tweening.Core.TweenerCore<Quaternion, Vector3, DG.Tweening.Plugins.Options.QuaternionOptions> _t3 = _camera.transform.DORotate(new Vector3(312.0f, -2.0f, 0f), 1.3f).SetEase(Ease.InOutCubic);
+        _camera.transform.DOLocalMove(new Vector3(.11f, -.9f, -.76f), 1.3f, false).SetEase(Ease.InOutCubic);
+        _camera.transform.DORotate(new Vector3(312.0f, -2.0f, 0f), 1.3f).SetEase(Ease.InOutCubic);
         Vector3 _spin = new Vector3(-1.2f, 0.09f, 0f);
-        DG.Tweening.Core.TweenerCore<Vector3, Vector3, DG.Tweening.Plugins.Options.VectorOptions> _t4 = _startBox.transform.DOLocalMove(_spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
+        _startBox.transform.DOLocalMove(
+_spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
 
     }
     public void readyToAttack()
@@ -887,8 +887,9 @@ public partial class RockManager : MonoBehaviour
     {
         Vector3 _position2 = _matrixTile.MatrixToPosition(mx);
         _position2.z = -.2f;
-        Vector3 _vvv = new Vector3(1f, 1f, 1f);
-        setPawnFromCardNumber(39, _Stage.transform, _position2, true, false, false, _vvv, _characterType, true, true);
+        Vector3 _scale = new Vector3(1f, 1f, 1f);
+        setPawnFromCardNumber(39, _Stage.transform, _position2, true, false, false, _scale, _characterType, true, true);
+
     }
 
     /// <summary>

@@ -117,8 +117,6 @@
       /// </summary>
       private void setCircle() {
           for (var i = 0; i < 8; i++) {
-              var h = 4;
-              var k = i / h;
               Vector3 _pos = new Vector3(130 + (i * 170), 0, 0);
               _common.InstantObject(_resource._circlePrefab, _PartyStage, _pos).transform.name = i.ToString();
           }
@@ -133,8 +131,8 @@
   
           // The party is always the cards "0,1,2", whatever was loaded above.
           _setStr = "0,1,2";
-          var _pawnIDLIst = new List<string>();
-          _pawnIDLIst = _saveData.decomposeLoadData(_setStr);
+          var _pawnIDLIst = _saveData.decomposeLoadData(_setStr);
+
           for (int _i = 0; _i < _pawnIDLIst.Count; _i++) {
               var h = 4;
               // Integer division gives the row: with four pawns per row, pawn 5 lands in row 1,

@@ -107,11 +107,10 @@ public partial class RockManager : MonoBehaviour
 		}
 
 		
-		GameObject showCardContainer = rewardCardContainer;
-		CardSlot cs01 = showCardContainer.GetComponent<CardSlot>();
+		CardSlot rewardSlot = rewardCardContainer.GetComponent<CardSlot>();
 		_nowDeck = rewardCardContainer;
 
-		cs01.setCardFont();
+		rewardSlot.setCardFont();
 
 		print("gameBattleCount == " + gameBattleCount);
 		_rewardCardManager.PickStockDeckByGrade( gameBattleCount );
@@ -672,10 +671,11 @@ private void setAllyInterface() {
 	}
 
 	public void manaSupply(int _num){
-		CardSlot cs01 = _nowDeck.GetComponent<CardSlot>();
-		cs01._mana += _num;
+		CardSlot deckSlot = _nowDeck.GetComponent<CardSlot>();
+		deckSlot._mana += _num;
 		// Mana is capped at 10.
-		if( cs01._mana >= 10 ) cs01._mana = 10;
+		if( deckSlot._mana >= 10 ) deckSlot._mana = 10;
+
 	}
 
 	public void MasterDamagedToMana(int _num) {
