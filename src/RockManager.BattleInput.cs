@@ -841,8 +841,8 @@ public partial class RockManager : MonoBehaviour
     IEnumerator freezeHit(float _time, Vector2 mx, List<PawnController> pawnList, int _damage, GameObject _bolt)
     {
         yield return new WaitForSeconds(_time);
-        var freezepaticle = _bolt.GetComponent<ParticleSystem>() as ParticleSystem;
-        var shardpaticle = _bolt.transform.Find("freezeBolt").GetComponent<ParticleSystem>() as ParticleSystem;
+        var freezepaticle = _bolt.GetComponent<ParticleSystem>();
+        var shardpaticle = _bolt.transform.Find("freezeBolt").GetComponent<ParticleSystem>();
         freezepaticle.Pause();
         shardpaticle.Pause();
         for (int i = 0; i < pawnList.Count; i++)

@@ -15,7 +15,7 @@ public partial class RockManager : MonoBehaviour
 		_SE = GameObject.Find ("SoundManager").GetComponent<SoundManager>();
 		_SE2 = GameObject.Find ("SoundManager2").GetComponent<SoundManager>();
 		_Jingle = GameObject.Find ("JingleManager").GetComponent<SoundManager>();
-		_achieve = GameObject.Find("Achievement").GetComponent<Achievement> () as Achievement;
+		_achieve = GameObject.Find("Achievement").GetComponent<Achievement> ();
 
 		_cardGuide = GameObject.Find ("cardGuide").gameObject;
 		_cardGuideScript = _cardGuide.GetComponent<CardGuide> ();
@@ -23,7 +23,7 @@ public partial class RockManager : MonoBehaviour
 
 		_abandon_cover.SetActive (false);
 
-		_statusContainer= GameObject.Find ("StatusStage") as GameObject;
+		_statusContainer= GameObject.Find ("StatusStage");
 
 		pawnCountText.transform.parent.gameObject.SetActive (false);
 
@@ -35,7 +35,7 @@ public partial class RockManager : MonoBehaviour
 		_tutorial = GameObject.Find ("Tutorial").GetComponent<Tutorial> ();
 		_tutorial.gameObject.SetActive (false);
 		//クリアバックボタン
-		_clear_back_button = GameObject.Find ("clear_backButton") as GameObject;
+		_clear_back_button = GameObject.Find ("clear_backButton");
 		_clear_back_button.SetActive (false);
 
 		_game_clear_text = GameObject.Find ("game_clear_text").GetComponent<TextMeshProUGUI>();
@@ -46,12 +46,12 @@ public partial class RockManager : MonoBehaviour
 		_Jingle.setVolume (1.0f);
 		_restartWarning = GameObject.Find ("restartWarning").GetComponent<RectTransform> ();
 		_restartWarning.gameObject.SetActive (false);
-		_game_startButton = GameObject.Find ("game_startButton") as GameObject;
-		_abandonRunButton = GameObject.Find ("abandon_button") as GameObject;
+		_game_startButton = GameObject.Find ("game_startButton");
+		_abandonRunButton = GameObject.Find ("abandon_button");
 		game_startButtonOff ();
 		_localize = GameObject.Find ("LocalizeManager").GetComponent<LocalizeManager>();
 
-		speedButton= GameObject.Find ("speed").transform as Transform;
+		speedButton= GameObject.Find ("speed").transform;
 		masterCameraOnOFF (false);
 		defaultSetLanguage ();
 
@@ -65,17 +65,17 @@ public partial class RockManager : MonoBehaviour
 		}
 		gameSpeedChange (true);
 		_winCanvas = GameObject.Find ("winCanvas").GetComponent<Canvas> ();
-		_winUpperCanvas = GameObject.Find ("winUpper") as GameObject;
-		_winLowerCanvas = GameObject.Find ("winLower") as GameObject;
+		_winUpperCanvas = GameObject.Find ("winUpper");
+		_winLowerCanvas = GameObject.Find ("winLower");
 		_winCanvas.gameObject.SetActive (false);
 
-		_vsButton= GameObject.Find ("vsButton") as GameObject;
+		_vsButton= GameObject.Find ("vsButton");
 		vsMasterList = new List<int> () { 0, 28, 48, 49, 55, 56, 65 };
-		_winCamera= GameObject.Find ("WinCamera") as GameObject;
+		_winCamera= GameObject.Find ("WinCamera");
 		_winCamera.SetActive (false);
 
-		_blueTurnButton= GameObject.Find ("blueTurn").transform as Transform;
-		_redTurnButton= GameObject.Find ("redTurn").transform as Transform;
+		_blueTurnButton= GameObject.Find ("blueTurn").transform;
+		_redTurnButton= GameObject.Find ("redTurn").transform;
 
 		_blueTurnButton.gameObject.SetActiveRecursively (false);
 		_redTurnButton.gameObject.SetActiveRecursively (false);
@@ -142,19 +142,19 @@ public partial class RockManager : MonoBehaviour
 		_dioramaLight.gameObject.SetActiveRecursively(false);
 		_mainLight.gameObject.SetActiveRecursively(true);
 		_mapLight.gameObject.SetActiveRecursively (false);
-		_objectPoolContainer = GameObject.Find ("objectPoolContainer").transform as Transform;
+		_objectPoolContainer = GameObject.Find ("objectPoolContainer").transform;
 
-		_box2=GameObject.Find ("box2") as GameObject;
-		_box2plane=GameObject.Find ("box2/Plane_001") as GameObject;
+		_box2=GameObject.Find ("box2");
+		_box2plane=GameObject.Find ("box2/Plane_001");
 		_box2plane.SetActiveRecursively (false);
 
-		_cameraMasterSelect= GameObject.Find ("CameraMasterSelect") as GameObject;
+		_cameraMasterSelect= GameObject.Find ("CameraMasterSelect");
 		_cameraMasterSelect.SetActiveRecursively (false);
 
-		_startBox = GameObject.Find ("startBox") as GameObject;
+		_startBox = GameObject.Find ("startBox");
 
-		_startBox0 = GameObject.Find ("startBox0") as GameObject;
-		_startBoxUI = GameObject.Find ("startSlide") as GameObject;
+		_startBox0 = GameObject.Find ("startBox0");
+		_startBoxUI = GameObject.Find ("startSlide");
 		_startBoxUI.SetActive (false);
 
 
@@ -162,25 +162,25 @@ public partial class RockManager : MonoBehaviour
 
 
 
-		_pauseButton = GameObject.Find ("pause") as GameObject;
+		_pauseButton = GameObject.Find ("pause");
 
 		_stoneManager=GameObject.Find ("Stone").GetComponent <StoneManager> ();
 
-		_leaf1 = GameObject.Find ("leaf").GetComponent<ParticleSystem> () as ParticleSystem;
-		 _leaf2 = GameObject.Find ("leaf2").GetComponent<ParticleSystem> () as ParticleSystem;
+		_leaf1 = GameObject.Find ("leaf").GetComponent<ParticleSystem> ();
+		 _leaf2 = GameObject.Find ("leaf2").GetComponent<ParticleSystem> ();
 
 		_progressContainer=GameObject.Find ("progressContainer").transform;
-		_turnCover = GameObject.Find ("turnCover").GetComponent<TurnCover> () as TurnCover;
+		_turnCover = GameObject.Find ("turnCover").GetComponent<TurnCover> ();
 		_leaf2.Stop ();
 
 
-		_background0 = GameObject.Find ("background0") as GameObject;
-		_background1 = GameObject.Find ("stoneContainer") as GameObject;
+		_background0 = GameObject.Find ("background0");
+		_background1 = GameObject.Find ("stoneContainer");
 		_background1.SetActiveRecursively (false);
 
 
-		_updateBanner = GameObject.Find ("update_banner") as GameObject;
-		_updateBannerButton = GameObject.Find ("update_banner_button") as GameObject;
+		_updateBanner = GameObject.Find ("update_banner");
+		_updateBannerButton = GameObject.Find ("update_banner_button");
 		_updateBanner.transform.localScale = Vector3.zero;
 
 		_updateBanner.SetActive (false);
@@ -188,14 +188,14 @@ public partial class RockManager : MonoBehaviour
 
 
 		_quitButton= GameObject.Find ("quitButton");
-		_bag= GameObject.Find ("bag").transform as Transform;
-		_katana = GameObject.Find ("katanaContainer").transform as Transform;
+		_bag= GameObject.Find ("bag").transform;
+		_katana = GameObject.Find ("katanaContainer").transform;
 		_katanaAnim= GameObject.Find ("katana1").GetComponent<Animation> ();
-		_katanaRot1= GameObject.Find ("katanaRot1").transform as Transform;
-		_katanaRot= GameObject.Find ("katanaRot").transform as Transform;
+		_katanaRot1= GameObject.Find ("katanaRot1").transform;
+		_katanaRot= GameObject.Find ("katanaRot").transform;
 
-		_katanaContainer_spot = GameObject.Find ("katanaContainer_spot").transform as Transform;
-		_katanaWin= GameObject.Find ("katanaWin").transform as Transform;
+		_katanaContainer_spot = GameObject.Find ("katanaContainer_spot").transform;
+		_katanaWin= GameObject.Find ("katanaWin").transform;
 		_katanaAnimation = _katanaContainer_spot.GetComponent<Animation> ();
 		_katanaContainer_spot.gameObject.SetActiveRecursively (false);
 		_menu=gameObject.GetComponent<MenuController> ();
@@ -242,7 +242,7 @@ public partial class RockManager : MonoBehaviour
 		_resource = gameObject.GetComponent<ResourceContainer> ();
 		_evaluationMap=GameObject.Find ("evaluationMap").GetComponent <EvaluationMap> ();
  
-		_InfowWindow = GameObject.Find ("InfoWindow") as GameObject;
+		_InfowWindow = GameObject.Find ("InfoWindow");
 		_EnemyStage = GameObject.Find ("EnemyStage").transform;
 
 
@@ -283,8 +283,8 @@ public partial class RockManager : MonoBehaviour
 		_saveData.deleteKeyName("PartyStock");
 		loadDataInitialize ();
 
-		_endBanner= GameObject.Find ("endBanner").transform as Transform;
-		_endBannerAnimation = GameObject.Find ("endBanner").GetComponent<Animation> () as Animation;
+		_endBanner= GameObject.Find ("endBanner").transform;
+		_endBannerAnimation = GameObject.Find ("endBanner").GetComponent<Animation> ();
 		_endTurnBanner = _endBannerAnimation.gameObject.GetComponent<EndTurnBanner> ();
 		_endBannerText = _endBanner.GetComponentInChildren<UILabel> ();
 		opponentsTurnText = _endBannerText.text;
@@ -310,7 +310,7 @@ public partial class RockManager : MonoBehaviour
 		// and CardManager on it keep separate stock decks that are filled and trimmed in step.
 		_rewardCardManager = GameObject.Find ("rewardCardContainer").GetComponent<CardManager>();
 
-		_container3D= GameObject.Find ("container3D").transform as Transform;
+		_container3D= GameObject.Find ("container3D").transform;
 
 		stockCardContainer = _common.InstantObject (_resource.cardContainerPrefab, _InfowWindow.transform, new Vector3 (0, 0, 0));
 		stockCardContainer.name = "stockCardContainer";
@@ -499,7 +499,7 @@ public partial class RockManager : MonoBehaviour
 			}
 		}
 	
-		GameObject vsMaster = GameObject.Find ("vsPawnButton") as GameObject;
+		GameObject vsMaster = GameObject.Find ("vsPawnButton");
 		RectTransform vsButtonTransform= GameObject.Find ("vsButton").GetComponent<RectTransform> ();
 		Vector3 offset = new Vector3 (0, 0.05f, 0);
 		// The vs button is placed at the screen point of the vs pawn, 0.05 units above it in world
@@ -582,8 +582,8 @@ public partial class RockManager : MonoBehaviour
 		readyToAttack ();
 		closeMapView ();
 		_SE2.playSE ("katanaNuku");
-		Component disappearTarget = GameObject.Find ("katanaContainer/katana1/katana").transform as Transform;
-		Transform katanaDisappearFolder = GameObject.Find ("katanaContainer/katana1/folder").transform as Transform;
+		Component disappearTarget = GameObject.Find ("katanaContainer/katana1/katana").transform;
+		Transform katanaDisappearFolder = GameObject.Find ("katanaContainer/katana1/folder").transform;
 		Destroy (disappearTarget.GetComponent <Animation>());
 			Vector3 target = new Vector3 (0.0f,2.5f,0.37f);
 		Vector3 targetB = new Vector3 (0.05f, -0.82f, -0.0313f);
