@@ -610,8 +610,7 @@ public partial class RockManager : MonoBehaviour
 
     void deleteAllFeedback()
     {
-        List<PawnController> _pList = new List<PawnController>();
-        _pList = getPawnList();
+        List<PawnController> _pList = getPawnList();
         for (int i = 0; i < _pList.Count; i++)
         {
             _pList[i]._feedbackUI.disableFeedbackUI();
@@ -748,8 +747,8 @@ public partial class RockManager : MonoBehaviour
     /// </summary>
     public List<PawnController> getAttackMarkList(Vector2 mx, int _range, int _attackRange)
     {
-        List<PawnController> _pList = new List<PawnController>();
-        _pList = getPawnListInRange(mx, _range, 0);
+        List<PawnController> _pList = getPawnListInRange(mx, _range, 0);
+
         print("_pList " + _pList.Count);
         List<Vector2> targetList = viewAttackRange(mx, _pList, _attackRange);
         List<PawnController> _pAttackList = new List<PawnController>();

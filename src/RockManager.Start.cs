@@ -135,8 +135,8 @@ public partial class RockManager : MonoBehaviour
 		_increaseText=_coinTransform.transform.Find ("increaseText").GetComponent<TextMeshProUGUI> ();
 
 
-		int coinSave = _saveData.loadDataInt ("coinCount",0);
-		coinCount = coinSave;
+		coinCount = _saveData.loadDataInt ("coinCount",0);
+
 		_coinText.text =coinCount.ToString ();
 		_coinTransform.anchoredPosition = coinAnchorOut;
 		_dioramaLight.gameObject.SetActiveRecursively(false);
@@ -238,7 +238,7 @@ public partial class RockManager : MonoBehaviour
 
 
 		_UI = gameObject;
-		_common = GameObject.Find ("Common").GetComponent (typeof(Common)) as Common;
+		_common = GameObject.Find ("Common").GetComponent<Common> ();
 		_resource = gameObject.GetComponent<ResourceContainer> ();
 		_evaluationMap=GameObject.Find ("evaluationMap").GetComponent <EvaluationMap> ();
  
