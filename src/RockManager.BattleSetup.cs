@@ -21,7 +21,7 @@ public partial class RockManager : MonoBehaviour
 
 		print("~~~~~~~~~~~~~ generateEnemyMasterList2 ~~~~~~~~~~~");
 		List<int> _masterList = new List<int>();
-		List<int> _enemyMasterList3 = new List<int>();
+		List<int> _lineUp = new List<int>();
 		List<int> _selectedList = new List<int>();
 
 		for ( int i = 0; i < characterRandomMaxNumber; i ++ ){
@@ -44,7 +44,7 @@ public partial class RockManager : MonoBehaviour
 		// Every tier takes index 0 after a shuffle, so an empty tier throws; the card data must
 		// hold enough masters in each mana band once earlier picks are removed.
 		_common.reshuffleList(_selectedList);
-		_enemyMasterList3.Add(_selectedList[0]);
+		_lineUp.Add(_selectedList[0]);
 		// Removing the pick from the pool keeps it out of the later, overlapping bands (3 appears
 		// in the first three ranges).
 		_masterList.Remove(_selectedList[0]);
@@ -56,7 +56,7 @@ public partial class RockManager : MonoBehaviour
 			}
 		}
 		_common.reshuffleList(_selectedList);
-		_enemyMasterList3.Add(_selectedList[0]);
+		_lineUp.Add(_selectedList[0]);
 		_masterList.Remove(_selectedList[0]);
 		_selectedList = new List<int>();
 		for ( int i = 0; i < _masterList.Count; i ++ ){
@@ -66,7 +66,7 @@ public partial class RockManager : MonoBehaviour
 			}
 		}
 		_common.reshuffleList(_selectedList);
-		_enemyMasterList3.Add(_selectedList[0]);
+		_lineUp.Add(_selectedList[0]);
 		_masterList.Remove(_selectedList[0]);
 		_selectedList = new List<int>();
 		for ( int i = 0; i < _masterList.Count; i ++ ){
@@ -76,7 +76,7 @@ public partial class RockManager : MonoBehaviour
 			}
 		}
 		_common.reshuffleList(_selectedList);
-		_enemyMasterList3.Add(_selectedList[0]);
+		_lineUp.Add(_selectedList[0]);
 		_masterList.Remove(_selectedList[0]);
 
 		_selectedList = new List<int>();
@@ -92,14 +92,14 @@ public partial class RockManager : MonoBehaviour
 			}
 		}
 		_common.reshuffleList(_selectedList);
-		_enemyMasterList3.Add(_selectedList[0]);
+		_lineUp.Add(_selectedList[0]);
 		_masterList.Remove(_selectedList[0]);
-		_enemyMasterList3.Add(_selectedList[1]);
+		_lineUp.Add(_selectedList[1]);
 		_masterList.Remove(_selectedList[1]);
 		// The last two opponents are fixed whatever the shuffle gave.
-		_enemyMasterList3.Add(49);
+		_lineUp.Add(49);
 		_masterList.Remove(_selectedList[2]);
-		_enemyMasterList3.Add(50);
+		_lineUp.Add(50);
 
 		_selectedList = new List<int>();
 
@@ -113,7 +113,7 @@ public partial class RockManager : MonoBehaviour
 		}
 
 
-		_enemyMasterList = _enemyMasterList3;
+		_enemyMasterList = _lineUp;
 		// Saved so a resumed run keeps the same line-up and rewards.
 		_saveData.saveData("enemyMasterList", _saveData.makeSaveDataOnlyByInt(_enemyMasterList));
 
@@ -453,19 +453,19 @@ _spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
             _cardSlot._mana = startMana;
         }
 
-        CardSlot _cardSlot2 = _cardContainer2.GetComponent<CardSlot>();
-        _cardSlot2.characterType = 3;
-		_cardSlot2._mana = startOpponentMana;
+        CardSlot _enemySlot = _cardContainer2.GetComponent<CardSlot>();
+        _enemySlot.characterType = 3;
+		_enemySlot._mana = startOpponentMana;
         CardManager _cardManagerEnemy = GameObject.Find("cardContainerEnemy").GetComponent<CardManager>();
         _cardManagerEnemy.characterType = 3;
         _nowDeck = _cardContainer2;
 		_opponentDeck = _cardContainer;
-        CardSlot _cardSlot3 = selectCardContainer.GetComponent<CardSlot>();
-        _cardSlot3._stockDeck = _cardDeck;
-        _cardSlot3.characterType = 2;
-        _cardSlot3.slotID = 2;
-        _cardSlot3._mana = 10;
-        _cardSlot3.isSelectedMode = true;
+        CardSlot _selectSlot = selectCardContainer.GetComponent<CardSlot>();
+        _selectSlot._stockDeck = _cardDeck;
+        _selectSlot.characterType = 2;
+        _selectSlot.slotID = 2;
+        _selectSlot._mana = 10;
+        _selectSlot.isSelectedMode = true;
 
         _nowDeck = selectCardContainer;
         _gameState = "standby";
@@ -473,7 +473,7 @@ _spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
         _cardDeck = new List<int>();
         turnCount = 1;
         // Reads the opponent deck's first card; this throws if that deck is empty.
-        int _n = _cardSlot2._stockDeck[0];
+        int _n = _enemySlot._stockDeck[0];
 
         List<Vector2> _pawnSet = _matrixTile.makeSafeList4(1);
         Vector3 _p = _matrixTile.MatrixToPosition(_pawnSet[1]);
@@ -750,25 +750,25 @@ _spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
 		if(costAverage != null){
         	Destroy(costAverage);
 		}
-        CardSlot _cardSlot2 = _cardContainer.GetComponent<CardSlot>();
-        CardSlot _cardSlot3 = _cardContainer2.GetComponent<CardSlot>();
-        _cardSlot2.setCardFont();
-        _cardSlot3.setCardFont();
+        CardSlot _allySlot = _cardContainer.GetComponent<CardSlot>();
+        CardSlot _enemySlot = _cardContainer2.GetComponent<CardSlot>();
+        _allySlot.setCardFont();
+        _enemySlot.setCardFont();
 
         for (int i = 0; i < selectCardContainer.transform.childCount; i++){
             Card _card = selectCardContainer.transform.GetChild(i).GetComponent<Card>();
             if(_card.startCardSelected == true){
-              _cardSlot2._stockDeck.Add(_card.cardNumber);
+              _allySlot._stockDeck.Add(_card.cardNumber);
             }
             Destroy(_card.gameObject);
         }
-        _common.reshuffleList(_cardSlot2._stockDeck);
-		int _sabun = 8 - _cardSlot2._stockDeck.Count;
+        _common.reshuffleList(_allySlot._stockDeck);
+		int _sabun = 8 - _allySlot._stockDeck.Count;
 		print("--- sabun ---- " + _sabun);
-		print("_cardSlotScript._stockDeck.Count " + _cardSlot2._stockDeck.Count);
-		if(_cardSlot2._stockDeck.Count < 8){
+		print("_cardSlotScript._stockDeck.Count " + _allySlot._stockDeck.Count);
+		if(_allySlot._stockDeck.Count < 8){
 			for ( int i = 0; i < _sabun; i ++ ){
-				_cardSlot2._stockDeck.Add(_weightDeck[_weightDeck.Count -1]);
+				_allySlot._stockDeck.Add(_weightDeck[_weightDeck.Count -1]);
 				_weightDeck.RemoveAt(_weightDeck.Count -1);
 				
 			}
