@@ -273,26 +273,26 @@ public partial class RockManager : MonoBehaviour {
 	/// <summary>
 	/// A language code outside the listed ones leaves both text fields unchanged.
 	/// </summary>
-	private void setDetailText(int num, string _name){
+	private void setDetailText(int cardNum, string _name){
 
 		if(_language == "EN"){
-			_cardDetailText.text = _cardData.GetSkillText(num).ToUpper();
+			_cardDetailText.text = _cardData.GetSkillText(cardNum).ToUpper();
 			_cardDetailName.text = _name;
 		}else if(_language == "DE"){
-			_cardDetailText.text = _cardData.GetSkillTextDE(num).ToUpper();
-			_cardDetailName.text = _cardData.GetNameDE(num).ToUpper();
+			_cardDetailText.text = _cardData.GetSkillTextDE(cardNum).ToUpper();
+			_cardDetailName.text = _cardData.GetNameDE(cardNum).ToUpper();
 		}else if(_language == "FR"){
-			_cardDetailText.text = _cardData.GetSkillTextFR(num).ToUpper();
-			_cardDetailName.text = _cardData.GetNameFR(num).ToUpper();
+			_cardDetailText.text = _cardData.GetSkillTextFR(cardNum).ToUpper();
+			_cardDetailName.text = _cardData.GetNameFR(cardNum).ToUpper();
 		}else if(_language == "JP"){
-			_cardDetailText.text = _cardData.GetSkillTextJP(num).ToUpper();
-			_cardDetailName.text = _cardData.GetNameJP(num).ToUpper();
+			_cardDetailText.text = _cardData.GetSkillTextJP(cardNum).ToUpper();
+			_cardDetailName.text = _cardData.GetNameJP(cardNum).ToUpper();
 		}else if(_language == "CH1"){
-			_cardDetailText.text = _cardData.GetSkillTextCH1(num).ToUpper();
-			_cardDetailName.text = _cardData.GetNameCH1(num).ToUpper();
+			_cardDetailText.text = _cardData.GetSkillTextCH1(cardNum).ToUpper();
+			_cardDetailName.text = _cardData.GetNameCH1(cardNum).ToUpper();
 		}else if(_language == "CH2"){
-			_cardDetailText.text = _cardData.GetSkillTextCH2(num).ToUpper();
-			_cardDetailName.text = _cardData.GetNameCH2(num).ToUpper();
+			_cardDetailText.text = _cardData.GetSkillTextCH2(cardNum).ToUpper();
+			_cardDetailName.text = _cardData.GetNameCH2(cardNum).ToUpper();
 		}
 	}
 

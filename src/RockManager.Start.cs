@@ -629,22 +629,22 @@ public partial class RockManager : MonoBehaviour
 
 	}
 
-	public string setName(int num){
+	public string setName(int cardNum){
 		string _name = "";
 		// Unknown language codes, including "EN", fall back to the default name. Names are always
 		// upper-cased.
 		if (_language == "JP") {
-			_name = _cardData.GetNameJP (num).ToUpper ();
+			_name = _cardData.GetNameJP (cardNum).ToUpper ();
 		} else if (_language == "DE") {
-			_name = _cardData.GetNameDE (num).ToUpper ();
+			_name = _cardData.GetNameDE (cardNum).ToUpper ();
 		} else if (_language == "FR") {
-			_name = _cardData.GetNameFR (num).ToUpper ();
+			_name = _cardData.GetNameFR (cardNum).ToUpper ();
 		} else if (_language == "CH1") {
-			_name = _cardData.GetNameCH1 (num).ToUpper ();
+			_name = _cardData.GetNameCH1 (cardNum).ToUpper ();
 		} else if (_language == "CH2") {
-			_name = _cardData.GetNameCH2 (num).ToUpper ();
+			_name = _cardData.GetNameCH2 (cardNum).ToUpper ();
 		} else { 
-			_name = _cardData.GetName (num).ToUpper ();
+			_name = _cardData.GetName (cardNum).ToUpper ();
 		}
 		return _name;
 	}
