@@ -191,7 +191,7 @@ _spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
         print("====== startbattle0 ========");
         if (isMultiMode == false)
         {
-            _turnType = 3;
+            _turnType = _ENEMY;
             enemyNum = _enemyMasterList[gameBattleCount];
         }
         else

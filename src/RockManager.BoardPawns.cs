@@ -963,8 +963,8 @@ void playerSetPosition() {
         _safeArray = _matrixTile.makeSafeList3();
 
         _turnStatus = "Ally";
-        _turnType = 2;
-        _opponentTurnType = 3;
+        _turnType = _HERO;
+        _opponentTurnType = _ENEMY;
         selectSkillID = 0;
 
         // Rebirth is delayed 0.1 s so objects destroyed above are gone before the party selection

@@ -61,7 +61,7 @@ public partial class RockManager : MonoBehaviour {
 			}
 			// Multiplayer turn type 3 forces fixed y/z amplitudes after all other choices, so this
 			// wins over both the tiers and the -1 case.
-			if(isMultiMode && _turnType == 3){
+			if(isMultiMode && _turnType == _ENEMY){
 				print("isMultiMode && _turnType == 3");
 				shakePositionRange.y = 3.8f;
 				shakePositionRange.z = -3.6f;
@@ -478,7 +478,7 @@ public partial class RockManager : MonoBehaviour {
 		print("_turnType " + _turnType);
 		print("================");
 
-		if(isMultiMode && _turnType == 3){
+		if(isMultiMode && _turnType == _ENEMY){
 			flipPawnSelf(_pawn.transform);
 		}
 		print("================");

@@ -399,11 +399,11 @@
           HOTween.Kill(_camera.transform);
           isShake = false;
           // The camera snaps to the side whose turn it is; the turn itself changes on release.
-          if (_turnType == 2) {
+          if (_turnType == _HERO) {
               _camera.transform.localPosition = new Vector3(0, -3.7f, -3.6f);
               _camera.transform.eulerAngles = new Vector3(314.5f, 0, 0);
               
-          }else if (_turnType == 3) {
+          }else if (_turnType == _ENEMY) {
               _camera.transform.localPosition = new Vector3(0, 3.7f, -3.6f);
               _camera.transform.eulerAngles = new Vector3(45.5f, 0, 0);
           }else{

@@ -222,8 +222,8 @@ public partial class RockManager : MonoBehaviour
 
 		// Only the last assignment takes effect, so the turn status after start-up is "Enemy".
 		_turnStatus="Ally";
-		_turnType = 2;
-		_opponentTurnType = 3;
+		_turnType = _HERO;
+		_opponentTurnType = _ENEMY;
 		_turnStatus="Enemy";
 		isTapOK = true;
 		_selectedMaster= GameObject.Find ("selectedMaster").GetComponent<SelectedMaster>();

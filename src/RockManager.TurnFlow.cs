@@ -304,8 +304,8 @@ public void PlayTurnEndSE() {
 		if( _turnStatus == "Ally" ) {
 			_turnStatus		= "Enemy";
 
-			_turnType		= 3;//敵
-			_opponentTurnType = 2;
+			_turnType		= _ENEMY;//敵
+			_opponentTurnType = _HERO;
 
 			_nowDeck		= _cardContainer2;
 			_opponentDeck	= _cardContainer;
@@ -317,8 +317,8 @@ public void PlayTurnEndSE() {
 		} else {
 			_turnStatus		= "Ally";
 
-			_turnType		= 2;//味方
-			_opponentTurnType = 3;
+			_turnType		= _HERO;//味方
+			_opponentTurnType = _ENEMY;
 
 			_nowDeck = _cardContainer;
 			_opponentDeck = _cardContainer2;
@@ -371,7 +371,7 @@ public void PlayTurnEndSE() {
 
 		// _turnType is already the new side here, so the level rises only when the turn passes to
 		// Ally. The check is <=, so it can end one above limitMana.
-		if( supplyLevel <= limitMana && _turnType == 2) {
+		if( supplyLevel <= limitMana && _turnType == _HERO) {
 			supplyLevel++;
 		}
 
@@ -381,13 +381,13 @@ public void PlayTurnEndSE() {
 				// setAllyInterface instead of the usual two.
 				if( _turn == 2.0f ) {
 					setAllyInterface();
-				} else if(_turnType == 2) {
+				} else if(_turnType == _HERO) {
 					_cardManagerAlly.DrawCard(2, 0, false);
 				} else {
 					cs.cardDraw(2, 0, false);
 				}
 			} else {
-				if( _turnType == 2 ) {
+				if( _turnType == _HERO ) {
 					_cardManagerAlly.DrawCard(2, 0, false);
 				}else {
 					cs.cardDraw(2, 0, false);
@@ -395,7 +395,7 @@ public void PlayTurnEndSE() {
 			}
 
 		} else if (cardMode == "continue") {
-			if( _turnType == 2 ) {
+			if( _turnType == _HERO ) {
 				_cardManagerAlly.DrawCard(2, 0, false);
 			}else {
 				cs.cardDraw(2, 0, false);
@@ -633,7 +633,7 @@ private void setAllyInterface() {
 	private void activateAttackableMap() {
 		print("activateAttackableMap @@@@@@@@@@ " + _gameState);
 		// Attack maps are built only for the enemy side, and only once input is open again.
-		if( _turnType == 3 && _gameState == "standby" ){
+		if( _turnType == _ENEMY && _gameState == "standby" ){
 			//固定
 			const int id = 2;
 			_matrixTile.attackableMapInitialize();
@@ -658,13 +658,13 @@ private void setAllyInterface() {
 
 			// 2 is the ally side and 3 the enemy side, matching characterType; the id given is the
 			// other side's.
-			if( _turnType == 2 ){
+			if( _turnType == _HERO ){
 				//味方		
 				id	= 3;
 				// Moves the evaluation map far off screen during ally turns.
 				_evaluationMap.transform.localPosition = new Vector3(2000f, 0f, 0f);
 			//敵
-			} else if( _turnType == 3 ){
+			} else if( _turnType == _ENEMY ){
 				id	= 2;
 				opponentRiskMap(id);
 			}
