@@ -57,9 +57,9 @@ public class MapTileMatrix : MonoBehaviour
 	{
 		screenVector = new Vector2(Screen.width,Screen.height);
 
-		_common = GameObject.Find("Common").GetComponent<Common>() as Common;
-		_gameManager = GameObject.Find("GameManager").GetComponent<RockManager>() as RockManager;
-        _mapViewManager = GameObject.Find("3D").GetComponent<MapViewManager>() as MapViewManager;
+		_common = GameObject.Find("Common").GetComponent<Common>();
+		_gameManager = GameObject.Find("GameManager").GetComponent<RockManager>();
+        _mapViewManager = GameObject.Find("3D").GetComponent<MapViewManager>();
 
 
         InitializeTile();
@@ -311,16 +311,16 @@ public class MapTileMatrix : MonoBehaviour
 	/// </summary>
 	bool checkMatrixIsSide(Vector2 mx)
 	{
-		bool b = false;
+		bool isSide = false;
 
 
 		if((mx.x <= 1 || mx.y <= 1 )||( mx.x >=  roomWidths || mx.y >= MaxVertical))
 		{
-			b = true;
+			isSide = true;
 		}
 
 
-		return b;
+		return isSide;
 	}
 
 	Vector2 randomDirectionAdvance(Vector2 mx)
@@ -387,14 +387,11 @@ public class MapTileMatrix : MonoBehaviour
 				Vector2 buffVect = arrayToMatrix(i);
 				if (matrixToArrayContain(buffVect) != 2)
 				{
-					string _tilename = matrixToArray(buffVect).ToString()+ "/Cube";
-
-					Transform test = transform.Find((i + 1).ToString());
-					Transform test2 = transform.Find(_tilename);
-					Vector3 sitLocPos = test.transform.localPosition;
+					Transform tileTransform = transform.Find((i + 1).ToString());
+					Vector3 sitLocPos = tileTransform.localPosition;
 						sitLocPos.z = -3f;
 
-				test.localPosition = sitLocPos;
+				tileTransform.localPosition = sitLocPos;
 
 					if (matrixToWallContain(buffVect) == 0)
 					{
@@ -422,20 +419,20 @@ public class MapTileMatrix : MonoBehaviour
             {
 				string _tilename = (i + 1).ToString();
 
-				Transform test = transform.Find(_tilename);
+				Transform tileTransform = transform.Find(_tilename);
 
 
 				
 
 				if(appearArray[i] == 1)
                 {
-					Vector3 sitLocPos = test.transform.localPosition;
+					Vector3 sitLocPos = tileTransform.localPosition;
 
-					test.localPosition = sitLocPos;
+					tileTransform.localPosition = sitLocPos;
 					float z = UnityEngine.Random.Range(-0.015f, 0.015f);
 					sitLocPos.z = z + _buffa.z;
 
-					test.localPosition = sitLocPos;
+					tileTransform.localPosition = sitLocPos;
 				}
 			}
 		}
@@ -483,19 +480,19 @@ public class MapTileMatrix : MonoBehaviour
 			
 			string _tilename = matrixToArray(_allowedList[i]).ToString();
 
-			Transform test = transform.Find(_tilename);
+			Transform tileTransform = transform.Find(_tilename);
 
 
 
 			if (matrixToAppearContain(_allowedList[i]) == 0)
 			{
-				Vector3 sitLocPos = test.transform.localPosition;
+				Vector3 sitLocPos = tileTransform.localPosition;
 				// The tile jumps to z = 0.4 first. The tween starts after a random delay of up to
 				// 0.05 s, and adjustPos then snaps z to 0 at its start. The EaseOutBack overshoot
 				// then gives the bounce toward _buffa.z plus a jitter of up to ±0.015.
 				sitLocPos.z = 0.4f;
 
-				test.localPosition = sitLocPos;
+				tileTransform.localPosition = sitLocPos;
 				float z = UnityEngine.Random.Range(-0.015f, 0.015f);
 				sitLocPos.z = z + _buffa.z;
 				float delay = UnityEngine.Random.Range(0f, 0.05f);
@@ -516,11 +513,11 @@ public class MapTileMatrix : MonoBehaviour
 					}
 				}
 
-				HOTween.To(test, aniTime, new TweenParms()
+				HOTween.To(tileTransform, aniTime, new TweenParms()
 					.Prop("localPosition", sitLocPos)
 					.Delay(delay)
 					.Ease(EaseType.EaseOutBack)
-					.OnStart(adjustPos, test));
+					.OnStart(adjustPos, tileTransform));
 
 				
 			}
@@ -592,22 +589,22 @@ public class MapTileMatrix : MonoBehaviour
             verticalNumber += 1;
 
 			//flip game tiles
-			int _rnn = UnityEngine.Random.Range(0, 4);
+			int flip = UnityEngine.Random.Range(0, 4);
 			// Cases 0 and 3 both keep the prefab scale, so half of the tiles stay unflipped. Case
 			// 1 mirrors the tile on y, and case 2 turns it by 180°.
-			if (_rnn == 0)
+			if (flip == 0)
 			{
 				tileSize = new Vector3(tileSize.x, tileSize.y, tileSize.z);
 			}
-			else if (_rnn == 1)
+			else if (flip == 1)
 			{
 				tileSize = new Vector3(tileSize.x, -tileSize.y, tileSize.z);
 			}
-			else if (_rnn == 2)
+			else if (flip == 2)
 			{
 				tileSize = new Vector3(-tileSize.x, -tileSize.y, tileSize.z);
 			}
-			else if (_rnn == 3)
+			else if (flip == 3)
 			{
 				tileSize = new Vector3(tileSize.x, tileSize.y, tileSize.z);
 			}
@@ -620,7 +617,7 @@ public class MapTileMatrix : MonoBehaviour
 			// placement.
 			Vector2 reVect = (PositionToMatrix(_matrixTile.transform.localPosition));
 
-			Tile _tile = _matrixTile.GetComponent<Tile>() as Tile;
+			Tile _tile = _matrixTile.GetComponent<Tile>();
 			_tile._mx = reVect;
 
 			_tile.movableStatus = "Default";
@@ -680,14 +677,14 @@ public class MapTileMatrix : MonoBehaviour
 	/// Fisher–Yates shuffle: each slot swaps with a random slot at or after it, so every ordering
 	/// is equally likely.
 	/// </summary>
-	void reshuffleVector2(List<Vector2> num)
+	void reshuffleVector2(List<Vector2> list)
 	{
-		for (int i = 0; i < num.Count; i++)
+		for (int i = 0; i < list.Count; i++)
 		{
-			Vector2 temp = num[i];
-			int randomIndex = UnityEngine.Random.Range(i, num.Count);
-			num[i] = num[randomIndex];
-			num[randomIndex] = temp;
+			Vector2 temp = list[i];
+			int randomIndex = UnityEngine.Random.Range(i, list.Count);
+			list[i] = list[randomIndex];
+			list[randomIndex] = temp;
 		}
 	}
 
@@ -852,7 +849,7 @@ public class MapTileMatrix : MonoBehaviour
 		int  _returnNum = matrixArray[baseSearch - 1];
 
 		GameObject tile = GameObject.Find(baseSearch.ToString());
-		UIWidget sprite = tile.GetComponentInChildren<UIWidget>() as UIWidget;
+		UIWidget sprite = tile.GetComponentInChildren<UIWidget>();
 		tile.GetComponent<Tile>().movableStatus = "blue";
 		sprite.color = Color.blue;
 	}
@@ -866,7 +863,7 @@ public class MapTileMatrix : MonoBehaviour
         {
 			int arrayNum = matrixToArray(mx);
 			GameObject tile = GameObject.Find(arrayNum.ToString());
-			UIWidget sprite = tile.GetComponentInChildren<UIWidget>() as UIWidget;
+			UIWidget sprite = tile.GetComponentInChildren<UIWidget>();
 			tile.GetComponent<Tile>().movableStatus = "blue";
 			sprite.color = Color.blue;
 		}
@@ -880,7 +877,7 @@ public class MapTileMatrix : MonoBehaviour
         {
 			int arrayNum = matrixToArray(mx);
 			GameObject tile = GameObject.Find(arrayNum.ToString());
-			UIWidget sprite = tile.GetComponentInChildren<UIWidget>() as UIWidget;
+			UIWidget sprite = tile.GetComponentInChildren<UIWidget>();
 			tile.GetComponent<Tile>().movableStatus = colorString;
 			sprite.color = _c;
         }
@@ -897,7 +894,7 @@ public class MapTileMatrix : MonoBehaviour
 		for( int i = 0; i<transform.childCount; i++)
         {
 
-			 Tile _tileChild = transform.GetChild(i).GetComponent<Tile>() as Tile;
+			 Tile _tileChild = transform.GetChild(i).GetComponent<Tile>();
 
 			if(_tileChild.movableStatus != "Default")
             {
@@ -926,7 +923,7 @@ public class MapTileMatrix : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
 
-			Tile _tileChild = transform.GetChild(i).GetComponent<Tile>() as Tile;
+			Tile _tileChild = transform.GetChild(i).GetComponent<Tile>();
 
             if (_tileChild != null)
             {
@@ -944,7 +941,7 @@ public class MapTileMatrix : MonoBehaviour
         {
 			int arrayNum = matrixToArray(mx);
 			GameObject tile = GameObject.Find(arrayNum.ToString());
-			UIWidget sprite = tile.GetComponentInChildren<UIWidget>() as UIWidget;
+			UIWidget sprite = tile.GetComponentInChildren<UIWidget>();
 			tile.GetComponent<Tile>().movableStatus = "red";
 			sprite.color = Color.red;
         }
@@ -956,7 +953,7 @@ public class MapTileMatrix : MonoBehaviour
 	{
 		int arrayNum = matrixToArray(mx);
 		GameObject tile = GameObject.Find(arrayNum.ToString());
-		UIWidget sprite = tile.GetComponentInChildren<UIWidget>() as UIWidget;
+		UIWidget sprite = tile.GetComponentInChildren<UIWidget>();
 		tile.GetComponent<Tile>().movableStatus = "grey";
 		sprite.color = Color.grey;
 
@@ -1028,7 +1025,7 @@ public class MapTileMatrix : MonoBehaviour
 		int baseSearch = moveNum + baseNum;
 		int  _returnNum = matrixArray[baseSearch - 1];
 		GameObject tile = GameObject.Find(baseSearch.ToString());
-		UIWidget sprite = tile.GetComponentInChildren<UIWidget>() as UIWidget;
+		UIWidget sprite = tile.GetComponentInChildren<UIWidget>();
 		tile.GetComponent<Tile>().movableStatus = "Default";
 		sprite.color = Color.white;
     }
@@ -1087,7 +1084,7 @@ public class MapTileMatrix : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True only when mx lies within 1..MaxHorizontal and 1..MaxVertical. The index test alone
+	/// True only when mx lies within 1..MaxHorizontal and 1..MaxVertical. The index tileTransform alone
 	/// would accept an x beyond the row.
 	/// </summary>
 	public bool checkArrayRange(Vector2 mx)

@@ -111,13 +111,13 @@ public class MatrixTile : MonoBehaviour
                 verticalNumber = 1;
                 horizontalNumber++;
             }
-            GameObject Tiles = Instantiate(_tile) as GameObject;
+            GameObject tileObject = Instantiate(_tile) as GameObject;
 
-            Tile _mTile = Tiles.GetComponent<Tile>();
-            UISprite sprites = Tiles.GetComponentInChildren<UISprite>();
+            Tile _mTile = tileObject.GetComponent<Tile>();
+            UISprite sprites = tileObject.GetComponentInChildren<UISprite>();
 
-            Tiles.transform.parent = _matrixTile.transform;
-            Tiles.transform.localScale = new Vector3(1, 1, 1);
+            tileObject.transform.parent = _matrixTile.transform;
+            tileObject.transform.localScale = new Vector3(1, 1, 1);
             sprites.transform.localScale = new Vector3(matrixScale.x, matrixScale.y, 1);
             // Z of -q gives each sprite its own depth so later tiles draw in front of earlier
             // ones.
@@ -125,11 +125,11 @@ public class MatrixTile : MonoBehaviour
 
             // Row spacing uses matrixScale.x like columns, so cells are square at 160: cell (2,3)
             // sits at (240, -400).
-            Tiles.transform.localPosition = new Vector3(((verticalNumber - 1) * matrixScale.x) + (matrixScale.x / 2), -(((horizontalNumber - 1) * matrixScale.x) + (matrixScale.x / 2)), 0);
+            tileObject.transform.localPosition = new Vector3(((verticalNumber - 1) * matrixScale.x) + (matrixScale.x / 2), -(((horizontalNumber - 1) * matrixScale.x) + (matrixScale.x / 2)), 0);
 
             _mTile.horizontalID = verticalNumber.ToString();
 
-            Vector2 _mx = PositionToMatrix(Tiles.transform.localPosition);
+            Vector2 _mx = PositionToMatrix(tileObject.transform.localPosition);
             _mTile._mx = _mx;
             _mTile.movableStatus = "Default";
             // Duplicated entries give each of the three skins a one-in-three chance.
@@ -138,7 +138,7 @@ public class MatrixTile : MonoBehaviour
             sprites.spriteName = "tile2_" + _nums[rnd];
             // The name equals the array number x + MaxHorizontal*(y-1), which the colour methods
             // rely on through GameObject.Find.
-            Tiles.name = q.ToString();
+            tileObject.name = q.ToString();
             verticalNumber++;
         }
     }
@@ -203,14 +203,14 @@ public class MatrixTile : MonoBehaviour
     /// <summary>
     /// Fisher-Yates shuffle in place; picking from i..Count-1 gives every order equal odds.
     /// </summary>
-    void reshuffleVector2(List<Vector2> num)
+    void reshuffleVector2(List<Vector2> list)
     {
-        for (int i = 0; i < num.Count; i++)
+        for (int i = 0; i < list.Count; i++)
         {
-            Vector2 temp = num[i];
-            int randomIndex = Random.Range(i, num.Count);
-            num[i] = num[randomIndex];
-            num[randomIndex] = temp;
+            Vector2 temp = list[i];
+            int randomIndex = Random.Range(i, list.Count);
+            list[i] = list[randomIndex];
+            list[randomIndex] = temp;
         }
     }
 
@@ -309,40 +309,41 @@ public class MatrixTile : MonoBehaviour
         int _num = baseNum + moveNum;
         int avaiable = matrixArray[_num - 1];
 
-        // Relies on tile names matching array numbers; a missing tile makes bal null and throws.
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.GetComponentInChildren<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "blue";
+        // Relies on tile names matching array numbers; with no tile of that name, tile is null and
+        // this throws.
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.GetComponentInChildren<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "blue";
         _targetWidget.color = Color.blue;
 
     }
 
     public void matrixColorBlue(Vector2 mx)
     {
-        string aaa = checkMatrixColor(mx);
+        string tileColor = checkMatrixColor(mx);
         // Grey cells are locked and left unchanged by the blue, red and general colouring calls.
-        if(aaa == "grey")
+        if(tileColor == "grey")
         {
             return;
         }
         int _num = matrixToArray(mx);
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.GetComponentInChildren<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "blue";
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.GetComponentInChildren<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "blue";
         _targetWidget.color = Color.blue;
     }
 
     public void matrixColor(Vector2 mx,Color _c, string colorString)
     {
-        string aaa = checkMatrixColor(mx);
-        if (aaa == "grey")
+        string tileColor = checkMatrixColor(mx);
+        if (tileColor == "grey")
         {
             return;
         }
         int _num = matrixToArray(mx);
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.GetComponentInChildren<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = colorString;
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.GetComponentInChildren<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = colorString;
         _targetWidget.color = _c;
     }
 
@@ -387,33 +388,33 @@ public class MatrixTile : MonoBehaviour
 
     public void matrixColorRed(Vector2 mx)
     {
-        string aaa = checkMatrixColor(mx);
-        if (aaa == "grey")
+        string tileColor = checkMatrixColor(mx);
+        if (tileColor == "grey")
         {
             return;
         }
         int _num = matrixToArray(mx);
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.GetComponentInChildren<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "red";
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.GetComponentInChildren<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "red";
         _targetWidget.color = Color.red;
     }
 
     public void matrixColorGrey(Vector2 mx)
     {
         int _num = matrixToArray(mx);
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.GetComponentInChildren<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "grey";
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.GetComponentInChildren<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "grey";
         _targetWidget.color = Color.grey;
     }
 
     public void matrixColorYellow(Vector2 mx)
     {
         int _num = matrixToArray(mx);
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.transform.Find("sprite").GetComponent<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "yellow";
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.transform.Find("sprite").GetComponent<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "yellow";
         _targetWidget.color = Color.yellow;
     }
 
@@ -438,9 +439,9 @@ public class MatrixTile : MonoBehaviour
     public void matrixColorDefault(Vector2 mx)
     {
         int _num = matrixToArray(mx);
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.transform.Find("sprite").GetComponent<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "Default";
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.transform.Find("sprite").GetComponent<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "Default";
         _targetWidget.color = UnityEngine.Color.white;
     }
 
@@ -452,10 +453,10 @@ public class MatrixTile : MonoBehaviour
     {
         int _num = matrixToArray(mx);
         string color = "";
-        GameObject bal = GameObject.Find(_num.ToString());
-        if(bal != null)
+        GameObject tile = GameObject.Find(_num.ToString());
+        if(tile != null)
         {
-            color = bal.GetComponent<Tile>().movableStatus;
+            color = tile.GetComponent<Tile>().movableStatus;
         }
         return color;
     }
@@ -465,9 +466,9 @@ public class MatrixTile : MonoBehaviour
         int _num = baseNum + moveNum;
         int avaiable = matrixArray[_num - 1];
 
-        GameObject bal = GameObject.Find(_num.ToString());
-        UIWidget _targetWidget = bal.GetComponentInChildren<UIWidget>();
-        bal.GetComponent<Tile>().movableStatus = "Default";
+        GameObject tile = GameObject.Find(_num.ToString());
+        UIWidget _targetWidget = tile.GetComponentInChildren<UIWidget>();
+        tile.GetComponent<Tile>().movableStatus = "Default";
         _targetWidget.color = Color.white;
     }
 
@@ -594,8 +595,8 @@ public class MatrixTile : MonoBehaviour
     {
         int _xPos = Mathf.FloorToInt(pos.x / matrixScale.x) + 1;
         int _tmpYPos =-Mathf.FloorToInt(pos.y / matrixScale.x);
-        int _aa = _xPos + ((_tmpYPos - 1) * MaxHorizontal);
-        int _avaiable = matrixArray[_aa - 1];
+        int arrayNum = _xPos + ((_tmpYPos - 1) * MaxHorizontal);
+        int _avaiable = matrixArray[arrayNum - 1];
         return _avaiable;
     }
 
