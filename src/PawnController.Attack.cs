@@ -200,7 +200,7 @@ public partial class PawnController : MonoBehaviour
 				}
 				_finalList = null;
 			}
-			Vector3 dofeScale = new Vector3(1f, 1f, 1f);
+			Vector3 _stretchScale = new Vector3(1f, 1f, 1f);
 			float _backRotateY = 0f;
 			string _direction = "";
 			if(_target.pawnMx.x > pawnMx.x)
@@ -211,7 +211,7 @@ public partial class PawnController : MonoBehaviour
 				dottedPos = new Vector3(0f,-_dortedRange, 0f);
 				this.turnDirection("right");
 				_direction = "right";
-				dofeScale = new Vector3(1.3f, 1f, 1f);
+				_stretchScale = new Vector3(1.3f, 1f, 1f);
 			}
 			else if(_target.pawnMx.x < pawnMx.x)
 			{
@@ -221,7 +221,7 @@ public partial class PawnController : MonoBehaviour
 				dottedPos = new Vector3(0f, _dortedRange, 0f);
 				_direction = "left";
 				this.turnDirection("left");
-				dofeScale = new Vector3(1.3f, 1f, 1f);
+				_stretchScale = new Vector3(1.3f, 1f, 1f);
 			}
 			else if(_target.pawnMx.y > pawnMx.y)
 			{
@@ -230,7 +230,7 @@ public partial class PawnController : MonoBehaviour
 				dashPos = new Vector3(0f, _dashRange, _backRotateY);
 				dottedPos = new Vector3(-_dortedRange, 0f, 0f);
 				_direction = "up";
-				dofeScale = new Vector3(1f, 1.3f, 1f);
+				_stretchScale = new Vector3(1f, 1.3f, 1f);
 			}
 			else if(_target.pawnMx.y < pawnMx.y)
 			{
@@ -239,7 +239,7 @@ public partial class PawnController : MonoBehaviour
 				knockBackPos = new Vector3( 0f ,_knockbackRange, 0);
 				dashPos = new Vector3(0f, -_dashRange, _backRotateY);
 				dottedPos = new Vector3(_dortedRange, 0f, 0f);
-				dofeScale = new Vector3(1f, 1.3f, 1f);
+				_stretchScale = new Vector3(1f, 1.3f, 1f);
 			}
 			else if(this._rangeType == "self")
 			{
@@ -314,7 +314,7 @@ public partial class PawnController : MonoBehaviour
 			List<PawnController> _ppList = getAttackList(attackMarkList, _defaultPos, knockBackPos);
 			_MatrixTile.removeHighlightByAttackList(_ppList);
 
-			HOTween.To(_body,0.001f,new TweenParms().Prop("localScale", _scale).Delay(0f).OnComplete(attackStart, dofeScale));
+			HOTween.To(_body,0.001f,new TweenParms().Prop("localScale", _scale).Delay(0f).OnComplete(attackStart, _stretchScale));
 			if(_shootType == "cannon" || _shootType =="shuriken" || _shootType == "superArrow" || _shootType == "windmill")
 			{
 				this.transform.DOLocalMove(_forwardPos, 0.04f).SetDelay(_actionDelay).SetEase(Ease.InSine).OnComplete(()=>{
@@ -417,13 +417,13 @@ public partial class PawnController : MonoBehaviour
 			this._sound2.playSE("arrowShoot");
 			_targetPos.z = -0.4f;
 			Vector2 mx = new Vector2(0,0);
-			int _sca = 2;
-			if(_shootType == "windmill2") _sca = 3;
-			if(_direction == "right") mx = new Vector2(pawnMx.x + _sca, pawnMx.y);
-			if(_direction == "left") mx = new Vector2(pawnMx.x - _sca, pawnMx.y);
-			if(_direction == "up") mx = new Vector2(pawnMx.x, pawnMx.y + _sca);
-			if(_direction == "down") mx = new Vector2(pawnMx.x, pawnMx.y - _sca);
-			Vector3 _titi = _MatrixTile.MatrixToPosition(pawnMx);
+			int _flyTiles = 2;
+			if(_shootType == "windmill2") _flyTiles = 3;
+			if(_direction == "right") mx = new Vector2(pawnMx.x + _flyTiles, pawnMx.y);
+			if(_direction == "left") mx = new Vector2(pawnMx.x - _flyTiles, pawnMx.y);
+			if(_direction == "up") mx = new Vector2(pawnMx.x, pawnMx.y + _flyTiles);
+			if(_direction == "down") mx = new Vector2(pawnMx.x, pawnMx.y - _flyTiles);
+			Vector3 _homePos = _MatrixTile.MatrixToPosition(pawnMx);
 			Vector3 _temp = _MatrixTile.MatrixToPosition(mx);
 			Vector3 _targetPosLeft1 = new Vector3(_targetPos.x + 0.05f, _targetPos.y, _targetPos.z - 0.05f);
 			Vector3 _targetPosLeft2 = new Vector3(_targetPos.x - 0.05f, _targetPos.y, _targetPos.z - 0.02f);
@@ -454,17 +454,17 @@ public partial class PawnController : MonoBehaviour
 			_temp.z = _instance.transform.localPosition.z;
 			_temp.y -= 0.1f;
 			_temp.z -= 0.1f;
-			_titi.z = _temp.z;
+			_homePos.z = _temp.z;
 			Vector3 _rota1 = new Vector3(0,360,180f);
 			_temp.z = -0.06f;
-			_titi.z = -0.06f;
+			_homePos.z = -0.06f;
 			if(this.name == "odorico")
 			{
 				_instance.transform.localEulerAngles = new Vector3(90f,0,180f);
 			}
 			float atkTime = 0.15f;
 			HOTween.To( _instance.transform, atkTime,new TweenParms().Prop("localPosition", _temp).Ease(EaseType.Linear).OnComplete(attackEnd,pList,_defaultPos, knockBackPos));
-			HOTween.To( _instance.transform, atkTime + 0.1f ,new TweenParms().Prop("localPosition", _titi).Delay(atkTime + 0.6f).Ease(EaseType.Linear).OnComplete(endWindmill, _instance));
+			HOTween.To( _instance.transform, atkTime + 0.1f ,new TweenParms().Prop("localPosition", _homePos).Delay(atkTime + 0.6f).Ease(EaseType.Linear).OnComplete(endWindmill, _instance));
 		}
 		else if(_shootType =="shuriken")
 		{

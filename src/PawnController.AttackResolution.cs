@@ -115,21 +115,21 @@ public partial class PawnController : MonoBehaviour
             for (int i = 0; i < _listCount; i++)          
             {
                 PawnController _attackTarget = _pList[i];
-                int _damawww = _damage;
+                int _hitDamage = _damage;
                 if (_rangeAreaType == "cross" || _rangeAreaType == "box")
                 {
                     print("visionATK " + visionATK);
-                    _damawww = visionATK;
+                    _hitDamage = visionATK;
                     // Cross and box damage is never below 1. For example, visionATK 0 or -2 still
                     // deals 1.
-                    if (_damawww <= 1)
-                        _damawww = 1;
+                    if (_hitDamage <= 1)
+                        _hitDamage = 1;
                 }
 
                 if (_rangeType == "spear")
                 {
-                    _damawww = _damage;
-                    print("#### _damage ### " + _damawww);
+                    _hitDamage = _damage;
+                    print("#### _damage ### " + _hitDamage);
                 }
 
                 if (_cardType == "attack" || _cardType == "stanAttack" || _cardType=="blowUp" || _cardType=="lazer" || _cardType == "attackAndSkill" || _cardType == "attackGain" || _cardType == "attackReActive" || _cardType == "attackHeal")
@@ -141,14 +141,14 @@ public partial class PawnController : MonoBehaviour
                     {
                         if (_attackTarget.shieldPower <=0)
                             _attackTarget.stan(false);
-                        _damawww = 0;
+                        _hitDamage = 0;
                     }   
                         
                     // Pawns with Stamina 0 or less are skipped. They take no damage and are not
                     // returned.
                     if (_attackTarget.Stamina > 0)
                     {
-                        _attackTarget.preDamage(_damawww, _knockBackPos, damageType, this.gameObject);
+                        _attackTarget.preDamage(_hitDamage, _knockBackPos, damageType, this.gameObject);
                         attackReactPawnList.Add(_attackTarget);
                         // A kill is counted only when both HP and shield are gone right after
                         // preDamage. This relies on preDamage updating visionHP and shieldPower
@@ -245,8 +245,8 @@ public partial class PawnController : MonoBehaviour
 
             for (int i = 0; i < _pList.Count; i++)
             {
-                GameObject ob1 = Instantiate(_resource.miyamotoWavePrefab);
-                ob1.transform.position = _pList[i].transform.position;
+                GameObject _wave = Instantiate(_resource.miyamotoWavePrefab);
+                _wave.transform.position = _pList[i].transform.position;
             }
         }
 
@@ -352,10 +352,10 @@ public partial class PawnController : MonoBehaviour
         Vector3 pos = transform.localPosition;
         pos.y = pos.y + 80;
         pos.z = -200f;
-        GameObject ob2 =
+        GameObject _counterObject =
             _common.InstantObject(_resource.damageCountPrefab, _InstantStage, pos);
-        DamageCounter count2 = ob2.GetComponent<DamageCounter>();
-        count2.Buff(buffATK);
+        DamageCounter _counter = _counterObject.GetComponent<DamageCounter>();
+        _counter.Buff(buffATK);
     }
 
     /// <summary>
@@ -365,9 +365,9 @@ public partial class PawnController : MonoBehaviour
     /// </summary>
     public void Staned(int _n)
     {
-        int bunNum = _buffContainer.childCount;
-        print("bunNum " + bunNum);
-        Vector3 pos = new Vector3(0, -13 - (bunNum * 13), 0);
+        int _buffCount = _buffContainer.childCount;
+        print("bunNum " + _buffCount);
+        Vector3 pos = new Vector3(0, -13 - (_buffCount * 13), 0);
         if (_buffContainer.Find("stan") == null)
         {
             var buffContainer =

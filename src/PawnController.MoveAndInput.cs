@@ -280,13 +280,13 @@ public partial class PawnController : MonoBehaviour
 								if(!is2x){
 									//up
 									targetMX = new Vector2(mx.x, mx.y - i);
-									int type2 = _MatrixTile.checkMoveAvaiable4(targetMX);
+									int cellType = _MatrixTile.checkMoveAvaiable4(targetMX);
 									if(isUp){
-										if(type2 == -1){
+										if(cellType == -1){
 											isUp = false;
-										}else if(type2 == 0){
+										}else if(cellType == 0){
 											moveRangeList.Add(targetMX);
-										}else if(type2 != characterType && type2 == enemyCharacterType){
+										}else if(cellType != characterType && cellType == enemyCharacterType){
 											isUp = false;
 										}
 									}
@@ -296,13 +296,13 @@ public partial class PawnController : MonoBehaviour
 								if(!is2x){
 									//left
 									targetMX = new Vector2(mx.x - i, mx.y);
-									int type3 = _MatrixTile.checkMoveAvaiable4(targetMX);
+									int cellType = _MatrixTile.checkMoveAvaiable4(targetMX);
 									if(isLeft){
-										if(type3 == -1){
+										if(cellType == -1){
 											isLeft = false;
-										}else if(type3 == 0){
+										}else if(cellType == 0){
 											moveRangeList.Add(targetMX);
-										}else if(type3 != characterType && type3 == enemyCharacterType){
+										}else if(cellType != characterType && cellType == enemyCharacterType){
 											isLeft = false;
 										}
 									}
@@ -311,13 +311,13 @@ public partial class PawnController : MonoBehaviour
 								if(!is2x){
 									//right
 									targetMX = new Vector2(mx.x + i, mx.y);
-									int type4 = _MatrixTile.checkMoveAvaiable4(targetMX);
+									int cellType = _MatrixTile.checkMoveAvaiable4(targetMX);
 									if(isRight){
-										if(type4 == -1){
+										if(cellType == -1){
 											isRight = false;
-										}else if(type4 == 0){
+										}else if(cellType == 0){
 											moveRangeList.Add(targetMX);
-										}else if(type4 != characterType && type4 == enemyCharacterType){
+										}else if(cellType != characterType && cellType == enemyCharacterType){
 											isRight = false;
 										}
 									}
@@ -326,14 +326,14 @@ public partial class PawnController : MonoBehaviour
 								if(!is2x){
 									//down
 									targetMX = new Vector2(mx.x, mx.y + i);
-									int type5 = _MatrixTile.checkMoveAvaiable4(targetMX);
+									int cellType = _MatrixTile.checkMoveAvaiable4(targetMX);
 									if(isDown){
-										if(type5 == -1){
+										if(cellType == -1){
 
 											isDown = false;
-										}else if(type5 == 0){
+										}else if(cellType == 0){
 											moveRangeList.Add(targetMX);
-										}else if(type5 != characterType && type5 == enemyCharacterType){
+										}else if(cellType != characterType && cellType == enemyCharacterType){
 											isDown = false;
 										}
 
@@ -951,7 +951,7 @@ public partial class PawnController : MonoBehaviour
 				// IgnoreLayerMask limits which colliders the drag ray can land on; z is pinned so
 				// the card stays above the board.
 				if(Physics.Raycast(mousePosi , out hitPosi, Mathf.Infinity, IgnoreLayerMask)){    //無限の長さの光線を投げている
-					GameObject obj = hitPosi.collider.gameObject;        //光線がぶつかったオブジェクトの名前
+					GameObject hitObject = hitPosi.collider.gameObject;        //光線がぶつかったオブジェクトの名前
 					Vector3 pos = hitPosi.point;
 
 					pos.z = -0.1f;

@@ -69,12 +69,12 @@ public partial class PawnController : MonoBehaviour
         string _name = _skillData.GetName(_cardNum);
         // This first sum is overwritten below; only the full sum including debuffs, extra, flag
         // and soul power is used as chain damage.
-        int sp = (_skillData.GetMinPower(_cardNum) + attackBuff + dontMoveBuff);
+        int _skillPower = (_skillData.GetMinPower(_cardNum) + attackBuff + dontMoveBuff);
 
 
 
 
-        sp = (_skillData.GetMinPower(_cardNum) + attackBuff + dontMoveBuff + attackDebuff + extraAttackPower + flagPower + soulPower);
+        _skillPower = (_skillData.GetMinPower(_cardNum) + attackBuff + dontMoveBuff + attackDebuff + extraAttackPower + flagPower + soulPower);
 
 
         print("== activateAwakeSkill == " + _name);
@@ -287,13 +287,13 @@ public partial class PawnController : MonoBehaviour
                     {
                         // The chain starts from each marked enemy with the caster's full attack
                         // sum as damage and no initial delay.
-                        attackMarkList[i].chainLightning(characterType, sp, 0f, "lightning", gameObject);
+                        attackMarkList[i].chainLightning(characterType, _skillPower, 0f, "lightning", gameObject);
                     }
                     if (_SkillType == "chainFlame")
                     {
                         anim.Play("attack");
                         print(" CHAIN FLAME ");
-                        attackMarkList[i].chainLightning(characterType, sp, 0f, "flame", gameObject);
+                        attackMarkList[i].chainLightning(characterType, _skillPower, 0f, "flame", gameObject);
 
                         if (isAI & isAttack)
                         {
@@ -845,10 +845,10 @@ public partial class PawnController : MonoBehaviour
     {
         int _d = (int)((object[])data.parms)[0];
         string _effectType = (string)((object[])data.parms)[1];
-        GameObject _g1 = (((object[])data.parms)[2] as GameObject);
-        PawnController _o = _g1.GetComponent<PawnController>();
-        _o.chainedBuff = _o.chainedBuff + 1;
-        _o.reloadStatusUI(false);
+        GameObject _original = (((object[])data.parms)[2] as GameObject);
+        PawnController _originalPawn = _original.GetComponent<PawnController>();
+        _originalPawn.chainedBuff = _originalPawn.chainedBuff + 1;
+        _originalPawn.reloadStatusUI(false);
     }
 
     public void lightning(TweenEvent data)

@@ -499,19 +499,19 @@ public partial class PawnController : MonoBehaviour
             HitBalloon _hitComp = _hitBalloon.Find("balloon").GetComponent<HitBalloon>();
             _hitBalloon.localPosition = pos;
 
-            float _pickup = _hitBalloon.GetComponent<SmartResize>().GetThreshold() * 0.8f;
-            _damageCount.transform.localScale = new Vector3(_pickup, _pickup, 1);
+            float _balloonScale = _hitBalloon.GetComponent<SmartResize>().GetThreshold() * 0.8f;
+            _damageCount.transform.localScale = new Vector3(_balloonScale, _balloonScale, 1);
             // On narrow screens a fixed resize scale replaces the balloon-based scale.
             if (screenRatio < 0.5f) { 
 
-                _pickup = _resizeScale;
-                _damageCount.transform.localScale = new Vector3(_pickup, _pickup, 1);
+                _balloonScale = _resizeScale;
+                _damageCount.transform.localScale = new Vector3(_balloonScale, _balloonScale, 1);
             } // 画面比で変えてみた
 
             // A scale of -1 keeps the balloon unflipped. Any other attacker scale mirrors it
             // horizontally.
-            if (_scaleDirection == -1f) { _hitBalloon.localScale = new Vector3(_pickup, _pickup, 1); } 
-            else { _hitBalloon.localScale = new Vector3(-_pickup, _pickup, 1); }
+            if (_scaleDirection == -1f) { _hitBalloon.localScale = new Vector3(_balloonScale, _balloonScale, 1); } 
+            else { _hitBalloon.localScale = new Vector3(-_balloonScale, _balloonScale, 1); }
 
             // In multi mode the opponent's balloon and counter are flipped vertically to match
             // their side of the board.
@@ -546,9 +546,9 @@ public partial class PawnController : MonoBehaviour
     {
         Rigidbody _rb = this.gameObject.GetComponent<Rigidbody>();
         // The random range puts a strong push on the z axis.
-        Vector3 _clearUpsideDown = new Vector3(0, 0, UnityEngine.Random.Range(boundRange1, boundRange2));
+        Vector3 _boundForce = new Vector3(0, 0, UnityEngine.Random.Range(boundRange1, boundRange2));
         this.transform.eulerAngles = new Vector3(UnityEngine.Random.Range(-5, 5), UnityEngine.Random.Range(-5, 5), UnityEngine.Random.Range(-6, 6));
-        _rb.AddForce(_clearUpsideDown);
+        _rb.AddForce(_boundForce);
     }
     public void holdRigidbody()	// 一時停止
     {
@@ -626,7 +626,7 @@ public partial class PawnController : MonoBehaviour
     }
     public void Missed(Vector3 _knockBackPos)
     {
-        Vector3 _fromScaleTo = new Vector3(0f, 0f, 0f);
+        Vector3 _shakeOffset = new Vector3(0f, 0f, 0f);
         // Knock-back x and y are swapped and multiplied by -4 for the miss nudge.
         Vector3 _knockBackPosAll = new Vector3(_knockBackPos.y * -4f, _knockBackPos.x * -4f, 0f);
         Vector3 _pos = transform.localPosition;
@@ -641,7 +641,7 @@ public partial class PawnController : MonoBehaviour
             _body,
             0.5f,
             new TweenParms()
-                .Prop("localPosition", _fromScaleTo)
+                .Prop("localPosition", _shakeOffset)
                 .Delay(0)
                 .Ease(EaseType.Linear)
                 .OnComplete(deadCheck, this.gameObject), 0.1f, 0.12f);

@@ -825,7 +825,7 @@ public partial class PawnController : MonoBehaviour
             UILabel textTemp = _c.transform.Find("text").GetComponent<UILabel>();
             // int.Parse throws if the label text is not a number. That would stop the method
             // before the label update.
-            int num = int.Parse(textTemp.text);
+            int _shownShield = int.Parse(textTemp.text);
             textTemp.text = _shieldPower + "";
             buffUpDown(_c.transform);
         }
@@ -926,11 +926,7 @@ public partial class PawnController : MonoBehaviour
     void attackStart(TweenEvent data)
     {
 
-        Vector3 _paaypal = (Vector3)((object[])data.parms)[0];
         anim.Play("attack");
-        Vector3 _defaultPosition = _body.localPosition;
-        Vector3 _defa = _body.localPosition;
-        _defa.z -= 0.06f;
 
         if(name == "Miyamoto"){
             StartCoroutine(playSEdelay(0.2f, "swing3"));

@@ -444,7 +444,7 @@ public partial class PawnController : MonoBehaviour {
 		_sound=GameObject.Find("SoundManager").GetComponent<SoundManager>();
 		_sound2=GameObject.Find("SoundManager2").GetComponent<SoundManager>();
 		string _scene=Application.loadedLevelName;
-		Vector3 _vec3_p=transform.localPosition;
+		Vector3 _panelPos=transform.localPosition;
 		_AI=this.gameObject.GetComponent<AIController>();
 		if (isCharacter) {
 			_gameManager=GameObject.Find("GameManager").GetComponent<RockManager>();
@@ -460,11 +460,11 @@ public partial class PawnController : MonoBehaviour {
 			_fireballHit.Stop();
 			// Converts the pawn's local position to screen space and then to UI space. The status
 			// panel is placed 65 units left of that point and 100 units above it.
-			_vec3_p=_gameManager.PositionToWorldToScreen(_vec3_p);
-			_vec3_p=_gameManager.getPosition(_vec3_p);
-			_vec3_p.x-=65;
-			_vec3_p.y+=100;
-			_statusUI=_common.InstantObject(_UIprefab,_StatusStage,_vec3_p);
+			_panelPos=_gameManager.PositionToWorldToScreen(_panelPos);
+			_panelPos=_gameManager.getPosition(_panelPos);
+			_panelPos.x-=65;
+			_panelPos.y+=100;
+			_statusUI=_common.InstantObject(_UIprefab,_StatusStage,_panelPos);
 
 			// In multiplayer mode, panels of non-leader type-3 pawns are flipped, so their text
 			// reads correctly from the opposing side.
@@ -480,14 +480,14 @@ public partial class PawnController : MonoBehaviour {
 			}
 			
 			_debug=transform.Find("debugText").gameObject;
-			_devText1=_debug.transform.Find("text1").GetComponent<UILabel>()as UILabel;
-			_devText2=_debug.transform.Find("text2").GetComponent<UILabel>()as UILabel;
+			_devText1=_debug.transform.Find("text1").GetComponent<UILabel>();
+			_devText2=_debug.transform.Find("text2").GetComponent<UILabel>();
 		}else if(_scene=="Map"){
 				MapViewManager _mapViewManager=GameObject.Find("UI").GetComponent<MapViewManager>();
-				_statusUI=_common.InstantObject(_UIprefab,_StatusStage,_vec3_p);
+				_statusUI=_common.InstantObject(_UIprefab,_StatusStage,_panelPos);
 
 				}else if(_scene=="Organize"){
-					_statusUI=_common.InstantObject(_UIprefab,_StatusStage,_vec3_p);
+					_statusUI=_common.InstantObject(_UIprefab,_StatusStage,_panelPos);
 
 				}else{
 					Rigidbody rig=this.gameObject.GetComponent<Rigidbody>();
@@ -507,12 +507,12 @@ public partial class PawnController : MonoBehaviour {
 			_statusUIScript.SetParent(this.transform,characterType);	
 		}
 
-		_statusText1=_statusUI.transform.Find("text1").GetComponent<UILabel>()as UILabel;
-		_statusText2=_statusUI.transform.Find("text2").GetComponent<UILabel>()as UILabel;
-		_statusText3=_statusUI.transform.Find("text3").GetComponent<UILabel>()as UILabel;
-		_statusText4=_statusUI.transform.Find("attack/text4").GetComponent<UILabel>()as UILabel;
-		_conditionSprite=_statusUI.transform.Find("condition").GetComponentInChildren<UISprite>()as UISprite;
-		_buffContainer=_statusUI.transform.Find("buff") as Transform;
+		_statusText1=_statusUI.transform.Find("text1").GetComponent<UILabel>();
+		_statusText2=_statusUI.transform.Find("text2").GetComponent<UILabel>();
+		_statusText3=_statusUI.transform.Find("text3").GetComponent<UILabel>();
+		_statusText4=_statusUI.transform.Find("attack/text4").GetComponent<UILabel>();
+		_conditionSprite=_statusUI.transform.Find("condition").GetComponentInChildren<UISprite>();
+		_buffContainer=_statusUI.transform.Find("buff");
 		_attackBuff=_statusUI.transform.Find("attack").GetComponent<Transform>();
 
 		// HP-attack pawns hide the attack balloon and enlarge the HP text and balloon, so a single
@@ -587,9 +587,9 @@ public partial class PawnController : MonoBehaviour {
 		}else{
 			reloadStatusUI(false);	
 		}
-		screenVector= new Vector2((float)Screen.width,(float)Screen.height);
+		screenVector= new Vector2(Screen.width,Screen.height);
 		// Width divided by height, for example 1920/1080 ≈ 1.78.
-		screenRatio=(float)screenVector.x/(float)screenVector.y;
+		screenRatio=screenVector.x/screenVector.y;
 		if(characterType==2){
 			_cardManager=GameObject.Find("cardContainerAlly").GetComponent<CardManager>();
 		}
