@@ -202,10 +202,10 @@ public class GameManager : MonoBehaviour {
         PawnController _p = (data.parms[0] as PawnController);
         int skillID = _p.skillList[1];
         string areaType = _skillData.GetAttackRange(skillID);
-        string _t = _skillData.GetRangeAreaType(skillID);
+        string _rangeAreaType = _skillData.GetRangeAreaType(skillID);
         _p._damageType = _skillData.GetDamageType(skillID);
         print("_p "+  _p.name);
-        print("rangeArea " + _t + "    name " + _skillData.GetName(skillID));
+        print("rangeArea " + _rangeAreaType + "    name " + _skillData.GetName(skillID));
         if(areaType == "self")
         _p.attackMarkList.Add(_p);
         chainCheck();
@@ -313,17 +313,17 @@ public class GameManager : MonoBehaviour {
     /// six are copied as many times as their weight, and the result is shuffled again.
     /// </summary>
     List<int> setCardDeck(bool isSelected,int classLimit,string _groupType){
-        List<int> tempArray = new List<int>();
-        List<int> tempArray2 = new List<int>();
+        List<int> _cardPool = new List<int>();
+        List<int> _deck = new List<int>();
             for(int i = 0; i < characterRandomMaxNumber; i ++ ){
                 int _mana = _cardData.GetMana(i);
                 string _type = _cardData.GetGroupType(i);
                 if(_type == _groupType || _type == "common"){
                     if(_mana < classLimit)
-                        tempArray.Add(i);
+                        _cardPool.Add(i);
                 }
             }
-        _common.reshuffleList(tempArray);
+        _common.reshuffleList(_cardPool);
         int length = 6;
         int aIdx = 0;
         // Each party card is removed and re-inserted at index 0, so the last party child ends up
@@ -334,21 +334,21 @@ public class GameManager : MonoBehaviour {
             PawnController _temp  =  _PartyStage.GetChild(i).GetComponent<PawnController>();
             if(_temp != null){
                 aIdx ++;
-                tempArray.Remove(_temp._cardNumber);
-                tempArray.Insert(0,_temp._cardNumber);
+                _cardPool.Remove(_temp._cardNumber);
+                _cardPool.Insert(0,_temp._cardNumber);
             }
         }
         // Only the first six entries enter the deck, so at least six must be present or
-        // tempArray[i] throws. Weights 2,1,1,1,1,1 give a deck of seven cards.
+        // _cardPool[i] throws. Weights 2,1,1,1,1,1 give a deck of seven cards.
         for(int i = 0; i < length;i ++){
-            int _w = _cardData.GetWeight(tempArray[i]);
-            for(int j = 0; j < _w; j ++){
-                tempArray2.Add(tempArray[i]);
+            int _weight = _cardData.GetWeight(_cardPool[i]);
+            for(int j = 0; j < _weight; j ++){
+                _deck.Add(_cardPool[i]);
             }
         }
-        _common.reshuffleList(tempArray2);
+        _common.reshuffleList(_deck);
 
-        return tempArray2;
+        return _deck;
     }
     public void deleteTargetmark(){
         for(int i = 0; i < _Stage.transform.childCount;i ++){
@@ -402,13 +402,13 @@ public class GameManager : MonoBehaviour {
     /// The selected room ID picks which '#' section of the room deck string is used.
     /// </summary>
     void partySelection(){
-        List<int> tempArray = new List<int>();
+        List<int> _leaderCandidates = new List<int>();
         int mana = 3;
 
-        string _roomDeckNumber = _saveData.loadDataByString("roomDeckList",null);
+        string _roomDeckList = _saveData.loadDataByString("roomDeckList",null);
         string _selectedRoomID = _saveData.loadDataByString("selectedRoomID","0");
-        if(_roomDeckNumber != null){
-            string _selectedRoomDeckList = decomposeRoomDeckList(_roomDeckNumber,_selectedRoomID);
+        if(_roomDeckList != null){
+            string _selectedRoomDeckList = decomposeRoomDeckList(_roomDeckList,_selectedRoomID);
             List<string>strCharacter = new List<string>();
             // The first decomposed entry is taken as the enemy leader's card number.
             strCharacter = _saveData.decomposeLoadData(_selectedRoomDeckList);
@@ -480,14 +480,14 @@ public class GameManager : MonoBehaviour {
         }else{
             // Without a saved room deck, the enemy leader is drawn at random from cards costing at
             // least 3 mana. Random.Range with ints excludes its upper bound, so every index of
-            // tempArray can be picked.
+            // _leaderCandidates can be picked.
             for(int i = 0; i < characterRandomMaxNumber; i ++ ){
                 int _mana = _cardData.GetMana(i);
                 if(_mana >= mana){
-                    tempArray.Add(i);
+                    _leaderCandidates.Add(i);
                 }
             }
-            enemyLeader = (int)tempArray[Random.Range(0,tempArray.Count)];
+            enemyLeader = _leaderCandidates[Random.Range(0,_leaderCandidates.Count)];
         }
         StartCoroutine("waitAndSetParty",0.1f);
     }
@@ -644,7 +644,7 @@ public class GameManager : MonoBehaviour {
                .Prop("localScale", _smallScale)
                .Delay(0f)
                .Ease(EaseType.Linear)
-               .OnComplete(gameObject, "destroyEventWindow", (GameObject)_gb));
+               .OnComplete(gameObject, "destroyEventWindow", _gb));
         HOTween.To(_window,_time, new TweenParms()
                .Prop("eulerAngles", _angle)
                .Delay(0f)
@@ -783,27 +783,28 @@ public class GameManager : MonoBehaviour {
         print("_strP " + _str);
     }
     /// <summary>
-    /// Checks which leaders are alive: allyLive follows a living leader of characterType 3 and
-    /// enemyLive one of characterType 2. The result is decided once either flag is false.
+    /// Checks which leaders are alive: enemyLeaderAlive follows a living leader of characterType
+    /// 3 and playerLeaderAlive one of characterType 2. The result is decided once either flag is
+    /// false.
     /// </summary>
     public void enemyDead(){
         print("----enemyDead-----");
-        bool allyLive  = false;
-        bool enemyLive = false;
+        bool enemyLeaderAlive  = false;
+        bool playerLeaderAlive = false;
         for(int i = 0; i < _Stage.transform.childCount;i ++){
             PawnController _p = _Stage.transform.GetChild(i).GetComponent<PawnController>();
             if(_p.characterType == 3 && _p.isAlive ){
                 if(_p.isLeader){
-                    allyLive = true;
+                    enemyLeaderAlive = true;
                 }
             }
             if(_p.characterType == 2 && _p.isAlive ){
                 if(_p.isLeader){
-                    enemyLive = true;
+                    playerLeaderAlive = true;
                 }
             }
         }
-        if(!allyLive || !enemyLive){
+        if(!enemyLeaderAlive || !playerLeaderAlive){
             // The "areaClear" guard means a second death after the result counts nothing more.
             if(_gameState != "areaClear"){
                 string _str = "";
@@ -811,12 +812,12 @@ public class GameManager : MonoBehaviour {
                 // If only the type-3 leader lives, this is a loss (red); if only the type-2 leader
                 // lives, a win (cyan). If neither lives, the text stays empty and no count
                 // changes, though the counts are still saved.
-                if(allyLive){
+                if(enemyLeaderAlive){
                     loseCount ++;
                     _str = "YOU LOSE...";
                     _color = new Color(1,0,0,1);
                 }
-                if(enemyLive){
+                if(playerLeaderAlive){
                     winCount ++;
                     _str = "YOU WIN !!";
                     _color = new Color(0,1,1,1);
@@ -1333,10 +1334,6 @@ public class GameManager : MonoBehaviour {
             int x = Random.Range(30,40);
             int y = Random.Range(30,40);
             Vector3 _offset = new Vector3(x,y,0);
-            Vector3 _sBox = new Vector3(1.01f,1.01f,1);
-            Vector3 default_ = new Vector3(1f,1f,1);
-            Vector3 _box  = new Vector3(1.05f,1.05f,1);
-            Vector3 _bBox = new Vector3(1.05f,1.1f,1);
 
             float _time = 0.25f;
             // The 0.6-second duration replaces the 0.25 above.
