@@ -526,7 +526,7 @@ public class MapTileMatrix : MonoBehaviour
 
 	private void upTile(TweenEvent data)
 	{
-		Transform _buffTra = ((object[])data.parms)[0] as Transform;
+		Transform _buffTra = data.parms[0] as Transform;
 
 	}
 
@@ -536,7 +536,7 @@ public class MapTileMatrix : MonoBehaviour
 	/// </summary>
 	private void adjustPos(TweenEvent data)
 	{
-		Transform caller = (((object[])data.parms)[0] as Transform);
+		Transform caller = (data.parms[0] as Transform);
 
 		Vector3 posA = caller.localPosition;
 		posA.z = 0f;

@@ -183,8 +183,8 @@ public partial class PawnController : MonoBehaviour
     private void attackEnd(TweenEvent data)
     {
         print("==ATTACK END==");
-        List<PawnController> _pList = ((object[]) data.parms)[0] as List<PawnController>;
-        Vector3 _myPos = (Vector3) ((object[]) data.parms)[1];
+        List<PawnController> _pList = data.parms[0] as List<PawnController>;
+        Vector3 _myPos = (Vector3) data.parms[1];
 
         // The delay before targets play preAttack, so the reaction lines up with the projectile
         // impact. It is 0.8 s for fireball and 0.5 s for shuriken. The cannon path also sets 0.8,
@@ -216,7 +216,7 @@ public partial class PawnController : MonoBehaviour
         else if (_shootType == "shuriken")
         {
             _afterFireBallRange = 0.5f;
-            Transform _shurikenObj = ((object[]) data.parms)[3] as Transform;
+            Transform _shurikenObj = data.parms[3] as Transform;
             _sound2.playSE("damaged");
             StartCoroutine(afterDestroy(1f, _shurikenObj.gameObject));
         }

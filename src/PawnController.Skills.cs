@@ -31,7 +31,7 @@ public partial class PawnController : MonoBehaviour
     {
         // parms[0] is the rotation applied earlier; tweening by its negative, relative to now,
         // undoes it after a 0.6s pause.
-        Vector3 _angles = ((Vector3)((object[])data.parms)[0]);
+        Vector3 _angles = ((Vector3)data.parms[0]);
         _angles = -_angles;
         Holoville.HOTween.HOTween.To(transform, 0.2F, new TweenParms().Prop("eulerAngles", _angles, true).Delay(0.6f).Ease(EaseType.EaseInBack).OnComplete(backAngleEnd));
     }
@@ -843,9 +843,9 @@ public partial class PawnController : MonoBehaviour
     /// </summary>
     public void chainedPowerToOriginal(TweenEvent data)
     {
-        int _d = (int)((object[])data.parms)[0];
-        string _effectType = (string)((object[])data.parms)[1];
-        GameObject _original = (((object[])data.parms)[2] as GameObject);
+        int _d = (int)data.parms[0];
+        string _effectType = (string)data.parms[1];
+        GameObject _original = (data.parms[2] as GameObject);
         PawnController _originalPawn = _original.GetComponent<PawnController>();
         _originalPawn.chainedBuff = _originalPawn.chainedBuff + 1;
         _originalPawn.reloadStatusUI(false);
@@ -853,12 +853,12 @@ public partial class PawnController : MonoBehaviour
 
     public void lightning(TweenEvent data)
     {
-        int _d = (int)((object[])data.parms)[0];
+        int _d = (int)data.parms[0];
         // A non-positive damage value produces no effect and no damage.
         if (_d > 0)
         {
-            string _effectType = (string)((object[])data.parms)[1];
-            GameObject _original = (((object[])data.parms)[2] as GameObject);
+            string _effectType = (string)data.parms[1];
+            GameObject _original = (data.parms[2] as GameObject);
             generateSkillEffect("flame");
             StartCoroutine(flameDamage(0.5f, _original, _d));
         }
