@@ -217,14 +217,14 @@ public class MatrixTile : MonoBehaviour
 
     public void tileDefault(Vector2 mx)
     {
-        int _arry = matrixToArray(mx);
+        int arrayNum = matrixToArray(mx);
         return;
     }
 
     public string getTileType(Vector2 mx)
     {
-        int _arry = matrixToArray(mx);
-        return GameObject.Find(_arry.ToString()).GetComponent<Tile>().tileType;
+        int arrayNum = matrixToArray(mx);
+        return GameObject.Find(arrayNum.ToString()).GetComponent<Tile>().tileType;
     }
 
     public bool floorLimitCheck(Vector2 mx)

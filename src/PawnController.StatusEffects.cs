@@ -616,18 +616,18 @@ public partial class PawnController : MonoBehaviour
 
             // The aura uses the skill in slot 1. Its power is taken from GetMinPower and added to
             // attackBuff of every pawn in range.
-            int _skill3Num = skillList[1];
-            int _skill3Range = _skillData.GetRange(_skill3Num);
+            int _auraSkill = skillList[1];
+            int _auraRange = _skillData.GetRange(_auraSkill);
             List<PawnController> enemys = _gameManager.getPawnListOpponent(characterType);
-            List<PawnController> _pList = GetBuffRangeList(pawnMx, enemys, characterType, _skill3Range);
+            List<PawnController> _pList = GetBuffRangeList(pawnMx, enemys, characterType, _auraRange);
             generateSkillEffect("attack");
             print("isEachBuff ============");
 
             for (int i = 0; i < _pList.Count; i++)
             {
                 print("plist " + _pList[i].gameObject.name);
-                print("_skillData.GetMinPower(skillNum) " + _skillData.GetMinPower(_skill3Num));
-                _pList[i].attackBuff += _skillData.GetMinPower(_skill3Num);
+                print("_skillData.GetMinPower(skillNum) " + _skillData.GetMinPower(_auraSkill));
+                _pList[i].attackBuff += _skillData.GetMinPower(_auraSkill);
                 _pList[i].reloadStatusUI(false);
                 _pList[i].attackBuffUI();
             }
