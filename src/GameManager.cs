@@ -416,7 +416,7 @@ public class GameManager : MonoBehaviour {
             enemyLeader = int.Parse(strCharacter[0]);
             // The enemy leader preview is built from _alliesPrefab[0] but marked characterType 3
             // and isLeader, fixed in place (isMove false), and placed at (600,-174) on EnemyStage.
-            GameObject _pawn = Instantiate(_alliesPrefab[0]) as GameObject;
+            GameObject _pawn = Instantiate(_alliesPrefab[0]);
 
             PawnController _p = _pawn.GetComponent<PawnController>();
             _pawn.transform.parent = _EnemyStage;
@@ -529,7 +529,7 @@ public class GameManager : MonoBehaviour {
     /// half-transparent black.
     /// </summary>
     void setPawnFromCardNumber(int _num,Transform _parent,Vector3 pos){
-        GameObject _g = Instantiate(_resource._pawnPrefab) as GameObject;
+        GameObject _g = Instantiate(_resource._pawnPrefab);
         PawnController p = _g.GetComponent<PawnController>();
         p.isCharacter = true;
         p._cardNumber = _num;
@@ -705,7 +705,7 @@ public class GameManager : MonoBehaviour {
     /// 0.6-second delay, so it works as a timer that calls reStart.
     /// </summary>
     void blackOut(){
-        _blackOut = Instantiate(_blackOutPrefab) as GameObject;
+        _blackOut = Instantiate(_blackOutPrefab);
         _blackOut.transform.parent = transform;
         _blackOut.transform.localScale = new Vector3(1,1,1);
         _blackOut.transform.localPosition = new Vector3(0,0,-30);
@@ -1009,7 +1009,7 @@ public class GameManager : MonoBehaviour {
 	/// remove it.
 	/// </summary>
 	public void turnBannerStart(){
-		turnBanner = Instantiate(turnBannerPrefab) as GameObject;
+		turnBanner = Instantiate(turnBannerPrefab);
 		turnBanner.transform.parent = transform;
 		turnBanner.transform.localScale = new Vector3(1,1,1);
 		turnBanner.transform.localPosition = new Vector3(0,0,-100);
@@ -1046,7 +1046,7 @@ public class GameManager : MonoBehaviour {
             }
             // Clones the party pawn because the PartyStage originals are destroyed at the end of
             // this method.
-            GameObject _p = Instantiate(selectedPartyList[i].gameObject) as GameObject;
+            GameObject _p = Instantiate(selectedPartyList[i].gameObject);
             PawnController _pawn = _p.GetComponent<PawnController>();
             _pawn.isLeader = true;
             _pawn.isCharacter = true;

@@ -557,7 +557,7 @@ public class MapTileMatrix : MonoBehaviour
                 horizontalNumber += 1;
             }
 
-            _matrixTile = Instantiate(_tilePrefab) as GameObject;
+            _matrixTile = Instantiate(_tilePrefab);
 
 			_matrixTile.transform.parent = transform;
 

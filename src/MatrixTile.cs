@@ -111,7 +111,7 @@ public class MatrixTile : MonoBehaviour
                 verticalNumber = 1;
                 horizontalNumber++;
             }
-            GameObject tileObject = Instantiate(_tile) as GameObject;
+            GameObject tileObject = Instantiate(_tile);
 
             Tile _mTile = tileObject.GetComponent<Tile>();
             UISprite sprites = tileObject.GetComponentInChildren<UISprite>();
