@@ -442,27 +442,27 @@ public class RockTileMatrix : MonoBehaviour
     public bool is2xAroundContainCheck()
 	{
 		System.Collections.Generic.List<int> list = get2xMatrixList();
-		bool flag = false;
+		bool isFree = false;
 		for (int i = 0; i < list.Count; i++)
 		{
-			Vector2 vector = arrayToMatrix(list[i]);
-			print("2xMx " + vector);
-			if (!checkMoveAvaiable3(vector))
+			Vector2 cellMx = arrayToMatrix(list[i]);
+			print("2xMx " + cellMx);
+			if (!checkMoveAvaiable3(cellMx))
 			{
 				break;
 			}
 
-			if (matrixToArrayContain(vector) == 0)
+			if (matrixToArrayContain(cellMx) == 0)
 			{
-				flag = true;
+				isFree = true;
 				continue;
 			}
 
-			flag = false;
+			isFree = false;
 			break;
 		}
 
-		return flag;
+		return isFree;
 	}
 
     /// <summary>
@@ -511,16 +511,11 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		int row = (is2xCenterNumber - 1) / 3;
 		int arrayInt = is2xCenterNumber + row;
-		Vector2 vector = new Vector2(0f, 0f);
 		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
-		vector = arrayToMatrix(arrayInt - 1);
-		list.Add(vector);
-		vector = arrayToMatrix(arrayInt);
-		list.Add(vector);
-		vector = arrayToMatrix(arrayInt + 3);
-		list.Add(vector);
-		vector = arrayToMatrix(arrayInt + 4);
-		list.Add(vector);
+		list.Add(arrayToMatrix(arrayInt - 1));
+		list.Add(arrayToMatrix(arrayInt));
+		list.Add(arrayToMatrix(arrayInt + 3));
+		list.Add(arrayToMatrix(arrayInt + 4));
 		return list;
 	}
 
@@ -531,15 +526,10 @@ public class RockTileMatrix : MonoBehaviour
     public System.Collections.Generic.List<Vector2> mxTo2xMx(Vector2 mx)
 	{
 		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
-		Vector2 item = default(Vector2);
-		item = new Vector2(mx.x - 1f, mx.y);
-		list.Add(item);
-		item = new Vector2(mx.x, mx.y);
-		list.Add(item);
-		item = new Vector2(mx.x - 1f, mx.y + 1f);
-		list.Add(item);
-		item = new Vector2(mx.x, mx.y + 1f);
-		list.Add(item);
+		list.Add(new Vector2(mx.x - 1f, mx.y));
+		list.Add(new Vector2(mx.x, mx.y));
+		list.Add(new Vector2(mx.x - 1f, mx.y + 1f));
+		list.Add(new Vector2(mx.x, mx.y + 1f));
 		return list;
 	}
 
@@ -564,11 +554,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public Vector2 arrayToMatrix(int num)
 	{
-		return new Vector2(0f, 0f)
-		{
-			x = (float)Mathf.FloorToInt(num % MaxHorizontal) + 1f,
-			y = (float)Mathf.FloorToInt(num / MaxHorizontal) + 1f
-		};
+		return new Vector2(Mathf.FloorToInt(num % MaxHorizontal) + 1f, Mathf.FloorToInt(num / MaxHorizontal) + 1f);
 	}
 
     /// <summary>
@@ -577,11 +563,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public Vector2 arrayToMatrix2x(int num)
 	{
-		return new Vector2(0f, 0f)
-		{
-			x = (float)Mathf.FloorToInt((num - 1) % (MaxHorizontal - 1)) + 1f,
-			y = (float)Mathf.FloorToInt((num - 1) / (MaxHorizontal - 1)) + 1f
-		};
+		return new Vector2(Mathf.FloorToInt((num - 1) % (MaxHorizontal - 1)) + 1f, Mathf.FloorToInt((num - 1) / (MaxHorizontal - 1)) + 1f);
 	}
 
     /// <summary>
@@ -593,10 +575,10 @@ public class RockTileMatrix : MonoBehaviour
 		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
 		for (int i = 0; i < matrixArray.Length; i++)
 		{
-			Vector2 vector = arrayToMatrix(i);
-			if (matrixToArrayContain(vector) == 0 && (vector.x == 1f || vector.y == 1f || vector.x == (float)MaxHorizontal || vector.y == (float)MaxVertical))
+			Vector2 cellMx = arrayToMatrix(i);
+			if (matrixToArrayContain(cellMx) == 0 && (cellMx.x == 1f || cellMx.y == 1f || cellMx.x == MaxHorizontal || cellMx.y == MaxVertical))
 			{
-				list.Add(vector);
+				list.Add(cellMx);
 			}
 		}
 
@@ -612,10 +594,10 @@ public class RockTileMatrix : MonoBehaviour
 		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
 		for (int i = 0; i < matrixArray.Length; i++)
 		{
-			Vector2 vector = arrayToMatrix(i);
-			if (matrixToArrayContain(vector) == 0 && vector.y == (float)_targetLine)
+			Vector2 cellMx = arrayToMatrix(i);
+			if (matrixToArrayContain(cellMx) == 0 && cellMx.y == _targetLine)
 			{
-				list.Add(vector);
+				list.Add(cellMx);
 			}
 		}
 
@@ -627,14 +609,14 @@ public class RockTileMatrix : MonoBehaviour
     /// In-place Fisher–Yates shuffle: position i swaps with a random index from i to the end, since
     /// the integer Random.Range excludes its upper bound.
     /// </summary>
-    private void reshuffleVector2(System.Collections.Generic.List<Vector2> num)
+    private void reshuffleVector2(System.Collections.Generic.List<Vector2> list)
 	{
-		for (int i = 0; i < num.Count; i++)
+		for (int i = 0; i < list.Count; i++)
 		{
-			Vector2 vector = num[i];
-			int index = UnityEngine.Random.Range(i, num.Count);
-			num[i] = num[index];
-			num[index] = vector;
+			Vector2 temp = list[i];
+			int index = UnityEngine.Random.Range(i, list.Count);
+			list[i] = list[index];
+			list[index] = temp;
 		}
 	}
 
