@@ -389,12 +389,12 @@ public class RockTileMatrix : MonoBehaviour
 			// floor(0.125/0.25)+1 = 1 and y gives -floor(about -0.5/1) = 1, so the jitter and z
 			// offsets don't move a tile into another cell.
 			Vector2 tileMatrix = PositionToMatrix(tileObject.transform.localPosition);
-			Tile component = tileObject.GetComponent<Tile>();
-			component._mx = tileMatrix;
+			Tile tile = tileObject.GetComponent<Tile>();
+			tile._mx = tileMatrix;
 			// "Default" is the uncolored status that getColoredTileList and allTileDefault test
 			// against.
-			component.movableStatus = "Default";
-			component.defaultPosition = position;
+			tile.movableStatus = "Default";
+			tile.defaultPosition = position;
 			verticalNumber++;
 		}
 	}
@@ -742,10 +742,10 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		int arrayNum = baseNum + moveNum;
 		_ = matrixArray[arrayNum - 1];
-		GameObject gameObject = GameObject.Find(arrayNum.ToString());
-		UIWidget componentInChildren = gameObject.GetComponentInChildren<UIWidget>();
-		gameObject.GetComponent<Tile>().movableStatus = "blue";
-		componentInChildren.color = Color.blue;
+		GameObject tileObject = GameObject.Find(arrayNum.ToString());
+		UIWidget widget = tileObject.GetComponentInChildren<UIWidget>();
+		tileObject.GetComponent<Tile>().movableStatus = "blue";
+		widget.color = Color.blue;
 	}
 
     /// <summary>
@@ -754,13 +754,13 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void matrixColorBlue(Vector2 mx)
 	{
-		if (!(checkMatrixColor(mx) == "grey"))
+		if (checkMatrixColor(mx) != "grey")
 		{
 			int arrayNum = matrixToArray(mx);
-			GameObject gameObject = GameObject.Find(arrayNum.ToString());
-			UIWidget componentInChildren = gameObject.GetComponentInChildren<UIWidget>();
-			gameObject.GetComponent<Tile>().movableStatus = "blue";
-			componentInChildren.color = Color.blue;
+			GameObject tileObject = GameObject.Find(arrayNum.ToString());
+			UIWidget widget = tileObject.GetComponentInChildren<UIWidget>();
+			tileObject.GetComponent<Tile>().movableStatus = "blue";
+			widget.color = Color.blue;
 		}
 	}
 
@@ -770,13 +770,13 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void matrixColor(Vector2 mx, Color _c, string colorString)
 	{
-		if (!(checkMatrixColor(mx) == "grey"))
+		if (checkMatrixColor(mx) != "grey")
 		{
 			int arrayNum = matrixToArray(mx);
-			GameObject gameObject = GameObject.Find(arrayNum.ToString());
-			UIWidget componentInChildren = gameObject.GetComponentInChildren<UIWidget>();
-			gameObject.GetComponent<Tile>().movableStatus = colorString;
-			componentInChildren.color = _c;
+			GameObject tileObject = GameObject.Find(arrayNum.ToString());
+			UIWidget widget = tileObject.GetComponentInChildren<UIWidget>();
+			tileObject.GetComponent<Tile>().movableStatus = colorString;
+			widget.color = _c;
 		}
 	}
 
@@ -789,10 +789,10 @@ public class RockTileMatrix : MonoBehaviour
 		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			Tile component = base.transform.GetChild(i).GetComponent<Tile>();
-			if (component.movableStatus != "Default")
+			Tile tile = base.transform.GetChild(i).GetComponent<Tile>();
+			if (tile.movableStatus != "Default")
 			{
-				list.Add(component._mx);
+				list.Add(tile._mx);
 			}
 		}
 
@@ -811,23 +811,23 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			Tile component = base.transform.GetChild(i).GetComponent<Tile>();
-			if (component != null && component.movableStatus != "Default")
+			Tile tile = base.transform.GetChild(i).GetComponent<Tile>();
+			if (tile != null && tile.movableStatus != "Default")
 			{
-				matrixColorDefault(component._mx);
+				matrixColorDefault(tile._mx);
 			}
 		}
 	}
 
     public void matrixColorRed(Vector2 mx)
 	{
-		if (!(checkMatrixColor(mx) == "grey"))
+		if (checkMatrixColor(mx) != "grey")
 		{
 			int arrayNum = matrixToArray(mx);
-			GameObject gameObject = GameObject.Find(arrayNum.ToString());
-			UIWidget componentInChildren = gameObject.GetComponentInChildren<UIWidget>();
-			gameObject.GetComponent<Tile>().movableStatus = "red";
-			componentInChildren.color = Color.red;
+			GameObject tileObject = GameObject.Find(arrayNum.ToString());
+			UIWidget widget = tileObject.GetComponentInChildren<UIWidget>();
+			tileObject.GetComponent<Tile>().movableStatus = "red";
+			widget.color = Color.red;
 		}
 	}
 
@@ -839,31 +839,31 @@ public class RockTileMatrix : MonoBehaviour
     public void matrixColorRed2(Vector2 mx, int _damage)
 	{
 		int arrayNum = matrixToArray(mx);
-		GameObject gameObject = GameObject.Find(arrayNum.ToString());
-		Renderer component = gameObject.transform.Find("tile").GetComponent<Renderer>();
+		GameObject tileObject = GameObject.Find(arrayNum.ToString());
+		Renderer tileRenderer = tileObject.transform.Find("tile").GetComponent<Renderer>();
 		print("### mx " + mx + "    _damage " + _damage);
 		if (_damage >= 5)
 		{
-			component.material.color = new Color(1f, 0f, 0f, 0.3f);
+			tileRenderer.material.color = new Color(1f, 0f, 0f, 0.3f);
 		}
 		else if (_damage >= 4)
 		{
-			component.material.color = new Color(1f, 0.39215687f, 0f, 0.3f);
+			tileRenderer.material.color = new Color(1f, 0.39215687f, 0f, 0.3f);
 		}
 		else if (_damage >= 2)
 		{
-			component.material.color = new Color(1f, 0.9019608f, 0f, 0.3f);
+			tileRenderer.material.color = new Color(1f, 0.9019608f, 0f, 0.3f);
 		}
 		else if (_damage >= 1)
 		{
-			component.material.color = new Color(0.49019608f, 1f, 0f, 0.3f);
+			tileRenderer.material.color = new Color(0.49019608f, 1f, 0f, 0.3f);
 		}
 		else
 		{
-			component.material.color = new Color(0f, 0f, 0f, 1f);
+			tileRenderer.material.color = new Color(0f, 0f, 0f, 1f);
 		}
 
-		gameObject.GetComponent<Tile>().movableStatus = "red";
+		tileObject.GetComponent<Tile>().movableStatus = "red";
 	}
 
     /// <summary>
@@ -872,10 +872,10 @@ public class RockTileMatrix : MonoBehaviour
     public void matrixColorGrey(Vector2 mx)
 	{
 		int arrayNum = matrixToArray(mx);
-		GameObject gameObject = GameObject.Find(arrayNum.ToString());
-		UIWidget componentInChildren = gameObject.GetComponentInChildren<UIWidget>();
-		gameObject.GetComponent<Tile>().movableStatus = "grey";
-		componentInChildren.color = Color.grey;
+		GameObject tileObject = GameObject.Find(arrayNum.ToString());
+		UIWidget widget = tileObject.GetComponentInChildren<UIWidget>();
+		tileObject.GetComponent<Tile>().movableStatus = "grey";
+		widget.color = Color.grey;
 	}
 
     /// <summary>
@@ -883,9 +883,9 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void matrixColorYellow(Vector2 mx)
 	{
-		GameObject gameObject = GameObject.Find(matrixToArray(mx).ToString());
-		gameObject.transform.Find("tile").GetComponent<Renderer>().material.color = Color.white;
-		gameObject.GetComponent<Tile>().movableStatus = "yellow";
+		GameObject tileObject = GameObject.Find(matrixToArray(mx).ToString());
+		tileObject.transform.Find("tile").GetComponent<Renderer>().material.color = Color.white;
+		tileObject.GetComponent<Tile>().movableStatus = "yellow";
 	}
 
     /// <summary>
@@ -912,10 +912,10 @@ public class RockTileMatrix : MonoBehaviour
     public void matrixColorDefault(Vector2 mx)
 	{
 		int arrayNum = matrixToArray(mx);
-		Tile component = GameObject.Find(arrayNum.ToString()).GetComponent<Tile>();
-        component.gameObject.transform.Find("tile").GetComponent<Renderer>();
+		Tile tile = GameObject.Find(arrayNum.ToString()).GetComponent<Tile>();
+        tile.gameObject.transform.Find("tile").GetComponent<Renderer>();
 
-		component.movableStatus = "Default";
+		tile.movableStatus = "Default";
 
 	}
 
@@ -926,10 +926,10 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		int arrayNum = matrixToArray(mx);
 		string result = "";
-		GameObject gameObject = GameObject.Find(arrayNum.ToString());
-		if (gameObject != null)
+		GameObject tileObject = GameObject.Find(arrayNum.ToString());
+		if (tileObject != null)
 		{
-			result = gameObject.GetComponent<Tile>().movableStatus;
+			result = tileObject.GetComponent<Tile>().movableStatus;
 		}
 
 		return result;
@@ -952,12 +952,12 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		Transform child = _highLightStock.GetChild(0);
 		child.parent = _highLightContainer;
-		Vector3 vector = MatrixToPosition(mx);
-		vector.z = -0.05f;
-		child.localPosition = vector;
+		Vector3 highlightPosition = MatrixToPosition(mx);
+		highlightPosition.z = -0.05f;
+		child.localPosition = highlightPosition;
 		child.rotation = new Quaternion(0f, 0f, 0f, 0f);
 		highlightList.Add(mx);
-		StartCoroutine(WaitAndHighLight(0.03f * (float)_count, child));
+		StartCoroutine(WaitAndHighLight(0.03f * _count, child));
 	}
 
 	/// <summary>
@@ -968,12 +968,12 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		Transform child = _highLightStock.GetChild(0);
 		child.parent = _highLightContainer;
-		Vector3 vector = MatrixToPosition(mx);
-		vector.z = -0.037f;
-		child.localPosition = vector;
+		Vector3 highlightPosition = MatrixToPosition(mx);
+		highlightPosition.z = -0.037f;
+		child.localPosition = highlightPosition;
 		child.rotation = new Quaternion(0f, 0f, 0f, 0f);
-		child.GetComponent<global::HighLightAnimation>().targetPawn = _p;
-		StartCoroutine(WaitAndHighLight(0.03f * (float)_count, child));
+		child.GetComponent<HighLightAnimation>().targetPawn = _p;
+		StartCoroutine(WaitAndHighLight(0.03f * _count, child));
 	}
 
 	/// <summary>
@@ -991,8 +991,8 @@ public class RockTileMatrix : MonoBehaviour
 		for (int i = childCount - 1; i >= 0; i--)
 		{
 			Transform child = _highLightContainer.GetChild(i);
-			global::HighLightAnimation component = child.GetComponent<HighLightAnimation>();
-			if (!_list.Contains(component.targetPawn))
+			HighLightAnimation highlight = child.GetComponent<HighLightAnimation>();
+			if (!_list.Contains(highlight.targetPawn))
 			{
 				child.parent = _highLightStock;
 				child.localPosition = new Vector3(0f, 0f, 0f);
@@ -1055,10 +1055,10 @@ public class RockTileMatrix : MonoBehaviour
 	{
 		int arrayNum = baseNum + moveNum;
 		_ = matrixArray[arrayNum - 1];
-		GameObject gameObject = GameObject.Find(arrayNum.ToString());
-		UIWidget componentInChildren = gameObject.GetComponentInChildren<UIWidget>();
-		gameObject.GetComponent<Tile>().movableStatus = "Default";
-		componentInChildren.color = Color.white;
+		GameObject tileObject = GameObject.Find(arrayNum.ToString());
+		UIWidget widget = tileObject.GetComponentInChildren<UIWidget>();
+		tileObject.GetComponent<Tile>().movableStatus = "Default";
+		widget.color = Color.white;
 	}
 
     public void checkDistance(Vector3 posA)
