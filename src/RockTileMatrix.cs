@@ -315,7 +315,7 @@ public class RockTileMatrix : MonoBehaviour
 		for (int k = 0; k < changedCount; k++)
 		{
 			int offset = UnityEngine.Random.Range(2, 5);
-			depthOffsets[k] = (float)offset * 0.01f;
+			depthOffsets[k] = offset * 0.01f;
 		}
 
 		// The default model depth scale is -0.14; the first 0 to 2 slots get a value between -0.12
@@ -361,7 +361,7 @@ public class RockTileMatrix : MonoBehaviour
 			// Cell centre in local space: column c gives x = (c-1)*0.25 + 0.125 - 0.5, and row r
 			// gives y = 0.75 - ((r-1)*0.375 + 0.1875) minus up to 0.02 of jitter. For cell (1,1)
 			// that is (-0.375, 0.5625), which matches MatrixToPosition.
-			position = new Vector3((float)(verticalNumber - 1) * tileSize.x + tileSize.x / 2f + _buffa.x, 0f - ((float)(horizontalNumber - 1) * tileSize.y + tileSize.y / 2f) + _buffa.y + UnityEngine.Random.Range(-0.02f, -0f), 0.4f + depthOffsets[n - 1]);
+			position = new Vector3((verticalNumber - 1) * tileSize.x + tileSize.x / 2f + _buffa.x, 0f - ((horizontalNumber - 1) * tileSize.y + tileSize.y / 2f) + _buffa.y + UnityEngine.Random.Range(-0.02f, -0f), 0.4f + depthOffsets[n - 1]);
 			tileObject.transform.localPosition = position;
 			// Values 1 and 2 negate the model's y scale and 0 and 3 keep it, so about half the
 			// tiles end up flipped.
@@ -641,7 +641,7 @@ public class RockTileMatrix : MonoBehaviour
     public bool floorLimitCheck(Vector2 mx)
 	{
 		bool result = false;
-		if (mx.x > 0f && mx.y > 0f && mx.x <= (float)MaxHorizontal && mx.y <= (float)MaxVertical)
+		if (mx.x > 0f && mx.y > 0f && mx.x <= MaxHorizontal && mx.y <= MaxVertical)
 		{
 			result = true;
 		}
@@ -672,7 +672,7 @@ public class RockTileMatrix : MonoBehaviour
 		bool result = false;
 		if (floorLimitCheck(mx))
 		{
-			if (mx.x <= 0f || mx.x > (float)MaxHorizontal || mx.y <= 0f || mx.y > (float)MaxVertical)
+			if (mx.x <= 0f || mx.x > MaxHorizontal || mx.y <= 0f || mx.y > MaxVertical)
 			{
 				result = false;
 			}
@@ -707,7 +707,7 @@ public class RockTileMatrix : MonoBehaviour
     public bool checkMoveAvaiable2(Vector2 mx)
 	{
 		bool result = false;
-		if (mx.x <= 0f || mx.x >= (float)(MaxHorizontal + 1) || mx.y <= 0f || mx.y >= (float)(MaxVertical + 1))
+		if (mx.x <= 0f || mx.x >= MaxHorizontal + 1 || mx.y <= 0f || mx.y >= MaxVertical + 1)
 		{
 			result = false;
 		}
@@ -722,7 +722,7 @@ public class RockTileMatrix : MonoBehaviour
     public bool checkTargetSearch(Vector2 mx)
 	{
 		bool result = false;
-		if (mx.x <= 0f || mx.x >= (float)(MaxHorizontal + 1) || mx.y <= 0f || mx.y >= (float)(MaxVertical + 1))
+		if (mx.x <= 0f || mx.x >= MaxHorizontal + 1 || mx.y <= 0f || mx.y >= MaxVertical + 1)
 		{
 			result = false;
 		}
@@ -1081,7 +1081,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public int matrixToArray(Vector2 mx)
 	{
-		return Mathf.FloorToInt(mx.x + (float)MaxHorizontal * (mx.y - 1f));
+		return Mathf.FloorToInt(mx.x + MaxHorizontal * (mx.y - 1f));
 	}
 
     /// <summary>
@@ -1090,7 +1090,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public int matrixToArrayContain(Vector2 mx)
 	{
-		int arrayNum = Mathf.FloorToInt(mx.x + (float)MaxHorizontal * (mx.y - 1f));
+		int arrayNum = Mathf.FloorToInt(mx.x + MaxHorizontal * (mx.y - 1f));
 		return matrixArray[arrayNum - 1];
 	}
 
@@ -1101,7 +1101,7 @@ public class RockTileMatrix : MonoBehaviour
     public bool checkArrayRange(Vector2 mx)
 	{
 		bool result = false;
-		if (Mathf.FloorToInt(mx.x + (float)MaxHorizontal * (mx.y - 1f)) <= matrixArray.Length)
+		if (Mathf.FloorToInt(mx.x + MaxHorizontal * (mx.y - 1f)) <= matrixArray.Length)
 		{
 			result = true;
 		}
@@ -1110,7 +1110,7 @@ public class RockTileMatrix : MonoBehaviour
 			result = false;
 		}
 
-		if (mx.x > (float)MaxHorizontal)
+		if (mx.x > MaxHorizontal)
 		{
 			result = false;
 		}
@@ -1120,7 +1120,7 @@ public class RockTileMatrix : MonoBehaviour
 			result = false;
 		}
 
-		if (mx.y > (float)MaxVertical)
+		if (mx.y > MaxVertical)
 		{
 			result = false;
 		}
@@ -1236,7 +1236,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public int getMatrixTileAvaiable(Vector2 mx)
 	{
-		int arrayNum = Mathf.FloorToInt(mx.x + (mx.y - 1f) * (float)MaxHorizontal);
+		int arrayNum = Mathf.FloorToInt(mx.x + (mx.y - 1f) * MaxHorizontal);
 		return matrixArray[arrayNum - 1];
 	}
 
