@@ -8,6 +8,7 @@
  * in each Tile's movableStatus string, and move highlights are pooled objects moved between a
  * stock transform and a container transform.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public class RockTileMatrix : MonoBehaviour
@@ -94,20 +95,20 @@ public class RockTileMatrix : MonoBehaviour
     /// Accumulated damage per cell, indexed by zero-based flat index, one entry per cell.
     /// </summary>
     [SerializeField]
-    private System.Collections.Generic.List<int> riskMapDamageList;
+    private List<int> riskMapDamageList;
 
     /// <summary>
     /// Accumulated attackable value per cell, indexed like riskMapDamageList.
     /// </summary>
     [SerializeField]
-    private System.Collections.Generic.List<int> attackableMapList;
+    private List<int> attackableMapList;
 
     /// <summary>
     /// Candidate centre points for a 2x2 piece; makeTiles fills it and compare2xCenterPosition
     /// searches it.
     /// </summary>
     [SerializeField]
-    private System.Collections.Generic.List<Vector3> is2xCenterList;
+    private List<Vector3> is2xCenterList;
 
     /// <summary>
     /// 1-based index of the last matched 2x2 centre; get2xMatrixList and get2xMatrixList2 derive
@@ -130,7 +131,7 @@ public class RockTileMatrix : MonoBehaviour
     /// <summary>
     /// Cells added by setHighlight since the last removal; setHighlightWithPawn does not add to it.
     /// </summary>
-    private System.Collections.Generic.List<Vector2> highlightList;
+    private List<Vector2> highlightList;
 
     /// <summary>
     /// Order matters: the game manager and Common must be found before InitializeTile and makeTiles
@@ -147,7 +148,7 @@ public class RockTileMatrix : MonoBehaviour
 		_evalMap.generateMaps();
 		_highLightStock = GameObject.Find("highLightStock").transform;
 		_highLightContainer = GameObject.Find("highLightContainer").transform;
-		highlightList = new System.Collections.Generic.List<Vector2>();
+		highlightList = new List<Vector2>();
 	}
 
     /// <summary>
@@ -223,7 +224,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void riskMapInitialize()
 	{
-		riskMapDamageList = new System.Collections.Generic.List<int>();
+		riskMapDamageList = new List<int>();
 		for (int i = 1; i <= MaxHorizontal * MaxVertical; i++)
 		{
 			riskMapDamageList.Add(0);
@@ -233,14 +234,14 @@ public class RockTileMatrix : MonoBehaviour
     /// <summary>
     /// Returns the live list rather than a copy; changes made by the caller show up here.
     /// </summary>
-    public System.Collections.Generic.List<int> getRiskMapList()
+    public List<int> getRiskMapList()
 	{
 		return riskMapDamageList;
 	}
 
     public void attackableMapInitialize()
 	{
-		attackableMapList = new System.Collections.Generic.List<int>();
+		attackableMapList = new List<int>();
 		for (int i = 1; i <= MaxHorizontal * MaxVertical; i++)
 		{
 			attackableMapList.Add(0);
@@ -289,13 +290,13 @@ public class RockTileMatrix : MonoBehaviour
     private void makeTiles()
 	{
 		// The centre list starts empty each time the tiles are rebuilt.
-		is2xCenterList = new System.Collections.Generic.List<Vector3>();
+		is2xCenterList = new List<Vector3>();
 		for (int c = 1; c <= (MaxHorizontal - 1) * (MaxVertical - 1); c++)
 		{
 			is2xCenterList.Add(MatrixToPositionIs2x(arrayToMatrix2x(c)));
 		}
 		UnityEngine.Random.Range(0, tilePrefabsArray.Length);
-		System.Collections.Generic.List<int> prefabOrder = new System.Collections.Generic.List<int>();
+		List<int> prefabOrder = new List<int>();
 		for (int i = 0; i < tilePrefabsArray.Length; i++)
 		{
 			prefabOrder.Add(i);
@@ -305,7 +306,7 @@ public class RockTileMatrix : MonoBehaviour
 
 		// Depth offsets start at 0; the first 0 to 2 slots get 0.02, 0.03 or 0.04. The list is
 		// shuffled afterwards, so the raised tiles fall on random cells.
-		System.Collections.Generic.List<float> depthOffsets = new System.Collections.Generic.List<float>();
+		List<float> depthOffsets = new List<float>();
 		for (int j = 0; j < MaxHorizontal * MaxVertical; j++)
 		{
 			depthOffsets.Add(0f);
@@ -320,7 +321,7 @@ public class RockTileMatrix : MonoBehaviour
 
 		// The default model depth scale is -0.14; the first 0 to 2 slots get a value between -0.12
 		// and -0.07. This list is not shuffled, so those are the first cells laid out.
-		System.Collections.Generic.List<float> scaleDepths = new System.Collections.Generic.List<float>();
+		List<float> scaleDepths = new List<float>();
 		for (int l = 0; l < MaxHorizontal * MaxVertical; l++)
 		{
 			scaleDepths.Add(-0.14f);
@@ -344,8 +345,8 @@ public class RockTileMatrix : MonoBehaviour
 				horizontalNumber++;
 			}
 
-			GameObject tileObject = UnityEngine.Object.Instantiate(_tilePrefab);
-			tileObject.transform.parent = base.transform;
+			GameObject tileObject = Instantiate(_tilePrefab);
+			tileObject.transform.parent = transform;
 			UnityEngine.Random.Range(0.4f, 0.45f);
 			Vector3 position = new Vector3(0.005f, 0f, -1.35f);
 			GameObject tileModel = _common.InstantObject(tilePrefabsArray[prefabOrder[n]], tileObject.transform, position);
@@ -441,7 +442,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public bool is2xAroundContainCheck()
 	{
-		System.Collections.Generic.List<int> list = get2xMatrixList();
+		List<int> list = get2xMatrixList();
 		bool isFree = false;
 		for (int i = 0; i < list.Count; i++)
 		{
@@ -470,7 +471,7 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void is2xAroundContainSwitch()
 	{
-		System.Collections.Generic.List<int> list = get2xMatrixList();
+		List<int> list = get2xMatrixList();
 		for (int i = 0; i < list.Count; i++)
 		{
 			Vector2 mx = arrayToMatrix(list[i]);
@@ -488,11 +489,11 @@ public class RockTileMatrix : MonoBehaviour
     /// count skips one index per row. Number 4 gives row 1, base 5, and the list 4, 5, 8, 9, where
     /// the +3 and +4 steps use a four-column stride.
     /// </summary>
-    public System.Collections.Generic.List<int> get2xMatrixList()
+    public List<int> get2xMatrixList()
 	{
 		int row = (is2xCenterNumber - 1) / 3;
 		int arrayInt = is2xCenterNumber + row;
-		System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+		List<int> list = new List<int>();
 		print("is2xCenterNumber " + is2xCenterNumber);
 		print("row " + row);
 		print("_arrayInt " + arrayInt);
@@ -507,11 +508,11 @@ public class RockTileMatrix : MonoBehaviour
     /// Same four indices as get2xMatrixList, each converted through arrayToMatrix into matrix
     /// coordinates.
     /// </summary>
-    public System.Collections.Generic.List<Vector2> get2xMatrixList2()
+    public List<Vector2> get2xMatrixList2()
 	{
 		int row = (is2xCenterNumber - 1) / 3;
 		int arrayInt = is2xCenterNumber + row;
-		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
+		List<Vector2> list = new List<Vector2>();
 		list.Add(arrayToMatrix(arrayInt - 1));
 		list.Add(arrayToMatrix(arrayInt));
 		list.Add(arrayToMatrix(arrayInt + 3));
@@ -523,9 +524,9 @@ public class RockTileMatrix : MonoBehaviour
     /// Four cells of a 2x2 block whose top-right cell is mx, row by row; (3,2) gives (2,2), (3,2),
     /// (2,3), (3,3).
     /// </summary>
-    public System.Collections.Generic.List<Vector2> mxTo2xMx(Vector2 mx)
+    public List<Vector2> mxTo2xMx(Vector2 mx)
 	{
-		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
+		List<Vector2> list = new List<Vector2>();
 		list.Add(new Vector2(mx.x - 1f, mx.y));
 		list.Add(new Vector2(mx.x, mx.y));
 		list.Add(new Vector2(mx.x - 1f, mx.y + 1f));
@@ -539,9 +540,9 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void resetTile()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			Object.Destroy(base.transform.GetChild(i).gameObject);
+			Destroy(transform.GetChild(i).gameObject);
 		}
 
 		InitializeTile();
@@ -570,9 +571,9 @@ public class RockTileMatrix : MonoBehaviour
     /// Collects free cells that pass the edge test below and returns them in random order; the list
     /// is empty when no cell qualifies.
     /// </summary>
-    public System.Collections.Generic.List<Vector2> makeSafeList3()
+    public List<Vector2> makeSafeList3()
 	{
-		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
+		List<Vector2> list = new List<Vector2>();
 		for (int i = 0; i < matrixArray.Length; i++)
 		{
 			Vector2 cellMx = arrayToMatrix(i);
@@ -589,9 +590,9 @@ public class RockTileMatrix : MonoBehaviour
     /// <summary>
     /// Free cells in row _targetLine, shuffled; a row outside the board yields an empty list.
     /// </summary>
-    public System.Collections.Generic.List<Vector2> makeSafeList4(int _targetLine)
+    public List<Vector2> makeSafeList4(int _targetLine)
 	{
-		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
+		List<Vector2> list = new List<Vector2>();
 		for (int i = 0; i < matrixArray.Length; i++)
 		{
 			Vector2 cellMx = arrayToMatrix(i);
@@ -609,7 +610,7 @@ public class RockTileMatrix : MonoBehaviour
     /// In-place Fisher–Yates shuffle: position i swaps with a random index from i to the end, since
     /// the integer Random.Range excludes its upper bound.
     /// </summary>
-    private void reshuffleVector2(System.Collections.Generic.List<Vector2> list)
+    private void reshuffleVector2(List<Vector2> list)
 	{
 		for (int i = 0; i < list.Count; i++)
 		{
@@ -784,12 +785,12 @@ public class RockTileMatrix : MonoBehaviour
     /// Returns the matrix coordinates of every child whose status isn't Default, in child order;
     /// every child must have a Tile component.
     /// </summary>
-    public System.Collections.Generic.List<Vector2> getColoredTileList()
+    public List<Vector2> getColoredTileList()
 	{
-		System.Collections.Generic.List<Vector2> list = new System.Collections.Generic.List<Vector2>();
-		for (int i = 0; i < base.transform.childCount; i++)
+		List<Vector2> list = new List<Vector2>();
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			Tile tile = base.transform.GetChild(i).GetComponent<Tile>();
+			Tile tile = transform.GetChild(i).GetComponent<Tile>();
 			if (tile.movableStatus != "Default")
 			{
 				list.Add(tile._mx);
@@ -809,9 +810,9 @@ public class RockTileMatrix : MonoBehaviour
     /// </summary>
     public void allTileDefault()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
-			Tile tile = base.transform.GetChild(i).GetComponent<Tile>();
+			Tile tile = transform.GetChild(i).GetComponent<Tile>();
 			if (tile != null && tile.movableStatus != "Default")
 			{
 				matrixColorDefault(tile._mx);
@@ -938,7 +939,7 @@ public class RockTileMatrix : MonoBehaviour
 	/// <summary>
 	/// Returns the live list, which the remove methods replace with a new empty list.
 	/// </summary>
-	public System.Collections.Generic.List<Vector2> getHighlightList()
+	public List<Vector2> getHighlightList()
 	{
 		return highlightList;
 	}
@@ -985,7 +986,7 @@ public class RockTileMatrix : MonoBehaviour
 		_moveHighLight.gameObject.SetActiveRecursively(true);
 	}
 
-	public void removeHighlightByList(System.Collections.Generic.List<PawnController> _list)
+	public void removeHighlightByList(List<PawnController> _list)
 	{
 		int childCount = _highLightContainer.childCount;
 		for (int i = childCount - 1; i >= 0; i--)
@@ -1001,7 +1002,7 @@ public class RockTileMatrix : MonoBehaviour
 		}
 
 		// The cell list is emptied whichever highlights stayed.
-		highlightList = new System.Collections.Generic.List<Vector2>();
+		highlightList = new List<Vector2>();
 	}
 
 	/// <summary>
@@ -1009,7 +1010,7 @@ public class RockTileMatrix : MonoBehaviour
 	/// the indices still to visit. Highlights whose pawn is isPreDamage stay; every child needs a
 	/// HighLightAnimation with a target pawn.
 	/// </summary>
-	public void removeHighlightByAttackList(System.Collections.Generic.List<PawnController> _list)
+	public void removeHighlightByAttackList(List<PawnController> _list)
 	{
 		print("--------removeHighlightByAttackList--------");
 		for (int index = _highLightContainer.childCount - 1; index >= 0; index--)
@@ -1026,7 +1027,7 @@ public class RockTileMatrix : MonoBehaviour
 		}
 
 		print("--------========================--------");
-		highlightList = new System.Collections.Generic.List<Vector2>();
+		highlightList = new List<Vector2>();
 	}
 
 	/// <summary>
@@ -1044,7 +1045,7 @@ public class RockTileMatrix : MonoBehaviour
 			child.gameObject.SetActiveRecursively(false);
 		}
 
-		highlightList = new System.Collections.Generic.List<Vector2>();
+		highlightList = new List<Vector2>();
 	}
 
     /// <summary>
@@ -1243,7 +1244,7 @@ public class RockTileMatrix : MonoBehaviour
 	/// <summary>
 	/// Colors each listed cell through matrixColorRed, so grey cells in the list stay grey.
 	/// </summary>
-	public void highlightTiles(System.Collections.Generic.List<Vector2> _list)
+	public void highlightTiles(List<Vector2> _list)
 	{
 		for (int i = 0; i < _list.Count; i++)
 		{
