@@ -44,9 +44,9 @@ public class GroundDesigner : MonoBehaviour
 
             // z軸方向にずらしてちらつき無くす
 
-            var position = _tile.transform;
-            position.name = "tile";
-            var scale = position.localScale;
+            var tileTransform = _tile.transform;
+            tileTransform.name = "tile";
+            var scale = tileTransform.localScale;
             _tile.transform.localPosition = new Vector3(
                 (verticalNumber - 1) * scale.x + scale.x / 2
                 , -((horizontalNumber - 1) * scale.y + scale.y / 2)

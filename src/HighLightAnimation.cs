@@ -17,7 +17,7 @@ public class HighLightAnimation : MonoBehaviour
 
 
     /// <summary>
-    /// Empty body; nothing in the shown class calls it.
+    /// Empty body; nothing calls it.
     /// </summary>
     void playRolling() {
     }

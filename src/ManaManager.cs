@@ -42,7 +42,7 @@ public class ManaManager : MonoBehaviour
             } else {
                 y = -2;
             }
-            GameObject _manaBox = _common.InstantObject(manaBoxPrefab, _manaBoxContainer, new Vector3((float)x, (float)y, 0f));
+            GameObject _manaBox = _common.InstantObject(manaBoxPrefab, _manaBoxContainer, new Vector3(x, y, 0f));
             _manaBox.name = "manaBox" + i;
             ManaBox _mb = _manaBox.GetComponent<ManaBox>();
             manaBoxList.Add(_mb);
