@@ -8,6 +8,7 @@
  * in each Tile's movableStatus string, and move highlights are pooled objects moved between a
  * stock transform and a container transform.
  */
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -980,7 +981,7 @@ public class RockTileMatrix : MonoBehaviour
 	/// <summary>
 	/// Activates the highlight and its children once the delay has passed.
 	/// </summary>
-	private System.Collections.IEnumerator WaitAndHighLight(float time, Transform _moveHighLight)
+	private IEnumerator WaitAndHighLight(float time, Transform _moveHighLight)
 	{
 		yield return new WaitForSeconds(time);
 		_moveHighLight.gameObject.SetActiveRecursively(true);
