@@ -37,7 +37,7 @@ public class AutoResizer : MonoBehaviour {
         screenVector = new Vector2(Screen.width, Screen.height);
 
 
-        screenRatio = (float)screenVector.x / (float)screenVector.y;
+        screenRatio = screenVector.x / screenVector.y;
 
         // Screens narrower than 1:2 (width/height) enlarge the element by _scale in x and y.
         if (screenRatio < 0.5f) {
@@ -57,7 +57,7 @@ public class AutoResizer : MonoBehaviour {
 
         // 562.5 is taken as half the reference width, so a margin of 56.25 gives ratio 1.1 and
         // puts x at 110% of half the screen width.
-        float ratioX = (float)(562.5f + vectorMargin.x) / 562.5f;
+        float ratioX = (562.5f + vectorMargin.x) / 562.5f;
 
         Debug.Log("pos.x " + pos.x);
         Debug.Log("ratioX " +  ratioX);
@@ -110,8 +110,8 @@ public class AutoResizer : MonoBehaviour {
            
             // Corner margins scale with the screen: 1218 stands for half the reference height, so
             // a y margin of 121.8 pushes 10% past the top edge. z is reset to 0.
-            float ratioX = (float)(562.5f + vectorMargin.x) / 562.5f;
-            float ratioY = (float)(1218 + vectorMargin.y) / 1218.0f;
+            float ratioX = (562.5f + vectorMargin.x) / 562.5f;
+            float ratioY = (1218 + vectorMargin.y) / 1218.0f;
 
             transform.localPosition = new Vector3((screenVector.x / 2) * ratioX,
                                         (screenVector.y / 2) * ratioY  , 0);
@@ -119,8 +119,8 @@ public class AutoResizer : MonoBehaviour {
 		}else if (pivotType == PivotType.topLeft) {
             
             // The negation puts topLeft on the left edge; ratioX's magnitude matches topRight.
-            float ratioX = -((float)(562.5f + vectorMargin.x) / 562.5f) ;
-            float ratioY = (float)(1218 + vectorMargin.y) / 1218.0f;
+            float ratioX = -((562.5f + vectorMargin.x) / 562.5f) ;
+            float ratioY = (1218 + vectorMargin.y) / 1218.0f;
             transform.localPosition = new Vector3((screenVector.x / 2) * ratioX,
                                         (screenVector.y / 2)  * ratioY, 0);
 

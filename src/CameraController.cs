@@ -23,7 +23,7 @@ public class CameraController : MonoBehaviour
         Vector2 resolution = new Vector2(Screen.width, Screen.height);
 
         //アスペクト比を求める
-        float _aspect = (float)resolution.x / (float)resolution.y;//4:3=1.333…、16:9=1.777…
+        float _aspect = resolution.x / resolution.y;//4:3=1.333…、16:9=1.777…
 
 
         // The aspect check runs second, so when both conditions hold, FOV 23 wins over 28.

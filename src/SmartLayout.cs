@@ -11,7 +11,7 @@ public class SmartLayout : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		screenVector = new Vector2(Screen.width,Screen.height);
-		screenRatio = (float)(screenVector.x / screenVector.y);
+		screenRatio = screenVector.x / screenVector.y;
 		transform.localPosition = new Vector3((screenVector.x/2)*ratioPosition.x,(screenVector.y/2)*ratioPosition.y,1);
 		// Keeps the placed position so that other code can return the object to it.
 		defaultPosition = transform.localPosition;

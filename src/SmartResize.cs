@@ -41,9 +41,9 @@ public class SmartResize : MonoBehaviour {
 		// The reference width is scaled by the target. With scale 1, a width of 1125 gives 1.5,
 		// which is then capped at 1.2.
 		threshold = 750 / targetScale;
-		targetSizeRate = (float)screenVector.x / threshold;
-		baseSizeRate = (float)screenVector.x / targetScale;
-		sizeThreshold = (float)(targetSizeRate / targetScale);
+		targetSizeRate = screenVector.x / threshold;
+		baseSizeRate = screenVector.x / targetScale;
+		sizeThreshold = targetSizeRate / targetScale;
 
 		if(sizeThreshold >= maxSize){
 			sizeThreshold = maxSize;

@@ -17,6 +17,6 @@ public class TrWind : MonoBehaviour
     void FixedUpdate()
     {
         // Sine of time times pi repeats every 2 seconds, swinging between -Power and +Power.
-        SharedMaterial.SetFloat("_HeightAmplitude", Power * Mathf.Sin(Time.time * 3.1415927f));
+        SharedMaterial.SetFloat("_HeightAmplitude", Power * Mathf.Sin(Time.time * Mathf.PI));
     }
 }

@@ -25,7 +25,7 @@ public class WinPanelAnimation : MonoBehaviour
         _gameManager = GameObject.Find("GameManager").GetComponent<RockManager>();
 
         // Screen size is read once; a resolution change later keeps the old half-width.
-        screenVector = new Vector2((float)Screen.width, (float)Screen.height);
+        screenVector = new Vector2(Screen.width, Screen.height);
 
         _left = this.transform.Find("redBack1");
         _right = this.transform.Find("redBack2");
