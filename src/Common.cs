@@ -12,10 +12,10 @@ public class Common : MonoBehaviour
     /// </summary>
     public GameObject InstantObject(GameObject _prefab, Transform _parent, Vector3 pos)
     {
-        var obj = Instantiate(_prefab) as GameObject;
-        obj.transform.parent = _parent;
-        obj.transform.localPosition = pos;
-        return obj;
+        var instance = Instantiate(_prefab);
+        instance.transform.parent = _parent;
+        instance.transform.localPosition = pos;
+        return instance;
     }
 
     /// <summary>

@@ -41,9 +41,9 @@ public class MapViewManager : MonoBehaviour
             if (_appear[i] == 1)
             {
                 Vector2 mx = _mapTileMatrix.arrayToMatrix(i);
-                GameObject _g = _common.InstantObject(_roomPrefab, getTile(mx), new Vector3(0, 0, -0.4f));
-                _g.name = "roomButton";
-                RoomUIcontroller _room = _g.GetComponent<RoomUIcontroller>();
+                GameObject _roomObject = _common.InstantObject(_roomPrefab, getTile(mx), new Vector3(0, 0, -0.4f));
+                _roomObject.name = "roomButton";
+                RoomUIcontroller _room = _roomObject.GetComponent<RoomUIcontroller>();
                 _room.roomNumber = _rooms.Count;
                 _room.mx = mx;
                 _rooms.Add(_room);
@@ -94,18 +94,18 @@ public class MapViewManager : MonoBehaviour
     /// Puts the room's pawn on its tile, hands the room's deck to the pawn's DeckManager and saves
     /// every room's deck, '#'-joined in roomNumber order, as "roomDeckList" for the Battle scene.
     /// </summary>
-    public void setPawnFromRoom(int _num, GameObject _room, Vector2 mx)
+    public void setPawnFromRoom(int _cardNumber, GameObject _room, Vector2 mx)
     {
         Vector3 _pos = getTile(mx).localPosition;
         _pos.z = -0.3f;
-        GameObject _g = _common.InstantObject(_pawnPrefab, transform, _pos);
-        PawnController _p = _g.GetComponent<PawnController>();
+        GameObject _pawnObject = _common.InstantObject(_pawnPrefab, transform, _pos);
+        PawnController _p = _pawnObject.GetComponent<PawnController>();
         _p.characterType = 3;
-        _p._cardNumber = _num;
+        _p._cardNumber = _cardNumber;
         _p.setPawnMx(mx);
         _p.isRoom = _room.GetComponent<RoomUIcontroller>();
 
-        DeckManager _deck = _g.GetComponent<DeckManager>();
+        DeckManager _deck = _pawnObject.GetComponent<DeckManager>();
         _deck.roomNumber = _p.isRoom.roomNumber;
         _deck.mx = mx;
         _deck._cardDeck = _p.isRoom._cardDeck;
@@ -127,13 +127,13 @@ public class MapViewManager : MonoBehaviour
         _gameState = "busy";
     }
 
-    public void popupDetail(int _num, int roomNumber, Vector2 mx, GameObject _pawn)
+    public void popupDetail(int _cardNumber, int roomNumber, Vector2 mx, GameObject _pawn)
     {
         _saveData.saveData("selectedRoomID", roomNumber.ToString());
         _saveData.OnSave();
         GameObject _detail = _common.InstantObject(_detailPrefab, getTile(mx), new Vector3(0, 0, -0.6f));
         _detail.name = "popupDetail";
-        _detail.transform.Find("name").GetComponent<UILabel>().text = _cardData.GetName(_num);
-        _detail.transform.Find("text").GetComponent<UILabel>().text = _cardData.GetSkillText(_num);
+        _detail.transform.Find("name").GetComponent<UILabel>().text = _cardData.GetName(_cardNumber);
+        _detail.transform.Find("text").GetComponent<UILabel>().text = _cardData.GetSkillText(_cardNumber);
     }
 }

@@ -13,11 +13,11 @@ public class StockCardsView : MonoBehaviour
             Destroy(_c.gameObject);
         }
         for(int i = 0; i < _num; i++){
-            GameObject _obj = Instantiate(_card) as GameObject;
-            _obj.transform.parent = this.transform;
-            _obj.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            _obj.GetComponent<RectTransform>().anchoredPosition = new Vector2(80 * i, 0);
-            _obj.GetComponent<CardUI>().SetCard(_cards[i], "stock");
+            GameObject _cardObject = Instantiate(_card);
+            _cardObject.transform.parent = this.transform;
+            _cardObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            _cardObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(80 * i, 0);
+            _cardObject.GetComponent<CardUI>().SetCard(_cards[i], "stock");
         }
     }
 }
