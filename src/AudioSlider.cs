@@ -38,25 +38,25 @@ public class AudioSlider : MonoBehaviour {
     {
         float _rangeX = leftLimit - rightLimit;
 
-        float _bgm = _gameManager.MasterBGMvolume;
+        float _savedVolume = _gameManager.MasterBGMvolume;
 
         if (this.name == "BGM")
         {
             // Reapplies the stored BGM volume unchanged.
-            _gameManager.changeMasterBGMvolume(_bgm);
+            _gameManager.changeMasterBGMvolume(_savedVolume);
         }
         else if (this.name == "SE")
         {
-            _bgm = _gameManager.MasterSEvolume;
+            _savedVolume = _gameManager.MasterSEvolume;
         }
 
         // Maps volume back to x: with left 2, right -2, volume 0.25 gives x = -4*0.25+2 = 1.
-        float _x = -_rangeX * _bgm + leftLimit;
+        float _x = -_rangeX * _savedVolume + leftLimit;
 
         Vector3 _vec = this.transform.localPosition;
         _vec.x = _x;
         this.transform.localPosition = _vec;
-        _volume = _bgm;
+        _volume = _savedVolume;
     }
 
     public void OnTap()
@@ -128,14 +128,14 @@ public class AudioSlider : MonoBehaviour {
 
         this.transform.localPosition = _vec;
 
-        var v3 = this.transform.localPosition;
+        var _pos = this.transform.localPosition;
 
-        if (v3.x > beforePos.x)
+        if (_pos.x > beforePos.x)
         {
             print("left");
             this.transform.localEulerAngles = new Vector3(278, 90, 270);
         }
-        else if (v3.x < beforePos.x)
+        else if (_pos.x < beforePos.x)
         {
             print("right");
             this.transform.localEulerAngles = new Vector3(278, 270, 90);

@@ -50,24 +50,24 @@ public class Dial : MonoBehaviour {
         int _wid = _saveData.loadDataInt("screenWidth", 1280);
         int _hei = _saveData.loadDataInt("screenHeight", 720);
 
-        float _rote = 0;
+        float _rotation = 0;
 
         // Widths other than the three listed leave rotation 0.
         if (_wid == 1280)
         {
-            _rote = 300;
+            _rotation = 300;
         }
         else if (_wid == 1600)
         {
-            _rote = 65;
+            _rotation = 65;
         }
         else if (_wid == 1920)
         {
-            _rote = 0;
+            _rotation = 0;
         }
 
         Vector3 _vec = this.transform.localEulerAngles;
-        _vec.y = _rote;
+        _vec.y = _rotation;
         this.transform.localEulerAngles = _vec;
     }
 

@@ -106,7 +106,7 @@ public string GetText(int _ID){
 
         if (_language == "En") { 
             if (_part == "body") {
-                _TMPFontAsset = _En1font;;
+                _TMPFontAsset = _En1font;
             } else if (_part == "subTitle") {
                 _TMPFontAsset = _En2font;
             }
@@ -146,13 +146,13 @@ public string GetText(int _ID){
 
     public int GetLineSpacing(){
         // -10 for every language except Japanese, which gets -88.
-        int _num = -10;
+        int _lineSpacing = -10;
         if(_language == "En") {
             
         } else if(_language == "Ja") {
-            _num = -88;
+            _lineSpacing = -88;
         }
-        return _num;
+        return _lineSpacing;
     }
 
     public string GetLanguage(){

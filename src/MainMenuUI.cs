@@ -13,9 +13,9 @@ public class MainMenuUI : MonoBehaviour {
     // Start is called before the first frame update
     void Start() {
         _belt = transform.parent.Find("belt").GetComponent<Image>();
-        Vector3 _sca = new Vector3(0f, 1f, 1f);
+        Vector3 _scale = new Vector3(0f, 1f, 1f);
         // Belt starts collapsed on X and is grown by OnOver.
-        _belt.transform.localScale = _sca;
+        _belt.transform.localScale = _scale;
 
          _text = gameObject.GetComponent<TextMeshProUGUI>();
         _text.color = new Color(0.2352941f, 0.1843137f, 0.1764706f);

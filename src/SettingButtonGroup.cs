@@ -20,8 +20,8 @@ public class SettingButtonGroup : MonoBehaviour
     /// </summary>
     public void Resume()
     {
-        int _num = transform.childCount;
-        for (int i = 0; i < _num; i++)
+        int _count = transform.childCount;
+        for (int i = 0; i < _count; i++)
         {
             transform.GetChild(i).GetComponent<SettingButton>().ResumeUp();
         }

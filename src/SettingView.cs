@@ -93,7 +93,7 @@ public class SettingView : MonoBehaviour
     public void InitBattle()
     {
         float _time = 0f;
-        float _time2 = 1.5f;
+        float _offset = 1.5f;
 
         // Running tweens are killed so that an earlier open or close cannot keep moving a panel
         // after this call.
@@ -105,12 +105,12 @@ public class SettingView : MonoBehaviour
         _mat.DOKill();
 
 
-        _audio.DOLocalMoveY(_audioY + _time2, _time);
-        _language.DOLocalMoveY(_languageY + _time2, _time);
-        _katana.DOLocalMoveY(_katanaY + _time2, _time);
-        _resolution.DOLocalMoveY(_resolutionY + _time2, _time);
-        _power.DOLocalMoveY(_powerY + _time2, _time);
-        _mat.DOLocalMoveY(_matY + _time2, _time);
+        _audio.DOLocalMoveY(_audioY + _offset, _time);
+        _language.DOLocalMoveY(_languageY + _offset, _time);
+        _katana.DOLocalMoveY(_katanaY + _offset, _time);
+        _resolution.DOLocalMoveY(_resolutionY + _offset, _time);
+        _power.DOLocalMoveY(_powerY + _offset, _time);
+        _mat.DOLocalMoveY(_matY + _offset, _time);
     }
 
     public void Open()
@@ -147,7 +147,7 @@ public class SettingView : MonoBehaviour
     /// </summary>
     public void CloseBattle()
     {
-        float _time2 = 1.5f;
+        float _offset = 1.5f;
         float _time = 0.3f;
         _audio.DOKill();
         _language.DOKill();
@@ -156,12 +156,12 @@ public class SettingView : MonoBehaviour
         _power.DOKill();
         _mat.DOKill();
 
-        _audio.DOLocalMoveY(_audioY + _time2, _time).SetEase(Ease.OutSine);
-        _language.DOLocalMoveY(_languageY + _time2, _time).SetEase(Ease.OutSine);
-        _katana.DOLocalMoveY(_katanaY + _time2, _time).SetEase(Ease.OutSine);
-        _resolution.DOLocalMoveY(_resolutionY + _time2, _time).SetEase(Ease.OutSine);
-        _power.DOLocalMoveY(_powerY + _time2, _time).SetEase(Ease.OutSine);
-        _mat.DOLocalMoveY(_matY + _time2, _time).SetEase(Ease.OutSine);
+        _audio.DOLocalMoveY(_audioY + _offset, _time).SetEase(Ease.OutSine);
+        _language.DOLocalMoveY(_languageY + _offset, _time).SetEase(Ease.OutSine);
+        _katana.DOLocalMoveY(_katanaY + _offset, _time).SetEase(Ease.OutSine);
+        _resolution.DOLocalMoveY(_resolutionY + _offset, _time).SetEase(Ease.OutSine);
+        _power.DOLocalMoveY(_powerY + _offset, _time).SetEase(Ease.OutSine);
+        _mat.DOLocalMoveY(_matY + _offset, _time).SetEase(Ease.OutSine);
     }
 
 
