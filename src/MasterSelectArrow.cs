@@ -27,8 +27,8 @@ public class MasterSelectArrow : MonoBehaviour
 	public void OnOver()
 	{
 		_highLight.SetActive(true);
-		float _scalse = 1.2f;
-		Vector3 _buttonScale = new Vector3(_scalse, _scalse, _scalse);
+		float _scale = 1.2f;
+		Vector3 _buttonScale = new Vector3(_scale, _scale, _scale);
 		transform.DOScale(_buttonScale, 0.1f).SetEase(Ease.OutBack);
 	}
 		public void OutOver()

@@ -22,7 +22,7 @@ public class MasterSelectView : MonoBehaviour
     RectTransform _nextCard;
 
     int nowSelectIndex;
-    int childIndex;
+    int masterCount;
 
     private Transform _diorama;
 
@@ -58,7 +58,7 @@ public class MasterSelectView : MonoBehaviour
         _diorama = GameObject.Find("Diorama").transform;
         // The card count comes from the Diorama's children; their order decides which character
         // each index shows.
-        childIndex = _diorama.childCount;
+        masterCount = _diorama.childCount;
         
         // Hides the left card at once so only the centre and right cards show on entry.
         ColorFade(_prevCard,0,0);
@@ -211,7 +211,7 @@ public class MasterSelectView : MonoBehaviour
             nowSelectIndex++;
             // Wraps past the last Diorama child, e.g. with 9 children index 8 steps to 9 and then
             // to 0.
-            if(nowSelectIndex >= childIndex){
+            if(nowSelectIndex >= masterCount){
                 nowSelectIndex = 0;
             }
             if(isFirst){
@@ -249,9 +249,9 @@ public class MasterSelectView : MonoBehaviour
             _lockButton.transform.parent = _nextCard.transform;
         }else if(_direction == "Right"){
             nowSelectIndex--;
-            // Wraps backwards, e.g. index 0 becomes childIndex-1.
+            // Wraps backwards, e.g. index 0 becomes masterCount-1.
             if(nowSelectIndex < 0){
-                nowSelectIndex = childIndex-1;
+                nowSelectIndex = masterCount-1;
             }
 
             _prevCard.anchoredPosition = s_Left;
@@ -339,14 +339,14 @@ public class MasterSelectView : MonoBehaviour
         image.DOKill();
         name.DOKill();
         discript.DOKill();
-        Color color = image.color;       // カラーを取得
-        color.a = 0;
-        Color color2 = name.color;       // カラーを取得
-        color2.a = 0;
-        image.color = color;
-        name.color = color2;
+        Color imageColor = image.color;       // カラーを取得
+        imageColor.a = 0;
+        Color nameColor = name.color;       // カラーを取得
+        nameColor.a = 0;
+        image.color = imageColor;
+        name.color = nameColor;
        // The description takes the name's colour, so its own RGB is replaced too.
-       discript.color = color2;
+       discript.color = nameColor;
     }
 
     void Update()

@@ -26,12 +26,12 @@ public class MenuButton : MonoBehaviour
     /// </summary>
     public void StartIn()
     {
-        Vector2 _aa = _rect.anchoredPosition;
-        Vector2 _bb = _rect.anchoredPosition;
-        _aa.x = 300;
+        Vector2 _startPos = _rect.anchoredPosition;
+        Vector2 _endPos = _rect.anchoredPosition;
+        _startPos.x = 300;
    
-        _rect.anchoredPosition = _aa;
-        _rect.DOAnchorPos(_bb, 0.3f).SetEase(Ease.OutSine);
+        _rect.anchoredPosition = _startPos;
+        _rect.DOAnchorPos(_endPos, 0.3f).SetEase(Ease.OutSine);
         Vector3 _scaleVec = new Vector3(0.9f, 0.9f, 0.9f);
         this.transform.localScale = _scaleVec;
 
@@ -69,8 +69,8 @@ public class MenuButton : MonoBehaviour
         // a quick press bounce.
         Vector3 _vec = new Vector3(0.8f, 0.8f, 0.8f);
         this.transform.DOScale(_vec,0.05f).SetEase(Ease.Linear);
-        Vector3 _aa = new Vector3(0.9f, 0.9f, 0.9f);
-        this.transform.DOScale(_aa, 0.05f).SetDelay(0.05f).SetEase(Ease.Linear);
+        Vector3 _restScale = new Vector3(0.9f, 0.9f, 0.9f);
+        this.transform.DOScale(_restScale, 0.05f).SetDelay(0.05f).SetEase(Ease.Linear);
     }
 
     public void Hidden()
