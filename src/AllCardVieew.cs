@@ -73,10 +73,10 @@ public class AllCardVieew : MonoBehaviour {
 			_cardObject.transform.parent = _container;
 			// Eleven cards per row, 160 apart from x = -850; rows go down 250 from y = 200. Card
 			// 12 (i = 11) starts row two at (-850, -50).
-			int _mod = i % 11;
-			int _dvs = i / 11;
-			float _x = -850 + 160 * _mod;
-			float _y = 200 - 250 * _dvs;
+			int _column = i % 11;
+			int _row = i / 11;
+			float _x = -850 + 160 * _column;
+			float _y = 200 - 250 * _row;
 			_cardRect.anchoredPosition = new Vector2 (_x, _y);
 			CardUI _cardUI = _cardObject.GetComponent<CardUI> ();
 

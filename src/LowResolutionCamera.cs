@@ -21,8 +21,8 @@ public class LowResolutionCamera : MonoBehaviour {
         material = new Material(Shader.Find("Unlit/Texture"));
 
         //コマンドバッファ
-        GameObject obj = new GameObject("Camera");
-        Camera cam = obj.AddComponent<Camera>();
+        GameObject cameraObject = new GameObject("Camera");
+        Camera cam = cameraObject.AddComponent<Camera>();
         // This helper camera renders no layers; it exists only to run the blit that copies the
         // low-res texture to the screen.
         cam.cullingMask = 0; //全てのレイヤーを描画しない

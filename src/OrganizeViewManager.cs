@@ -108,10 +108,10 @@ public class OrganizeViewManager : MonoBehaviour
         // -0.15, y = 1.1 - 0.35 = 0.75.
         for (var i = 0; i < 8; i++)
         {
-            int hName = 4;
-            int vName = i / hName;
+            int perRow = 4;
+            int row = i / perRow;
             Vector3 p = new Vector3(-245 + i * 170, 517, 0);
-            p = new Vector3(-0.41f + (i % hName) * 0.26f, 1.1f - vName * 0.35f, -0.195f);
+            p = new Vector3(-0.41f + (i % perRow) * 0.26f, 1.1f - row * 0.35f, -0.195f);
             GameObject _c = _common.InstantObject(_circlePrefab, _CircleStage, p);
             // Slot names are their indexes "0" to "7".
             _c.name = i.ToString();
@@ -129,10 +129,10 @@ public class OrganizeViewManager : MonoBehaviour
             // maps straight onto slot order; more than eight entries would run past the slots.
             for (var i = 0; i < _savedList.Count; i++)
             {
-                int hName = 4;
-                int vName = i / hName;
+                int perRow = 4;
+                int row = i / perRow;
                 Vector3 p = new Vector3(130 + i * 170, -200, 0);
-                p = new Vector3(-0.41f + (i % hName) * 0.26f, 1.1f - vName * 0.35f, -0.195f);
+                p = new Vector3(-0.41f + (i % perRow) * 0.26f, 1.1f - row * 0.35f, -0.195f);
                 // Each saved entry must be an integer card number, or int.Parse throws.
                 int targetPawnNumber = int.Parse(_savedList[i]);
 
@@ -159,7 +159,7 @@ public class OrganizeViewManager : MonoBehaviour
     void setParty()
     {
         characterRandomMaxNumber = _cardData.GetCount();
-        int o = 0;
+        int pieceCount = 0;
         for (int t = 0; t < characterRandomMaxNumber; t++)
         {
 
@@ -167,32 +167,32 @@ public class OrganizeViewManager : MonoBehaviour
             // The random draw is overwritten, so cards are visited in index order.
             randomNumber = t;
             string _types = _cardData.GetGroupType(randomNumber);
-            // Only "common" and "Enemy" cards become pieces; o counts placed pieces so the grid
+            // Only "common" and "Enemy" cards become pieces; pieceCount counts placed pieces so the grid
             // has no gaps.
             if (_types == "common" || _types == "Enemy")
             {
                 GameObject _charObject = Instantiate(_pawnPrefab);
-                PawnController _c = _charObject.GetComponent<PawnController>();
-                _c.isCharacter = false;
-                _c._cardNumber = randomNumber;
+                PawnController _pawn = _charObject.GetComponent<PawnController>();
+                _pawn.isCharacter = false;
+                _pawn._cardNumber = randomNumber;
 
               
-                _c.Stamina = _cardData.GetHP(_c._cardNumber);
+                _pawn.Stamina = _cardData.GetHP(_pawn._cardNumber);
 
                 int charGap = 90;
-                int hName = 6;
-                int vName = o / hName;
-                Vector3 p = new Vector3(100 + charGap * (o % 7), -400 + vName * -130, -100);
+                int perRow = 6;
+                int row = pieceCount / perRow;
+                Vector3 p = new Vector3(100 + charGap * (pieceCount % 7), -400 + row * -130, -100);
                 p = new Vector3(0, 0, 0);
                 // Six per row: piece 7 is column 1, row 1, at x = -0.48 + 0.19 = -0.29, y = 0.60 -
                 // 0.35 = 0.25.
-                p = new Vector3(-0.48f + (o % hName) * 0.19f, 0.60f - vName * 0.35f, -0.2f);
-                _c.defaultLocalPosition = p;
+                p = new Vector3(-0.48f + (pieceCount % perRow) * 0.19f, 0.60f - row * 0.35f, -0.2f);
+                _pawn.defaultLocalPosition = p;
                 _charObject.transform.parent = _PartyStage;
                 _charObject.transform.localPosition = p;
                 float factorScale = 0.6f;
                 _charObject.transform.localScale = new Vector3(factorScale, factorScale, factorScale);
-                _charObject.name = _cardData.GetName(_c._cardNumber);
+                _charObject.name = _cardData.GetName(_pawn._cardNumber);
                 Transform _charScale = _charObject.transform.Find("piece/character");
 
 
@@ -202,7 +202,7 @@ public class OrganizeViewManager : MonoBehaviour
                 _charRigidbody.useGravity = false;
                 _charRigidbody.isKinematic = true;
 
-                o++;
+                pieceCount++;
             }
         }
     }

@@ -89,10 +89,10 @@ public class ScrollBar : MonoBehaviour
         Vector2 localpos = new Vector2(0, 0);
         RectTransformUtility.ScreenPointToLocalPointInRectangle(_canvasRect, Input.mousePosition, _canvas.worldCamera, out localpos);
 
-        Vector2 localpos2 = new Vector2(Input.mousePosition.x - screenSize.x / 2, Input.mousePosition.y - screenSize.y / 2);
+        Vector2 mousePos = new Vector2(Input.mousePosition.x - screenSize.x / 2, Input.mousePosition.y - screenSize.y / 2);
 
 
-        print("mousePos " + localpos2.ToString());
+        print("mousePos " + mousePos.ToString());
 
         localpos.x = 0;
         

@@ -79,11 +79,11 @@ public class WinPanelAnimation : MonoBehaviour
         HOTween.To(this.transform, 0.1f, new TweenParms()
                                         .Prop("localScale", new Vector3(1, 1, 1))
                                         .Delay(0.2f)
-                                        .OnComplete(delayTile));
+                                        .OnComplete(delayTitle));
     }
 
 
-    void delayTile()
+    void delayTitle()
     {
         titleOut();
     }
