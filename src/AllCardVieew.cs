@@ -59,9 +59,9 @@ public class AllCardVieew : MonoBehaviour {
 
     }
 
-	public void DrawCard(int _num){
+	public void DrawCard(int _count){
 
-		for (int i = 0; i < _num; i++) {
+		for (int i = 0; i < _count; i++) {
 			int _cardNumber = deckList [i];
 			string cardName = _cardData.GetName(_cardNumber);
 			GameObject _cardObject = Instantiate (_card);

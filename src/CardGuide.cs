@@ -98,7 +98,7 @@ public class CardGuide : MonoBehaviour
 
     }
 
-    public void SetCardGuide(int _num)
+    public void SetCardGuide(int _cardNumber)
     {
         // When hidden, the text is still refreshed, but the object stays inactive.
         if(isShow)
@@ -111,33 +111,33 @@ public class CardGuide : MonoBehaviour
         // An unrecognised language code leaves the previous card's text in place.
         if (_language == "En")
         {
-            _name.text = _cardData.GetName(_num);
-            _discription.text = _cardData.GetSkillText(_num);
+            _name.text = _cardData.GetName(_cardNumber);
+            _discription.text = _cardData.GetSkillText(_cardNumber);
         }
         else if (_language == "Ja")
         {
-            _name.text = _cardData.GetNameJP(_num);
-            _discription.text = _cardData.GetSkillTextJP(_num);
+            _name.text = _cardData.GetNameJP(_cardNumber);
+            _discription.text = _cardData.GetSkillTextJP(_cardNumber);
         }
         else if (_language == "Ch1")
         {
-            _name.text = _cardData.GetNameCH1(_num);
-            _discription.text = _cardData.GetSkillTextCH1(_num);
+            _name.text = _cardData.GetNameCH1(_cardNumber);
+            _discription.text = _cardData.GetSkillTextCH1(_cardNumber);
         }
         else if (_language == "Ch2")
         {
-            _name.text = _cardData.GetNameCH2(_num);
-            _discription.text = _cardData.GetSkillTextCH2(_num);
+            _name.text = _cardData.GetNameCH2(_cardNumber);
+            _discription.text = _cardData.GetSkillTextCH2(_cardNumber);
         }
         else if (_language == "De")
         {
-            _name.text = _cardData.GetNameDE(_num);
-            _discription.text = _cardData.GetSkillTextDE(_num);
+            _name.text = _cardData.GetNameDE(_cardNumber);
+            _discription.text = _cardData.GetSkillTextDE(_cardNumber);
         }
         else if (_language == "Fr")
         {
-            _name.text = _cardData.GetNameFR(_num);
-            _discription.text = _cardData.GetSkillTextFR(_num);
+            _name.text = _cardData.GetNameFR(_cardNumber);
+            _discription.text = _cardData.GetSkillTextFR(_cardNumber);
         }
 
 

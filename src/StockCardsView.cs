@@ -8,11 +8,11 @@ public class StockCardsView : MonoBehaviour
 {
     public GameObject _card;
 
-    public void DrawCard(int _num,List<int> _cards){
+    public void DrawCard(int _count,List<int> _cards){
         foreach(CardUI _c in GetComponentsInChildren<CardUI>()){
             Destroy(_c.gameObject);
         }
-        for(int i = 0; i < _num; i++){
+        for(int i = 0; i < _count; i++){
             GameObject _cardObject = Instantiate(_card);
             _cardObject.transform.parent = this.transform;
             _cardObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
