@@ -66,7 +66,7 @@ public class SaveData : MonoBehaviour {
 		List <string> _decomposeList = new List<string>();
 		// An empty string still gives one element: "" decomposes to a list holding one empty
 		// string.
-		_decomposeStr = _str.Split(char.Parse(","));
+		_decomposeStr = _str.Split(',');
 		for (var i=0; i<_decomposeStr.Length; i++) {
 			_decomposeList.Add(_decomposeStr[i]);
 		}
