@@ -71,8 +71,8 @@ public class AudioSlider : MonoBehaviour {
     public void TapOut()
     {
         //回転
-        Vector3 _vec2 = new Vector3(270, 90, 270);
-        this.transform.DOLocalRotate(_vec2, 0.3f);
+        Vector3 _rotation = new Vector3(270, 90, 270);
+        this.transform.DOLocalRotate(_rotation, 0.3f);
 
         Vector3 _vec = new Vector3(1f * _ratio, 1f * _ratio, 1f * _ratio);
         this.transform.DOScale(_vec, 0.3f).SetEase(Ease.OutBack);

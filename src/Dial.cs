@@ -123,9 +123,9 @@ public class Dial : MonoBehaviour {
         //再起動
         _gameManager.showRestartWarning();
 
-        Vector3 _vec2 = this.transform.localEulerAngles;
-        _vec2.y = _angle;
-        this.transform.localEulerAngles = _vec2;
+        Vector3 _angles = this.transform.localEulerAngles;
+        _angles.y = _angle;
+        this.transform.localEulerAngles = _angles;
 
         print("_resolution == " + _resolution);
     }

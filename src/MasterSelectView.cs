@@ -192,8 +192,8 @@ public class MasterSelectView : MonoBehaviour
         Vector2 s_Right = new Vector2(134, 60);
         Vector2 s_Hidden = new Vector2(634, 0);
 
-        Vector3 scaleS = new Vector3(0.8f, 0.8f, 0.8f);
-        Vector3 scaleV = new Vector3(1.0f, 1.0f, 1.0f);
+        Vector3 scaleSide = new Vector3(0.8f, 0.8f, 0.8f);
+        Vector3 scaleCentre = new Vector3(1.0f, 1.0f, 1.0f);
 
         var _selectBasePosition = _selectCard.gameObject.GetComponent<MasterSelectCard>();
         var _nextBasePosition = _nextCard.gameObject.GetComponent<MasterSelectCard>();
@@ -235,9 +235,9 @@ public class MasterSelectView : MonoBehaviour
             _nextBasePosition.basePosition = s_Center;
             _prevBasePosition.basePosition = s_Right;
 
-            _selectCard.DOScale(scaleS,_delay);
-            _nextCard.DOScale(scaleV,_delay);
-            _prevCard.DOScale(scaleS,_delay);
+            _selectCard.DOScale(scaleSide,_delay);
+            _nextCard.DOScale(scaleCentre,_delay);
+            _prevCard.DOScale(scaleSide,_delay);
 
             ColorFade(_selectCard,0,0.15f);
             ColorFade(_prevCard,1,0.1f);
@@ -267,9 +267,9 @@ public class MasterSelectView : MonoBehaviour
             _nextCard.DOAnchorPos(s_Hidden,_delay);
             _prevCard.DOAnchorPos(s_Center,_delay);
 
-            _selectCard.DOScale(scaleS,_delay);
-            _nextCard.DOScale(scaleS,_delay);
-            _prevCard.DOScale(scaleV,_delay);
+            _selectCard.DOScale(scaleSide,_delay);
+            _nextCard.DOScale(scaleSide,_delay);
+            _prevCard.DOScale(scaleCentre,_delay);
 
             ColorFade(_prevCard,1,0.1f);
             ColorFade(_nextCard,1,0.1f);

@@ -167,8 +167,8 @@ public class OrganizeViewManager : MonoBehaviour
             // The random draw is overwritten, so cards are visited in index order.
             randomNumber = t;
             string _types = _cardData.GetGroupType(randomNumber);
-            // Only "common" and "Enemy" cards become pieces; pieceCount counts placed pieces so the grid
-            // has no gaps.
+            // Only "common" and "Enemy" cards become pieces; pieceCount counts placed pieces so the
+            // grid has no gaps.
             if (_types == "common" || _types == "Enemy")
             {
                 GameObject _charObject = Instantiate(_pawnPrefab);

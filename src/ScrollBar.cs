@@ -110,11 +110,11 @@ public class ScrollBar : MonoBehaviour
         _rect.anchoredPosition = localpos;
 
         float _range = limitTop - limitBottom;
-        float _r = localpos.y - limitBottom;
+        float _fromBottom = localpos.y - limitBottom;
 
-        // For example, with limits of ±200 and y = 100, _r is 300 and nowHeight is 1 - 300/400 =
-        // 0.25.
-        nowHeight = 1-(_r / _range);
+        // For example, with limits of ±200 and y = 100, _fromBottom is 300 and nowHeight is
+        // 1 - 300/400 = 0.25.
+        nowHeight = 1-(_fromBottom / _range);
 
         Vector3 _pos = new Vector3(0, 0, 0);
         _pos.y = contentTop + (contentHeight * nowHeight);
