@@ -69,8 +69,8 @@ public class RoomUIcontroller : MonoBehaviour
         characterRandomMaxNumber = _cardData.GetCount();
 
         
-        List<int> setTempDeck = new List<int>();
-        List<int> SetForSelectedDeck = new List<int>();
+        List<int> eligibleCards = new List<int>();
+        List<int> weightedDeck = new List<int>();
       
         for (int i = 0; i < characterRandomMaxNumber; i++)
         {
@@ -81,26 +81,26 @@ public class RoomUIcontroller : MonoBehaviour
             {
                 if (_cost < classLimit)
                 {
-                    setTempDeck.Add(i);
+                    eligibleCards.Add(i);
                 }
             }
         }
-        _common.reshuffleList(setTempDeck);
+        _common.reshuffleList(eligibleCards);
         //7円分選抜する
-        int costLimit = 7;
+        int pickCount = 7;
         // Needs at least 7 eligible cards, or indexing past the list throws.
-        for (int i = 0; i < costLimit; i++)
+        for (int i = 0; i < pickCount; i++)
         {
-            int _weight = _cardData.GetWeight(setTempDeck[i]);
+            int _weight = _cardData.GetWeight(eligibleCards[i]);
             // A weight of zero or less adds no copies of that card.
             for (int j = 0; j < _weight; j++)
             {
-                SetForSelectedDeck.Add(setTempDeck[i]);
+                weightedDeck.Add(eligibleCards[i]);
             }
         }
         
-            _common.reshuffleList(SetForSelectedDeck);
-        return SetForSelectedDeck;
+            _common.reshuffleList(weightedDeck);
+        return weightedDeck;
     }
 
     public void pressButton()
