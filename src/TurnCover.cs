@@ -40,8 +40,8 @@ public class TurnCover : MonoBehaviour
         float _time = 0.2f;
 
         // Side bars grow only in width and top/bottom bars only in height, 70 units each.
-        Vector2 _vectorW = new Vector2(70, (0));
-        Vector2 _vectorH = new Vector2((0), 70);
+        Vector2 _vectorW = new Vector2(70, 0);
+        Vector2 _vectorH = new Vector2(0, 70);
 
         _right.DOSizeDelta(_vectorW, _time).SetEase(Ease.OutBack);
         _left.DOSizeDelta(_vectorW, _time).SetEase(Ease.OutBack);
