@@ -1084,7 +1084,7 @@ public class MapTileMatrix : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True only when mx lies within 1..MaxHorizontal and 1..MaxVertical. The index tileTransform alone
+	/// True only when mx lies within 1..MaxHorizontal and 1..MaxVertical. The index test alone
 	/// would accept an x beyond the row.
 	/// </summary>
 	public bool checkArrayRange(Vector2 mx)
