@@ -94,7 +94,6 @@ public partial class RockManager : MonoBehaviour {
 		}
 		if (_turn == 1) {
 				_turnStatus = "Ally";
-
 				_turnType = _HERO;
 				_opponentTurnType = _ENEMY;
 				allyScript.cardDraw(2 + adddraw, 0, false);
@@ -636,7 +635,6 @@ public partial class RockManager : MonoBehaviour {
 		cardDetail.name = "cardDetail";
 		cardDetail.transform.localScale = new Vector3(0.7f,0.4f,1.0f);
 		HOTween.To( cardDetail.transform, 0.1f,
-
 							 new TweenParms()
 								 .Prop("localScale", new Vector3(1.0f,1.0f,1.0f))
 								 .Delay(0f)
@@ -1005,7 +1003,6 @@ public partial class RockManager : MonoBehaviour {
 			// The delay is updated after each start, so bursts 0 and 1 both start at 0 and burst i
 			// starts at (i-1) times 0.1 seconds; the fifth burst, i=4, starts at 0.3 seconds.
 			tDelay = i * 0.1f;
-
 		}
 	}
 

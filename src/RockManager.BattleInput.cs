@@ -542,7 +542,6 @@ public partial class RockManager : MonoBehaviour
         float tatePX = 750 / screenVector.x;//750 1080
         float yokoPX = 1334 / screenVector.y;//1334 1920
 
-
         var screenPos = _camera.WorldToScreenPoint(pos);
         var pos1 = new Vector3(Mathf.FloorToInt((screenPos.x - screenVector.x / 2) * tatePX), Mathf.FloorToInt((screenPos.y - screenVector.y / 2) * yokoPX), -1000);
         print("pos1 " + screenPos);
@@ -748,7 +747,6 @@ public partial class RockManager : MonoBehaviour
     public List<PawnController> getAttackMarkList(Vector2 mx, int _range, int _attackRange)
     {
         List<PawnController> _pList = getPawnListInRange(mx, _range, 0);
-
         print("_pList " + _pList.Count);
         List<Vector2> targetList = viewAttackRange(mx, _pList, _attackRange);
         List<PawnController> _pAttackList = new List<PawnController>();

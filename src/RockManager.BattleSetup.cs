@@ -116,7 +116,6 @@ public partial class RockManager : MonoBehaviour
 		_enemyMasterList = _lineUp;
 		// Saved so a resumed run keeps the same line-up and rewards.
 		_saveData.saveData("enemyMasterList", _saveData.makeSaveDataOnlyByInt(_enemyMasterList));
-
 		_saveData.saveData("battleRewardList", _saveData.makeSaveDataOnlyByInt(_battleRewardList));
 
 
@@ -155,8 +154,7 @@ public partial class RockManager : MonoBehaviour
         _camera.transform.DOLocalMove(new Vector3(.11f, -.9f, -.76f), 1.3f, false).SetEase(Ease.InOutCubic);
         _camera.transform.DORotate(new Vector3(312.0f, -2.0f, 0f), 1.3f).SetEase(Ease.InOutCubic);
         Vector3 _spin = new Vector3(-1.2f, 0.09f, 0f);
-        _startBox.transform.DOLocalMove(
-_spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
+        _startBox.transform.DOLocalMove(_spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
 
     }
     public void readyToAttack()
@@ -889,7 +887,6 @@ _spin, .8f, false).SetEase(Ease.InOutCubic).OnComplete(endOfStartTile);
         _position2.z = -.2f;
         Vector3 _scale = new Vector3(1f, 1f, 1f);
         setPawnFromCardNumber(39, _Stage.transform, _position2, true, false, false, _scale, _characterType, true, true);
-
     }
 
     /// <summary>

@@ -822,7 +822,6 @@ void playerSetPosition() {
             GameObject marker = _common.InstantObject(_resource.selectMarkerPrefab, _InfowWindow.transform, new Vector3(0.0f, 0.0f, 0.0f));
             marker.name = "selectMarker";
             _selectMarker = marker.transform;
-
         }
         _selectMarker.localPosition = new Vector3(selectCard.localPosition.x, -940, -100);
     }

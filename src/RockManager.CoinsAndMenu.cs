@@ -26,7 +26,6 @@ public partial class RockManager : MonoBehaviour
 		}
 		// Each burst throws two coins worth 10 each.
 		popCoinUI(burstCount * 2 * 10, true);
-
 	}
 
 	public void coinIn(){

@@ -797,7 +797,6 @@ public partial class RockManager : MonoBehaviour {
 		_dioramaBackButon.gameObject.SetActive(true);
 		_dioramaBackButon.anchoredPosition= new Vector2(200f,110);
 		_dioramaBackButon.DOAnchorPosX(250f, 0.2f, false); 
-
 	}
 	private void setDioramaLightOn(){
 		_mainLight.gameObject.SetActiveRecursively(false);

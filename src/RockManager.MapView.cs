@@ -632,6 +632,5 @@ public partial class RockManager : MonoBehaviour
 		// Both offsets keep the sword's current z rather than a difference in z.
 		this.katanaPosDifference1 = new Vector3(cameraPos.x - this.katanaDefaultPos.x, cameraPos.y - this.katanaDefaultPos.y, this._katana.transform.localPosition.z);
 		this.katanaPosDifference2 = new Vector3(cameraPos.x - this.katanaDestinationPos.x, cameraPos.y - this.katanaDestinationPos.y, this._katana.transform.localPosition.z);
-
 	}
 }

@@ -132,7 +132,6 @@
           // The party is always the cards "0,1,2", whatever was loaded above.
           _setStr = "0,1,2";
           var _pawnIDLIst = _saveData.decomposeLoadData(_setStr);
-
           for (int _i = 0; _i < _pawnIDLIst.Count; _i++) {
               var h = 4;
               // Integer division gives the row: with four pawns per row, pawn 5 lands in row 1,

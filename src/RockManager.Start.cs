@@ -136,7 +136,6 @@ public partial class RockManager : MonoBehaviour
 
 
 		coinCount = _saveData.loadDataInt ("coinCount",0);
-
 		_coinText.text =coinCount.ToString ();
 		_coinTransform.anchoredPosition = coinAnchorOut;
 		_dioramaLight.gameObject.SetActiveRecursively(false);
@@ -330,7 +329,6 @@ public partial class RockManager : MonoBehaviour
 			GameObject coin = _common.InstantObject (_resource.coinPrefab, _coinStock, new Vector3 (0, 0, 0));
 			coinList.Add (coin);
 			coin.SetActiveRecursively (false);
-
 		}
 
 		_AIM1 = _cardContainer.GetComponent<AIManager> ();	// aiManager

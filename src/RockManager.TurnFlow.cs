@@ -361,7 +361,6 @@ public void PlayTurnEndSE() {
 		if(_turn % 2 != 0) {
 			int _n = supplyTurn % supplyTurnCount;
 
-
 			if(cardMode == "session") {
 				// Must run before the draw below so the change applies to the cards drawn this
 				// turn.
@@ -675,7 +674,6 @@ private void setAllyInterface() {
 		deckSlot._mana += _num;
 		// Mana is capped at 10.
 		if( deckSlot._mana >= 10 ) deckSlot._mana = 10;
-
 	}
 
 	public void MasterDamagedToMana(int _num) {
