@@ -482,7 +482,9 @@ public partial class PawnController : MonoBehaviour
         }
         else
         {             
-            Dead();
+            // Killed during its attack (by a strike back): its own deadCheck runs Dead(), so here
+            // the turn only goes on.
+            endAttackTurn();
         }
         
         // An exploding pawn takes 1 magic damage after acting, even after Dead() has run.
@@ -559,10 +561,11 @@ public partial class PawnController : MonoBehaviour
         resetTargetPawn();
 
         _gameManager.nextTurn();
-        // A strike back made in the other side's turn hands nothing back to the AI.
+        // A strike back made in the other side's turn hands nothing back to the AI. The game manager
+        // runs the hand-back, so it still comes when this pawn dies and goes back to the pool.
         if (isAI && !_gameManager.isMultiMode && _gameManager._turnType == characterType)
         {
-            StartCoroutine(attackEndPawnWithAI(0.5f));
+            _gameManager.StartCoroutine(attackEndPawnWithAI(0.5f));
         }
     }
 

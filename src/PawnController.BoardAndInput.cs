@@ -529,6 +529,7 @@ public partial class PawnController : MonoBehaviour
 
 						attackMarkList = new List<PawnController>();
 						attackMarkList.Add(_e);
+						_targetPawn = _e;
 						attackReady(0);
 
 					}

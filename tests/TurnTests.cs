@@ -143,11 +143,11 @@ namespace Tests
             return new[] { new Vector2(0, 1), new Vector2(0, -1), new Vector2(1, 0), new Vector2(-1, 0) }.Select(d => mx + d).Where(m => Tiles.checkArrayRange(m) && Tiles.matrixToArrayContain(m) == 0).ToArray();
         }
 
-        // An enemy Footman (HP 3) dropped on mx through the enemy's own card play.
-        static PawnController Foe(Game game, Vector2 mx)
+        // An enemy (a Footman, HP 3, unless another card is named) dropped on mx through the enemy's own card play.
+        static PawnController Foe(Game game, Vector2 mx, int card = 1)
         {
             Rock._turnStatus = "Enemy";
-            Rock.pawnInitializeFromObjectPool(1, mx);
+            Rock.pawnInitializeFromObjectPool(card, mx);
             Rock._turnStatus = "Ally";
             game.Wait(1.5f);
             return Pawns(3).Single(p => p.pawnMx == mx);
@@ -182,13 +182,16 @@ namespace Tests
             Assert.False(hero.isMove);
         }
 
-        // An enemy with reflect that survives an attack strikes back once, and the player's turn goes on.
-        [Fact]
-        public void AnEnemyThatSurvivesAnAttackStrikesBackAndThePlayersTurnGoesOn()
+        // An enemy with reflect that survives an attack strikes back once, and the player's turn goes on;
+        // the karateka's first skill (stunStrike) is not a plain attack, and it strikes back all the same.
+        [Theory]
+        [InlineData(1)]
+        [InlineData(21)]
+        public void AnEnemyThatSurvivesAnAttackStrikesBackAndThePlayersTurnGoesOn(int card)
         {
             var game = PlayersTurn();
             var hero = Pawns(2).Single(p => p.isMaster);
-            var foe = Foe(game, FreeAround(hero.pawnMx)[0]);
+            var foe = Foe(game, FreeAround(hero.pawnMx)[0], card);
             foe.reflectDamageBuff();
             foe.GetComponent<AIController>().setAIM(Rock._cardContainer2); // as the enemy's turn start does
             int hp = hero.Stamina;
@@ -206,6 +209,27 @@ namespace Tests
             Assert.Equal("Allystandby", Rock._turnStatus + Rock._gameState);
             // The strike back hands no turn to the enemy's AI: none of its pawns acts.
             Assert.Equal(actions, Pawns(3).Select(p => p.GetComponent<AIController>().actionCount));
+        }
+
+        // An enemy left at 1 HP beside the master attacks it in the enemy's turn and dies by the strike back:
+        // its death is counted once, and the enemy's turn ends with the player's next turn.
+        [Fact]
+        public void AnAttackerKilledByTheStrikeBackDiesOnceAndTheEnemysTurnEnds()
+        {
+            var game = PlayersTurn();
+            var hero = Pawns(2).Single(p => p.isMaster);
+            var foe = Foe(game, FreeAround(hero.pawnMx)[0]);
+            foe.Stamina = 1;
+            var save = Fixture.Get<SaveData>("GameManager");
+            int dead = save.loadDataInt("deadCount", 0), turn = Rock.turnCount;
+
+            game.Execute("tap turnEndButton");
+            for (int i = 0; i < 60 && Rock._turnStatus + Rock._gameState != "Allystandby"; i++) game.Wait(0.5f);
+            Assert.Empty(Engine.Exceptions);
+            Assert.False(foe.isAlive);
+            Assert.Equal(dead + 1, save.loadDataInt("deadCount", 0));
+            Assert.Equal("Allystandby", Rock._turnStatus + Rock._gameState);
+            Assert.Equal(turn + 2, Rock.turnCount);
         }
 
         // Charmed twice, an enemy stays on the player's side, and goes back to its own when the charm ends.
