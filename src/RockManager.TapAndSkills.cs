@@ -30,6 +30,8 @@ public partial class RockManager : MonoBehaviour {
 				_dragObj = _p;
 				isPawnToggle = true;
 			}
+		}else{
+			resumeIdle();
 		}
 	}
 

@@ -310,6 +310,8 @@ public void PlayTurnEndSE() {
 			_nowDeck		= _cardContainer2;
 			_opponentDeck	= _cardContainer;
 			
+			// The player's marks end with the player's turn, so the enemy's pawns act as themselves.
+			deleteTargetmark();
 			_cardManagerAlly.downContainer();
 			_menuButton.gameObject.SetActive(false);
 
@@ -333,7 +335,7 @@ public void PlayTurnEndSE() {
 				CheckTutorial("isFirstClearTutorial"); //ターン終了時にチェック
 			}
 
-			_cardManagerAlly.resumeContainer();
+			resumeIdle();
 			_menuButton.gameObject.SetActive(true);
 			HOTween.To(_opponentDeck.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(0, 260.0f, 0)).Ease(EaseType.EaseOutSine).OnComplete(endturnJingle));
 		}

@@ -232,6 +232,59 @@ namespace Tests
             Assert.Equal(turn + 2, Rock.turnCount);
         }
 
+        // A pawn pressed and let go where it stands hides the hover guide; a tap on an empty tile brings it back.
+        [Fact]
+        public void ATapOnNothingAfterAPawnWasPressedBringsTheHoverGuideBack()
+        {
+            var game = PlayersTurn();
+            Pawns(2).Single(p => p.isMaster).name = "hero";
+            Foe(game, FreeCell(mx => true)).name = "foe";
+
+            game.Execute("down hero");
+            game.Execute("up hero");
+            game.Execute("over foe");
+            Assert.False(Game.Obj("cardGuide").activeSelf);
+            game.Execute("out foe");
+            var empty = At(Game.Obj(Tile(FreeCell(mx => true))).transform);
+            game.Execute("touch " + empty);
+            game.Execute("release " + empty);
+            game.Execute("over foe");
+            Assert.Empty(Engine.Exceptions);
+            Assert.True(Game.Obj("cardGuide").activeSelf);
+        }
+
+        // The player's turn ends with an enemy marked by the master and not attacked: the enemy's turn starts
+        // with no mark left, so the master does not attack in it.
+        [Fact]
+        public void NoMarkOfThePlayersSelectionLastsIntoTheEnemysTurn()
+        {
+            var log = new System.Collections.Generic.List<string>();
+            System.Action<string> add = log.Add;
+            Debug.Logged += add;
+            try
+            {
+                var game = PlayersTurn();
+                var hero = Pawns(2).Single(p => p.isMaster);
+                var foe = Foe(game, FreeAround(hero.pawnMx)[0]);
+                hero.name = "hero";
+                game.Execute("touch " + At(hero.transform));
+                game.Execute("release " + At(hero.transform));
+                Assert.True(foe.isTargetMarked);
+
+                int from = log.Count;
+                game.Execute("tap turnEndButton");
+                Assert.False(foe.isTargetMarked);
+                for (int i = 0; i < 60 && Rock._turnStatus + Rock._gameState != "Allystandby"; i++) game.Wait(0.5f);
+                Assert.Empty(Engine.Exceptions);
+                // The master's only attack in it is its strike back, after the enemy's own.
+                Assert.DoesNotContain(" hero ", log.Skip(from).First(l => l.StartsWith("<<<<<<<<<<< attackReady")));
+            }
+            finally
+            {
+                Debug.Logged -= add;
+            }
+        }
+
         // Charmed twice, an enemy stays on the player's side, and goes back to its own when the charm ends.
         [Fact]
         public void AnEnemyCharmedTwiceChangesSidesOnceAndReturnsWhenTheCharmEnds()
