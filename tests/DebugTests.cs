@@ -50,10 +50,7 @@ namespace Tests
         [Fact]
         public void TheHundredThousandthCoinReachesTheSteamStat()
         {
-            var log = new List<string>();
-            Action<string> add = log.Add;
-            Debug.Logged += add;
-            try
+            Fixture.Logging(log =>
             {
                 var game = Fixture.Start();
                 game.Wait(3);
@@ -67,11 +64,7 @@ namespace Tests
                 log.Clear();
                 game.Execute("tap damage10");
                 Assert.Equal(new[] { "[Steamworks] SetStat damage10 1", "[Steamworks] StoreStats" }, log.Where(l => l.StartsWith("[Steamworks]")));
-            }
-            finally
-            {
-                Debug.Logged -= add;
-            }
+            });
         }
     }
 }

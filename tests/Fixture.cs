@@ -40,6 +40,16 @@ namespace Tests
             Xunit.Assert.Equal("Allystandby", rock._turnStatus + rock._gameState);
         }
 
+        // Runs body with every print and Debug.Log line collected in the list it is handed.
+        public static void Logging(Action<System.Collections.Generic.List<string>> body)
+        {
+            var log = new System.Collections.Generic.List<string>();
+            Action<string> add = log.Add;
+            Debug.Logged += add;
+            try { body(log); }
+            finally { Debug.Logged -= add; }
+        }
+
         public static T Get<T>(string name) where T : Component { return Game.Obj(name).GetComponent<T>(); }
     }
 }

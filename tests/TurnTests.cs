@@ -117,10 +117,7 @@ namespace Tests
         [Fact]
         public void AWinAfterAPawnCardWasPlayedSendsNoNoPawnStat()
         {
-            var log = new System.Collections.Generic.List<string>();
-            System.Action<string> add = log.Add;
-            Debug.Logged += add;
-            try
+            Fixture.Logging(log =>
             {
                 var game = PlayersTurn();
                 Fixture.Get<CardUI>(Card).SetCard(1, "battle");
@@ -131,11 +128,7 @@ namespace Tests
                 Assert.Empty(Engine.Exceptions);
                 Assert.Contains("usePawnCount 1", log);
                 Assert.DoesNotContain(log, l => l.StartsWith("[Steamworks] SetStat usePawnCount"));
-            }
-            finally
-            {
-                Debug.Logged -= add;
-            }
+            });
         }
 
         static Vector2[] FreeAround(Vector2 mx)
@@ -258,10 +251,7 @@ namespace Tests
         [Fact]
         public void NoMarkOfThePlayersSelectionLastsIntoTheEnemysTurn()
         {
-            var log = new System.Collections.Generic.List<string>();
-            System.Action<string> add = log.Add;
-            Debug.Logged += add;
-            try
+            Fixture.Logging(log =>
             {
                 var game = PlayersTurn();
                 var hero = Pawns(2).Single(p => p.isMaster);
@@ -278,11 +268,7 @@ namespace Tests
                 Assert.Empty(Engine.Exceptions);
                 // The master's only attack in it is its strike back, after the enemy's own.
                 Assert.DoesNotContain(" hero ", log.Skip(from).First(l => l.StartsWith("<<<<<<<<<<< attackReady")));
-            }
-            finally
-            {
-                Debug.Logged -= add;
-            }
+            });
         }
 
         // Charmed twice, an enemy stays on the player's side, and goes back to its own when the charm ends.
